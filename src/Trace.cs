@@ -1,0 +1,48 @@
+using System.Diagnostics;
+using System.Text;
+
+public class Trace
+{
+    private bool _enable;
+    private StringBuilder _sb;
+    private int _start_count;
+
+    public void Reset(bool bEnable)
+    {
+        this._enable = bEnable;
+        if (this._enable)
+        {
+            this._sb = new StringBuilder();
+            // The depth of the call stack here is the baseline. Each log line is indented by how
+            // much deeper its caller is than the Reset call.
+            this._start_count = new StackTrace().FrameCount;
+        }
+    }
+
+    public void AddLog(string fmt, params object[] args)
+    {
+        if (!_enable)
+        {
+            return;
+        }
+        // Measured from inside AddLog, so a call made from the same method that called Reset is
+        // one frame deeper and gets one level of indent.
+        int deep = new StackTrace().FrameCount - _start_count;
+        for (int i = 0; i < deep; i++)
+        {
+            _sb.Append("|  ");
+        }
+        _sb.AppendFormat(fmt, args);
+        _sb.AppendLine();
+    }
+
+    public void Dump()
+    {
+        if (!_enable)
+        {
+            return;
+        }
+        string str = _sb.ToString();
+        Log.LogInfo(str);
+    }
+}
