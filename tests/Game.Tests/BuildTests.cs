@@ -1,0 +1,7 @@
+using Xunit;
+
+public class BuildTests
+{
+    [Fact]
+    public void Builds() { Assert.NotNull(typeof(UnityEngine.Object)); }
+}
