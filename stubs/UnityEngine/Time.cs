@@ -1,0 +1,26 @@
+// Stand-in for UnityEngine.Time (Unity engine): game time advances a fixed step a frame; realtimeSinceStartup is the real clock.
+using System.Diagnostics;
+
+namespace UnityEngine
+{
+    public static partial class Time
+    {
+        static readonly Stopwatch s_Clock = Stopwatch.StartNew();
+
+        public static float time { get; internal set; }
+        public static float deltaTime { get; internal set; }
+        public static float unscaledTime { get; internal set; }
+        public static float unscaledDeltaTime { get; internal set; }
+        public static int frameCount { get; internal set; }
+        public static float timeScale { get; set; } = 1f;
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
+
+        internal static void Reset()
+        {
+            time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
+            frameCount = 0;
+            timeScale = 1f;
+        }
+    }
+}
