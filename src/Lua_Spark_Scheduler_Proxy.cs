@@ -170,9 +170,9 @@ public class Lua_Spark_Scheduler_Proxy : SLua.LuaObject {
 				Spark.Scheduler.Proxy self=(Spark.Scheduler.Proxy)checkSelf(l);
 				System.Int32 a1;
 				checkType(l,2,out a1);
-				// The id is passed by out, and its value after the call is returned to Lua as a
+				// The id is passed by ref, and its value after the call is returned to Lua as a
 				// third result.
-				System.Boolean ret=self.Remove(out a1);
+				System.Boolean ret=self.Remove(ref a1);
 				pushValue(l,true);
 				pushValue(l,ret);
 				pushValue(l,a1);

@@ -10,6 +10,13 @@ namespace SLua
 		// Lua side of the binding rules: every C# function is wrapped so that (false, msg) raises the
 		// error from Lua (no longjmp crosses managed frames) and (true, ...) returns the rest.
 		const string Prelude = @"
+local log, select, concat = __slua_log, select, table.concat
+__slua_log = nil
+function print(...)
+	local n, t = select('#', ...), { ... }
+	for i = 1, n do t[i] = tostring(t[i]) end
+	log(concat(t, '	', 1, n))
+end
 local rawget, rawset, setmetatable, error, type, tostring = rawget, rawset, setmetatable, error, type, tostring
 local function check(ok, ...)
 	if ok then return ... end
@@ -74,6 +81,8 @@ return wrap, typetable, build, setmetatable({}, { __mode = 'v' }), {}, {}
 		{
 			lua = new Lua();
 			states[lua.Handle] = this;
+			pushFunction(log, false);
+			lua.SetGlobal("__slua_log");
 			if (lua.LoadString(Prelude, "slua") != LuaStatus.OK || lua.PCall(0, 6, 0) != LuaStatus.OK)
 				throw new Exception(lua.ToString(-1, false));
 			funcRefsRef = lua.Ref(LuaRegistry.Index);
@@ -86,6 +95,14 @@ return wrap, typetable, build, setmetatable({}, { __mode = 'v' }), {}, {}
 				lua.NewTable();
 			regName = "object";
 			defaultMt = LuaObject.buildMetatable(L, null, null);
+		}
+
+		// Lua's print goes to the log, as in SLua.
+		static int log(IntPtr l)
+		{
+			try { UnityEngine.Debug.Log(Lua.FromIntPtr(l).ToString(1, false)); }
+			catch (Exception) { }
+			return 0;
 		}
 
 		// The state that owns l (l may be a coroutine of it); null once it is closed.

@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class LuaTests
+{
+	// Writes the module into a new package folder and runs it through SparkLua.Run.
+	static List<int> Run(string module, string script, out bool completed)
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "lua-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		File.WriteAllText(Path.Combine(dir, module + ".lua"), script);
+		Application.persistentDataPath = Path.Combine(dir, "persistent");
+		SparkLua.AddPackagePath(dir);
+		var progress = new List<int>();
+		bool done = false;
+		SparkLua.Run(module, progress.Add, () => done = true);
+		completed = done;
+		return progress;
+	}
+
+	static object Lua(string expr)
+	{
+		return SparkLua.state.doString("return " + expr);
+	}
+
+	[Fact]
+	public void ScriptUsesFileHelperContextAndScheduler()
+	{
+		EngineLoop.Reset();
+		Application.targetFrameRate = 20;
+		bool completed;
+		var progress = Run("script_main", @"
+local ctx = Spark.UIContext({ title = 'hi' })
+ctx:Set('n', 3)
+Spark.FileHelper.WriteString('out/a.txt', ctx:Get('title') .. ctx:Get('n'))
+text = Spark.FileHelper.ReadString('out/a.txt')
+found, value = ctx:TryGet('n')
+local p = Spark.Scheduler.Proxy()
+timeouts, ticks, updates, removed = 0, 0, 0, 0
+p:Timeout(function() timeouts = timeouts + 1 end, 100)
+p:Interval(function() ticks = ticks + 1 end, 50, 3)
+local function f() removed = removed + 1 end
+p:Update(f)
+removedByCallback = p:Remove(f)
+local id = p:Interval(function() removed = removed + 1 end, 10)
+removedById, id = p:Remove(id)
+idAfter = id
+p:Update(function() updates = updates + 1 end)
+", out completed);
+
+		Assert.True(completed);
+		Assert.Equal(100, progress[progress.Count - 1]);
+		Assert.Equal("hi3", Lua("text"));
+		Assert.Equal(true, Lua("found"));
+		Assert.Equal(3L, Lua("value"));
+		Assert.Equal(true, Lua("removedByCallback"));
+		Assert.Equal(true, Lua("removedById"));
+		Assert.Equal(0L, Lua("idAfter"));
+
+		EngineLoop.Step();
+		Assert.Equal(0L, Lua("timeouts"));
+		Assert.Equal(1L, Lua("ticks"));
+		EngineLoop.RunFrames(9);
+		Assert.Equal(1L, Lua("timeouts"));
+		Assert.Equal(3L, Lua("ticks"));
+		Assert.Equal(10L, Lua("updates"));
+		Assert.Equal(0L, Lua("removed"));
+	}
+
+	[Fact]
+	public void WrongArgumentsReachLuaAsErrors()
+	{
+		EngineLoop.Reset();
+		bool completed;
+		Run("script_errors", @"
+local p = Spark.Scheduler.Proxy()
+okType, errType = pcall(p.Timeout, p, 'not a function', 1)
+okArity, errArity = pcall(p.Timeout, p)
+okPath, errPath = pcall(Spark.FileHelper.WriteString, {}, 'x')
+okNew, errNew = pcall(Spark.UIContext, 1, 2)
+", out completed);
+
+		Assert.True(completed);
+		Assert.Equal(false, Lua("okType"));
+		Assert.Contains("arg 2", (string)Lua("errType"));
+		Assert.Equal(false, Lua("okArity"));
+		Assert.Contains("No matched override", (string)Lua("errArity"));
+		Assert.Equal(false, Lua("okPath"));
+		Assert.Contains("arg 1", (string)Lua("errPath"));
+		Assert.Equal(false, Lua("okNew"));
+		Assert.Contains("New object failed", (string)Lua("errNew"));
+	}
+
+	[Fact]
+	public void ModuleErrorDoesNotComplete()
+	{
+		EngineLoop.Reset();
+		bool completed;
+		var progress = Run("script_broken", "error('broken')", out completed);
+		Assert.False(completed);
+		Assert.DoesNotContain(100, progress);
+	}
+}
