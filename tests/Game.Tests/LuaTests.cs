@@ -7,7 +7,7 @@ using Xunit;
 public class LuaTests
 {
 	// Writes the module into a new package folder and runs it through SparkLua.Run.
-	static List<int> Run(string module, string script, out bool completed)
+	static List<int> Run(string module, string script, out bool completed, Action<IntPtr> onRegister = null)
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "lua-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
@@ -16,7 +16,7 @@ public class LuaTests
 		SparkLua.AddPackagePath(dir);
 		var progress = new List<int>();
 		bool done = false;
-		SparkLua.Run(module, progress.Add, () => done = true);
+		SparkLua.Run(module, progress.Add, () => done = true, onRegister);
 		completed = done;
 		return progress;
 	}
@@ -102,5 +102,27 @@ okNew, errNew = pcall(Spark.UIContext, 1, 2)
 		var progress = Run("script_broken", "error('broken')", out completed);
 		Assert.False(completed);
 		Assert.DoesNotContain(100, progress);
+	}
+
+	[Fact]
+	public void ScriptableViewGivesLuaTheNamedParts()
+	{
+		EngineLoop.Reset();
+		var root = new GameObject("view");
+		var title = new GameObject("title");
+		title.transform.SetParent(root.transform, false);
+		new GameObject("label").transform.SetParent(title.transform, false);
+		bool completed;
+		Run("script_view", @"
+local self = {}
+local view = Spark.UIScriptableView.Initialize(self, root)
+local parts = Spark.UIScriptableView.GetComponents(self)
+title, label, same = parts.title, parts.label, self.view == view and self.gameObject == root
+", out completed, l => ((SLua.LuaTable)SparkLua.state.doString("return _G"))["root"] = root);
+
+		Assert.True(completed);
+		Assert.Same(title, Lua("title"));
+		Assert.Equal("label", ((GameObject)Lua("label")).name);
+		Assert.Equal(true, Lua("same"));
 	}
 }
