@@ -17,7 +17,7 @@ function print(...)
 	for i = 1, n do t[i] = tostring(t[i]) end
 	log(concat(t, '	', 1, n))
 end
-local rawget, rawset, setmetatable, error, type, tostring = rawget, rawset, setmetatable, error, type, tostring
+local rawget, rawset, setmetatable, getmetatable, error, type, tostring = rawget, rawset, setmetatable, getmetatable, error, type, tostring
 local function check(ok, ...)
 	if ok then return ... end
 	error((...), 2)
@@ -47,7 +47,7 @@ local function build(S, I, IG, IS, SG, SS, pmt, con, name, gc)
 		local s = IS[k]
 		if s then s(o, v) return end
 		if pnew then return pnew(o, k, v) end
-		error('field or property ' .. tostring(k) .. ' not found in ' .. name, 2)
+		error('field or property ' .. tostring(k) .. ' not found in ' .. getmetatable(o).__name, 2)
 	end
 	local smt = { __index = function(t, k)
 		local g = SG[k]
