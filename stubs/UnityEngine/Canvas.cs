@@ -1,0 +1,21 @@
+// Stand-in for UnityEngine.CanvasGroup, CanvasRenderer and Camera (Unity engine): alpha and camera as plain values; nothing is drawn.
+namespace UnityEngine
+{
+    public sealed class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1f;
+    }
+
+    public sealed class CanvasRenderer : Component
+    {
+        float m_Alpha = 1f;
+
+        public void SetAlpha(float alpha) { m_Alpha = alpha; }
+
+        public float GetAlpha() { return m_Alpha; }
+    }
+
+    public sealed class Camera : Behaviour
+    {
+    }
+}
