@@ -11,7 +11,7 @@ namespace UnityEngine
 
         public static uint usedHeapSize { get { return GetTotalAllocatedMemory(); } }
 
-        public static uint GetMonoHeapSize() { return Clamp(GC.GetGCMemoryInfo().HeapSizeBytes); }
+        public static uint GetMonoHeapSize() { return Clamp(Math.Max(GC.GetGCMemoryInfo().HeapSizeBytes, GC.GetTotalMemory(false))); }
 
         public static uint GetMonoUsedSize() { return Clamp(GC.GetTotalMemory(false)); }
 
