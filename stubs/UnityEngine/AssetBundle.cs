@@ -62,11 +62,11 @@ namespace UnityEngine
             }
         }
 
-        // By the asset's name, with or without its extension.
+        // By the asset's name, with or without its extension; case does not matter, as in Unity.
         public Object LoadAsset(string name)
         {
             foreach (string n in m_Entries.Keys)
-                if (n == name || Path.GetFileNameWithoutExtension(n) == name)
+                if (string.Equals(n, name, StringComparison.OrdinalIgnoreCase) || string.Equals(Path.GetFileNameWithoutExtension(n), name, StringComparison.OrdinalIgnoreCase))
                     return Load(n);
             return null;
         }
