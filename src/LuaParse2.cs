@@ -171,16 +171,16 @@ public class LuaParse2
         for (; pos < _len; ++pos)
         {
             char ch = _buff[pos];
-            // A backslash makes the next character literal, so an escaped quote does not end the
-            // string.
+            // A backslash escape: \t, \n and \r give the control characters, any other character
+            // stands for itself, so an escaped quote does not end the string.
             if (ch == '\\')
             {
                 char ch2 = _buff[++pos];
                 switch (ch2)
                 {
-                    case '\t': sb.Append('\t'); break;
-                    case '\n': sb.Append('\n'); break;
-                    case '\r': sb.Append('\r'); break;
+                    case 't': sb.Append('\t'); break;
+                    case 'n': sb.Append('\n'); break;
+                    case 'r': sb.Append('\r'); break;
                     default: sb.Append(ch2); break;
                 }
             }

@@ -27,7 +27,7 @@ public class StageTool
             new[] { ox + ow, oy + oh, -1 },
             new[] { ox,       oy - hgt, 1 },
             new[] { ox,       oy + oh, -1 },
-            new[] { ox - ow, oy, 1 },
+            new[] { ox - wid, oy, 1 },
             new[] { ox + ow, oy, -1 }
 		};
 

@@ -1,0 +1,102 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Xunit;
+
+public class TaskTests
+{
+    List<string> _log = new List<string>();
+    // Task's clock only goes forward, so each test starts past the times of the tests before.
+    static int s_t0;
+    int _t0 = s_t0 += 1000000;
+
+    void At(int ms) { Task.UpdateAll(_t0 + ms); }
+
+    IEnumerator Child()
+    {
+        _log.Add("child start");
+        yield return 50;
+        _log.Add("child end");
+    }
+
+    IEnumerator Parent()
+    {
+        _log.Add("start");
+        yield return null;
+        _log.Add("frame");
+        yield return 100;
+        _log.Add("waited");
+        yield return Task.Call(Child());
+        _log.Add("after child");
+    }
+
+    [Fact]
+    public void WaitsForFrameMillisecondsAndCalledChild()
+    {
+        At(0);
+        var task = Task.Run(Parent());
+        Assert.Equal(new[] { "start" }, _log);
+        At(10);
+        Assert.Equal("frame", _log[^1]);
+        At(90);
+        Assert.Equal("frame", _log[^1]);
+        At(110);
+        Assert.Equal(new[] { "start", "frame", "waited", "child start" }, _log);
+        At(150);
+        Assert.Equal("child start", _log[^1]);
+        At(160);
+        Assert.Equal(new[] { "child end", "after child" }, _log.GetRange(4, 2));
+        Assert.True(task.IsDone);
+    }
+
+    [Fact]
+    public void CallStartsAtOnceAndATaskOfFalseWaitsForUpdateAll()
+    {
+        Task.Call(Child());
+        Assert.Equal(new[] { "child start" }, _log);
+
+        var task = new Task(false);
+        task.Start(Parent());
+        Assert.Single(_log);
+        At(0);
+        Assert.Equal("start", _log[^1]);
+    }
+
+    IEnumerator WithLeave(bool fail)
+    {
+        Task.SetLeave(() => _log.Add("leave"));
+        yield return null;
+        if (fail)
+            throw new InvalidOperationException("boom");
+        _log.Add("end");
+    }
+
+    [Fact]
+    public void SetLeaveFiresOnceAtTheEndAndOnAnException()
+    {
+        Task.Run(WithLeave(false));
+        At(0);
+        At(1);
+        Assert.Equal(new[] { "end", "leave" }, _log);
+
+        var caught = new List<Exception>();
+        Task.ExceptionHandler = e => { caught.Add(e); return true; };
+        try
+        {
+            var task = Task.Run(WithLeave(true));
+            At(2);
+            Assert.True(task.IsDone);
+            Assert.Single(caught);
+            Assert.Equal(new[] { "end", "leave", "leave" }, _log);
+
+            Task.ExceptionHandler = e => false;
+            Task.Run(WithLeave(true));
+            Assert.Throws<InvalidOperationException>(() => At(3));
+            Assert.Equal(4, _log.Count);
+        }
+        finally
+        {
+            Task.ExceptionHandler = null;
+        }
+    }
+}
