@@ -10,15 +10,15 @@ public static class NetworkUtils
 	public static bool IsSupport_ipv6_only = false;
 
 	/// <summary>
-	/// Classification looks only at characters. Digits and dots give IPv4. Letters, digits and
-	/// colons give IPv6. Null or anything else gives -1.
+	/// Classification looks only at characters. Digits and dots give IPv4. Hex digits and colons,
+	/// with at least one colon, give IPv6. Null or anything else gives -1.
 	/// </summary>
 	public static AddressFamily GetIpType(string ipstr)
 	{
 		if (ipstr != null) {
 			if (Regex.IsMatch(ipstr, @"^[\d\.]+$")) {
 				return AddressFamily.InterNetwork;
-			} else if (Regex.IsMatch(ipstr, @"^[a-zA-Z0-9:]+$")) {
+			} else if (Regex.IsMatch(ipstr, @"^[a-fA-F0-9:]*:[a-fA-F0-9:]*$")) {
 				return AddressFamily.InterNetworkV6;
 			}
 		}

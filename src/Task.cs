@@ -33,7 +33,7 @@ public class Task
     public void Start(IEnumerator co)
     {
         _co = co;
-        _wake_ms = s_now_ms;
+        _wake_ms = int.MinValue;
         s_tasks.Add(this);
         if (_run_at_once)
             Step();
@@ -63,6 +63,10 @@ public class Task
 
     public static void UpdateAll(int now_ms)
     {
+        // A clock set back (a new run of the engine loop) keeps the waits that are left.
+        foreach (var task in s_tasks)
+            if (now_ms < s_now_ms && task._wake_ms != int.MinValue)
+                task._wake_ms -= s_now_ms - now_ms;
         s_now_ms = now_ms;
         foreach (var task in s_tasks.ToArray())
         {
@@ -111,7 +115,7 @@ public class Task
                     child._waiting = this;
                     return;
                 }
-                _wake_ms = cur is int ? s_now_ms + (int)cur : s_now_ms;
+                _wake_ms = cur is int ? s_now_ms + (int)cur : int.MinValue;
                 return;
             }
         }

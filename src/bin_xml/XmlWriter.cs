@@ -45,8 +45,8 @@ namespace bin_xml
 
         void WriteString(string str)
         {
-            // null is written as 0 and is not added to the table.
-            if (str == null)
+            // null and "" are written as 0 (read back as null) and are not added to the table.
+            if (string.IsNullOrEmpty(str))
             {
                 _br.Write((short)0);
                 return;

@@ -6,11 +6,6 @@ using Xunit;
 public class TaskTests
 {
     List<string> _log = new List<string>();
-    // Task's clock only goes forward, so each test starts past the times of the tests before.
-    static int s_t0;
-    int _t0 = s_t0 += 1000000;
-
-    void At(int ms) { Task.UpdateAll(_t0 + ms); }
 
     IEnumerator Child()
     {
@@ -33,18 +28,18 @@ public class TaskTests
     [Fact]
     public void WaitsForFrameMillisecondsAndCalledChild()
     {
-        At(0);
+        Task.UpdateAll(0);
         var task = Task.Run(Parent());
         Assert.Equal(new[] { "start" }, _log);
-        At(10);
+        Task.UpdateAll(10);
         Assert.Equal("frame", _log[^1]);
-        At(90);
+        Task.UpdateAll(90);
         Assert.Equal("frame", _log[^1]);
-        At(110);
+        Task.UpdateAll(110);
         Assert.Equal(new[] { "start", "frame", "waited", "child start" }, _log);
-        At(150);
+        Task.UpdateAll(150);
         Assert.Equal("child start", _log[^1]);
-        At(160);
+        Task.UpdateAll(160);
         Assert.Equal(new[] { "child end", "after child" }, _log.GetRange(4, 2));
         Assert.True(task.IsDone);
     }
@@ -58,7 +53,7 @@ public class TaskTests
         var task = new Task(false);
         task.Start(Parent());
         Assert.Single(_log);
-        At(0);
+        Task.UpdateAll(0);
         Assert.Equal("start", _log[^1]);
     }
 
@@ -75,8 +70,8 @@ public class TaskTests
     public void SetLeaveFiresOnceAtTheEndAndOnAnException()
     {
         Task.Run(WithLeave(false));
-        At(0);
-        At(1);
+        Task.UpdateAll(0);
+        Task.UpdateAll(1);
         Assert.Equal(new[] { "end", "leave" }, _log);
 
         var caught = new List<Exception>();
@@ -84,14 +79,14 @@ public class TaskTests
         try
         {
             var task = Task.Run(WithLeave(true));
-            At(2);
+            Task.UpdateAll(2);
             Assert.True(task.IsDone);
             Assert.Single(caught);
             Assert.Equal(new[] { "end", "leave", "leave" }, _log);
 
             Task.ExceptionHandler = e => false;
             Task.Run(WithLeave(true));
-            Assert.Throws<InvalidOperationException>(() => At(3));
+            Assert.Throws<InvalidOperationException>(() => Task.UpdateAll(3));
             Assert.Equal(4, _log.Count);
         }
         finally
