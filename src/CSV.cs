@@ -16,9 +16,10 @@ public static class CSV
     /// </summary>
     public delegate object ChangeTypeDelegate(string str, Type type);
     /// <summary>
-    /// When this is null, ParseObj falls back to Convert.ChangeType.
+    /// ConvertUtils.ChangeType4Csv unless set otherwise. When this is null, ParseObj falls back to
+    /// Convert.ChangeType.
     /// </summary>
-    public static ChangeTypeDelegate ChangeTypeHandler = null;
+    public static ChangeTypeDelegate ChangeTypeHandler = ConvertUtils.ChangeType4Csv;
 
     /// <summary>
     /// 用于自定义的数据解析方法

@@ -3,9 +3,10 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The game's exception and error-report hooks. HandleException logs an exception and counts
-/// it handled; OnLogCallback (registered with Application.RegisterLogCallback) appends every
-/// exception and every "[REPORT]" error to report.log in the persistent data folder.
+/// The game's exception and error-report hooks. HandleException logs an exception (as Unity's
+/// exception log) and counts it handled; OnLogCallback (registered with
+/// Application.RegisterLogCallback) appends every exception and every "[REPORT]" error to
+/// report.log in the persistent data folder.
 /// </summary>
 public static class MyExpception
 {
@@ -14,7 +15,7 @@ public static class MyExpception
     /// <summary>Logs e; true = handled, the caller goes on.</summary>
     public static bool HandleException(Exception e)
     {
-        Log.LogError(e.ToString());
+        Debug.LogException(e);
         return true;
     }
 

@@ -234,3 +234,54 @@ public class UtilsTests
         Assert.Equal(new[] { "ab" }, texts);
     }
 }
+
+public class LogTests
+{
+    [Fact]
+    public void LogFormatsOnlyWithArgsAndReportsExceptionsAndReportErrors()
+    {
+        var got = new List<string>();
+        Application.LogCallback cb = (c, s, t) => { lock (got) got.Add(t + ":" + c); };
+        string dir = Path.Combine(Path.GetTempPath(), "util_log_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        string old_dir = Application.persistentDataPath;
+        Application.persistentDataPath = dir;
+        Application.logMessageReceived += cb;
+#pragma warning disable 0618
+        Application.RegisterLogCallback(MyExpception.OnLogCallback);
+        try
+        {
+            Log.LogInfo("{raw}");
+            Log.LogInfo("{0}+{1}", 1, 2);
+            Log.EnableGameState = false;
+            Log.LogGameState("hidden");
+            Log.EnableGameState = true;
+            Log.LogGameState("state {0}", "x");
+            Log.LogError("[REPORT]bad {0}", 1);
+            Log.LogError("plain {x}");
+            Assert.True(MyExpception.HandleException(new InvalidOperationException("oops")));
+            Assert.Equal(new[] { "Log:{raw}", "Log:1+2", "Log:state x", "Error:[REPORT]bad 1", "Error:plain {x}" }, got.GetRange(0, 5));
+            Assert.Contains("oops", got[5]);
+
+            var threads = new List<Thread>();
+            for (int i = 0; i < 4; ++i)
+                threads.Add(new Thread(() => { for (int j = 0; j < 50; ++j) Log.LogInfo("worker {0}", j); }));
+            threads.ForEach(t => t.Start());
+            threads.ForEach(t => t.Join());
+            Assert.Equal(200, got.FindAll(x => x.StartsWith("Log:worker")).Count);
+
+            string report = File.ReadAllText(Path.Combine(dir, "report.log"));
+            Assert.Contains("[REPORT]bad 1", report);
+            Assert.Contains("oops", report);
+            Assert.DoesNotContain("plain", report);
+        }
+        finally
+        {
+            Application.RegisterLogCallback(null);
+#pragma warning restore 0618
+            Application.logMessageReceived -= cb;
+            Application.persistentDataPath = old_dir;
+            Directory.Delete(dir, true);
+        }
+    }
+}
