@@ -25,8 +25,8 @@ public class Trace
         {
             return;
         }
-        // Measured from inside AddLog, so a call made from the same method that called Reset is
-        // one frame deeper and gets one level of indent.
+        // Measured from inside AddLog, as Reset measured from inside itself, so a call made from
+        // the same method that called Reset gets no indent and each level deeper one more.
         int deep = new StackTrace().FrameCount - _start_count;
         for (int i = 0; i < deep; i++)
         {

@@ -218,6 +218,29 @@ public class UtilsTests
         Assert.True(task.IsDone);
     }
 
+    static void Nested(Trace trace) { trace.AddLog("inner {0}", 2); }
+
+    [Fact]
+    public void TraceIndentsByCallDepthBelowReset()
+    {
+        var got = new List<string>();
+        Application.LogCallback cb = (c, s, t) => got.Add(c);
+        Application.logMessageReceived += cb;
+        try
+        {
+            var trace = new Trace();
+            trace.Reset(true);
+            trace.AddLog("outer {0}", 1);
+            Nested(trace);
+            trace.Dump();
+        }
+        finally
+        {
+            Application.logMessageReceived -= cb;
+        }
+        Assert.Equal("outer 1" + Environment.NewLine + "|  inner 2" + Environment.NewLine, got[^1]);
+    }
+
     [Fact]
     public void TouchKeyboardReportsEachTextChange()
     {
