@@ -28,7 +28,7 @@ public class Task
         _run_at_once = run_at_once;
     }
 
-    public bool IsDone { get { return _co == null; } }
+    internal bool IsDone { get { return _co == null; } }
 
     public void Start(IEnumerator co)
     {
