@@ -438,23 +438,23 @@ public class Lua_Spark_UITableView : LuaObject
 		{
 			int count = LuaDLL.lua_gettop(l);
 			// The branches are tested in order and the first match wins. matchType checks the
-			// argument at index 2 against the given type, and System.Object is tested before
-			// Spark.UITableViewCell.
-			if(matchType(l,count,2,typeof(System.Object)))
+			// argument at index 2 against the given type, and Spark.UITableViewCell is tested before
+			// System.Object, which matches any value.
+			if(matchType(l,count,2,typeof(Spark.UITableViewCell)))
 			{
 				 Spark.UITableView self = (Spark.UITableView)checkSelf(l);
-				object a1;
-				checkType<System.Object>(l,2,out a1);
+				Spark.UITableViewCell a1;
+				checkType<Spark.UITableViewCell>(l,2,out a1);
 				System.Int32 ret = self.GetDataIndex(a1);
 				pushValue(l,true);
 				pushValue(l,ret);
 				return 2;
 			}
-			else if(matchType(l,count,2,typeof(Spark.UITableViewCell)))
+			else if(matchType(l,count,2,typeof(System.Object)))
 			{
 				 Spark.UITableView self = (Spark.UITableView)checkSelf(l);
-				Spark.UITableViewCell a1;
-				checkType<Spark.UITableViewCell>(l,2,out a1);
+				object a1;
+				checkType<System.Object>(l,2,out a1);
 				System.Int32 ret = self.GetDataIndex(a1);
 				pushValue(l,true);
 				pushValue(l,ret);

@@ -142,10 +142,10 @@ namespace Spark
 			return m_Rows.FindIndex(r => Equals(r.data, data));
 		}
 
-		// -1 for a cell of another table or one back in the pool.
+		// -1 for no cell, a cell of another table or one back in the pool.
 		public int GetDataIndex(UITableViewCell cell)
 		{
-			return cell.tableView == this ? cell.dataIndex : -1;
+			return cell != null && cell.tableView == this ? cell.dataIndex : -1;
 		}
 
 		// null while the row is out of view.

@@ -6,7 +6,7 @@ using LuaInterface;
 
 namespace SLua
 {
-	public class LuaObject
+	public partial class LuaObject
 	{
 		static readonly LuaCSFunction gc = collect;
 
