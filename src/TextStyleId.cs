@@ -1,0 +1,5 @@
+public enum TextStyleId
+{
+    None,
+    DarkBrown,
+}

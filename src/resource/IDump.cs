@@ -1,0 +1,9 @@
+using System.Text;
+
+namespace resource
+{
+    public interface IDump
+    {
+        void Dump(StringBuilder sb, string indent);
+    }
+}

@@ -1,0 +1,4 @@
+namespace resource
+{
+    public delegate void ItemLoadedCallback(DownloadItem item);
+}
