@@ -64,7 +64,7 @@ namespace resource
                 string content = File.ReadAllText(local_fileset_path);
                 try
                 {
-                    _local_filelist = FileListUtils.ParseFilelist(basepath, content, null);
+                    _local_filelist = FileListUtils.ParseFilelist(basepath, content, null) ?? throw new InvalidDataException("a line is rejected");
                 }
                 catch (System.Exception e)
                 {
@@ -238,9 +238,9 @@ namespace resource
         {
             // 1.更新到 local filelist
             string local_filelist_path = GetLocalFilelistName();
-            // An appended line with version "0" and size 0 makes this path's last entry stale, so
-            // it will not match a remote version on the next start.
-            string content = FileListUtils.FormatLine(info.rel_pathname, "0", 0);
+            // An appended line with version "0" makes this path's last entry stale, so it will not
+            // match a remote version on the next start.
+            string content = FileListUtils.FormatLine(info.rel_pathname, "0", info.size);
             File.AppendAllText(local_filelist_path, content);
         }
 

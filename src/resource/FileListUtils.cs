@@ -165,6 +165,7 @@ namespace resource
                 if (cc == '/')
                 {
                     basename = idx;
+                    fmts = ext = dots = ext_dot = -1;
                 }
                 else if (cc == '-')
                 {
@@ -202,7 +203,7 @@ namespace resource
                     }
                     // Cuts the basename at the first '.', so "a.b.png" gives basename "a" while
                     // ext keeps the last dot onward, ".png".
-                    if (nxt > dots)
+                    if (dots >= 0 && nxt > dots)
                         nxt = dots;
                     info.basename = new string(buff, basename, nxt - basename);
                     break;
