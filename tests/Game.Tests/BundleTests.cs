@@ -1,0 +1,136 @@
+using System.Collections.Generic;
+using System.IO;
+using resource;
+using UnityEngine;
+using Xunit;
+using static ResTestUtil;
+
+public class BundleTests
+{
+    static byte[] AtlasInfoBytes()
+    {
+        var ms = new MemoryStream();
+        using (var w = new BinaryWriter(ms))
+        {
+            w.Write(1); w.Write(1);
+            w.Write("ok"); w.Write(0);
+            foreach (float f in new float[] { 0, 0, 8, 4, 1, 1, 1, 1 }) w.Write(f);
+        }
+        return ms.ToArray();
+    }
+
+    // A local folder with an icon, an atlas and a UI screen that needs both.
+    static string UseUiFiles(bool with_atlas = true)
+    {
+        string dir = NewDir("ui");
+        var files = new Dictionary<string, byte[]>
+        {
+            ["icons/star.ab"] = Bundle(("main.png", Png(4, 2))),
+            ["data/ui/ui_shop.ab"] = Bundle(("main.prefab", new byte[0]), ("deps.txt", Utf8("atlas=common\ntexs=star\nnames=main\n"))),
+        };
+        if (with_atlas)
+            files["atlas/common.ab"] = Bundle(("info.bytes", AtlasInfoBytes()), ("tex_0.png", Png(16, 16)));
+        UseFilelist(FileUrl(dir), WriteFiles(dir, files));
+        return dir;
+    }
+
+    [Fact]
+    public void SingleBundleBuildsItsMainObject()
+    {
+        Setup();
+        UseUiFiles();
+        var b = BundleManager.GetBundle<SingleBundle>("icons/star.ab", true);
+        Assert.True(b.IsDone);
+        var tex = b.Build() as Texture2D;
+        Assert.Equal(4, tex.width);
+        Assert.Same(b, BundleManager.GetBundle<SingleBundle>("icons/star.ab"));
+    }
+
+    [Fact]
+    public void UIBundle2BuildsAScreenAndRegistersItsAtlasAndIcon()
+    {
+        Setup();
+        UseUiFiles();
+        var b = BundleManager.GetBundle<UIBundle2>("ui_shop", false);
+        Assert.False(b.IsDone);
+        Assert.True(RunUntil(() => b.IsDone));
+        var go = b.Build() as GameObject;
+        Assert.Equal("ui_shop", go.name);
+        Assert.NotSame(go, b.Build());
+        Sprite sprite = mygui2.UIResPool.instance.SpriteFromId(null, "common/ok");
+        Assert.Equal(8, sprite.rect.width);
+        Assert.Equal(4, mygui2.UIResPool.instance.TextureFromId(null, "star").width);
+    }
+
+    [Fact]
+    public void ABundleEndsWhenAnItemFails()
+    {
+        Setup();
+        UseUiFiles(with_atlas: false);
+        var b = BundleManager.GetBundle<UIBundle2>("ui_shop", false);
+        bool called = false;
+        DownloadHelper.WaitBundle(b, (bb, p) => called = true, null);
+        Assert.True(RunUntil(() => called));
+        Assert.True(b.IsDone);
+        Assert.Null(b.Build());
+    }
+
+    [Fact]
+    public void PrefabBundleGivesAnInactivePrefabAndActiveCopies()
+    {
+        Setup();
+        string dir = NewDir("prefab");
+        UseFilelist(FileUrl(dir), WriteFiles(dir, new Dictionary<string, byte[]> { ["prefab/tree.ab"] = Bundle(("main.prefab", new byte[0])) }));
+        var parent = new GameObject("parent");
+        DownloadHelper.DelayAddGameObject(parent, "tree");
+        Assert.True(RunUntil(() => parent.transform.childCount == 1));
+        Assert.True(parent.transform.GetChild(0).gameObject.activeSelf);
+        Assert.False(BundleManager.GetBundle<PrefabBundle>("prefab/tree.ab").Prefab.activeSelf);
+    }
+
+    [Fact]
+    public void UIResPackWaitEndsWithItsAtlasAndIconRegistered()
+    {
+        Setup();
+        UseUiFiles();
+        var pack = new mygui2.UIResPack(false);
+        pack.AddItems("atlas/common.ab", "icons/star.ab", "missing");
+        bool called = false;
+        DownloadHelper.WaitPack(pack, () => called = true);
+        Assert.False(called);
+        Assert.True(RunUntil(() => called));
+        Assert.NotNull(mygui2.UIResPool.GetAtlasInfo("common"));
+        Assert.Equal(2, pack.AllItems.Count);
+        Assert.NotNull(pack.GetItem("star"));
+    }
+
+    [Fact]
+    public void DynTextureLoadsATextureAndTellsItsListeners()
+    {
+        Setup();
+        UseUiFiles();
+        var dt = new DynTexture();
+        int told = 0;
+        dt.AddListener(() => told++);
+        dt.Load("star", false);
+        Assert.Null(dt.Texture);
+        Assert.True(RunUntil(() => told == 1));
+        Assert.Equal(2, dt.Texture.height);
+        Assert.True(dt.IsDone);
+    }
+
+    [Fact]
+    public void DynTextureLoadsAnImageUrl()
+    {
+        Setup();
+        UseUiFiles();
+        string dir = NewDir("img");
+        File.WriteAllBytes(Path.Combine(dir, "face.png"), Png(3, 5));
+        using (var http = new LocalHttp(dir))
+        {
+            var dt = new DynTexture(http.Url + "face.png");
+            Assert.True(RunUntil(() => dt.Texture != null));
+            Assert.Equal(5, dt.Texture.height);
+        }
+    }
+}

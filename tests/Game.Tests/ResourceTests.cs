@@ -1,0 +1,183 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using resource;
+using UnityEngine;
+using Xunit;
+using static ResTestUtil;
+
+public class ResourceTests
+{
+    static Dictionary<string, byte[]> Files(params (string, byte[])[] fs)
+    {
+        var d = new Dictionary<string, byte[]>();
+        foreach (var f in fs) d[f.Item1] = f.Item2;
+        return d;
+    }
+
+    [Fact]
+    public void DownloadsOverHttpIntoTheCacheThenReadsTheCache()
+    {
+        Setup();
+        string dir = NewDir("cdn");
+        string list = WriteFiles(dir, Files(("data/a.txt", Utf8("hello {cdn}"))), versioned: true);
+        using (var http = new LocalHttp(dir))
+        {
+            CacheManager.BuildCacheList(FileListUtils.ParseFilelist(http.Url, list, null));
+            UseFilelist(http.Url, list);
+            DownloadItem item = DownloadManager.GetDownload("data/a.txt");
+            Assert.True(RunUntil(() => item.IsDone));
+            Assert.Null(item.Error);
+            Assert.Equal("hello {cdn}", item.Text);
+            Assert.True(CacheManager.IsCached("data/a.txt"));
+            Assert.Equal("hello {cdn}", File.ReadAllText(Path.Combine(CacheManager.GetAssetPath(), "data/a.txt")));
+        }
+        // The next request, server gone, reads the cached file at once.
+        DownloadManager.RemoveCache(DownloadManager.GetDownload("data/a.txt"));
+        DownloadItem again = DownloadManager.GetDownload("data/a.txt", true);
+        Assert.True(again.IsDone);
+        Assert.StartsWith("file:///", again.Url);
+        Assert.Equal("hello {cdn}", again.Text);
+        // And the next start finds it in filelist.txt.
+        CacheManager.InitCache();
+        CacheManager.BuildCacheList(FileListUtils.ParseFilelist("http://127.0.0.1:1/", list, null));
+        Assert.Equal(1, CacheManager.GetCachedNum());
+        Assert.Equal(0, CacheManager.GetLostNum());
+    }
+
+    [Fact]
+    public void DownloadsFromALocalFolder()
+    {
+        Setup();
+        string dir = NewDir("local");
+        UseFilelist(FileUrl(dir), WriteFiles(dir, Files(("x.txt", Utf8("local")), ("y.txt", Utf8("sync")))));
+        DownloadItem item = DownloadManager.GetDownload("x");
+        Assert.False(item.IsDone);
+        Assert.True(RunUntil(() => item.IsDone));
+        Assert.Equal("local", item.Text);
+        Assert.Equal("sync", DownloadManager.GetDownload("y.txt", true).Text);
+        // A local file is not copied into the cache.
+        Assert.False(File.Exists(Path.Combine(CacheManager.GetAssetPath(), "x.txt")));
+        // An unknown name ends at once with an error.
+        Assert.True(DownloadManager.GetDownload("nothing").HasError);
+    }
+
+    [Fact]
+    public void CacheManagerSortsCachedAndLostAndCacheLoaderFetchesTheLost()
+    {
+        Setup();
+        string assets = CacheManager.GetAssetPath();
+        WriteFiles(assets, Files(("a.txt", Utf8("aaa")), ("b.txt", Utf8("old"))));
+        File.WriteAllText(CacheManager.GetLocalFilelistName(), "a.txt," + Md5(Utf8("aaa")) + ",3\nb.txt,old,3\n");
+        string dir = NewDir("cdn");
+        string list = WriteFiles(dir, Files(("a.txt", Utf8("aaa")), ("b.txt", Utf8("newer")), ("sub/c.txt", Utf8("ccccccc"))), versioned: true);
+        using (var http = new LocalHttp(dir))
+        {
+            CacheManager.InitCache();
+            CacheManager.BuildCacheList(FileListUtils.ParseFilelist(http.Url, list, null));
+            Assert.True(CacheManager.IsCached("a.txt"));
+            Assert.True(CacheManager.IsLosted("b.txt"));
+            Assert.True(CacheManager.IsLosted("sub/c.txt"));
+            CacheManager.RemoveExpiredAssets();
+            Assert.False(File.Exists(Path.Combine(assets, "b.txt")));
+
+            var loader = new CacheLoader();
+            loader.Init(CacheManager.GetLostedFiles(0));
+            Assert.Equal(12, loader.GetTotal());
+            Task.Run(loader.Load2Cache());
+            Assert.True(RunUntil(() => loader.IsDone));
+            Assert.False(loader.HasError, loader.LastError);
+            Assert.Equal(12, loader.GetLoaded());
+            Assert.Equal(1f, IProgressHelper.GetRate(loader));
+            Assert.Equal(3, CacheManager.GetCachedNum());
+            Assert.Equal("ccccccc", File.ReadAllText(Path.Combine(assets, "sub/c.txt")));
+        }
+    }
+
+    [Fact]
+    public void CacheLoaderEndsWithAnErrorWhenTheServerLacksAFile()
+    {
+        Setup();
+        string dir = NewDir("cdn");
+        string list = WriteFiles(dir, Files(("a.txt", Utf8("aaa"))), versioned: true) + "gone.txt,x,5\n";
+        using (var http = new LocalHttp(dir))
+        {
+            CacheManager.BuildCacheList(FileListUtils.ParseFilelist(http.Url, list, null));
+            var loader = new CacheLoader();
+            loader.Init(CacheManager.GetLostedFiles(0));
+            Task.Run(loader.Load2Cache());
+            Assert.True(RunUntil(() => loader.IsDone));
+            Assert.True(loader.HasError);
+            Assert.True(CacheManager.IsCached("a.txt"));
+            Assert.True(CacheManager.IsLosted("gone.txt"));
+            Assert.Equal(loader.GetTotal(), loader.GetLoaded());
+        }
+    }
+
+    [Fact]
+    public void InvalidCacheMakesTheEntryLostOnTheNextStart()
+    {
+        Setup();
+        string assets = CacheManager.GetAssetPath();
+        string list = WriteFiles(assets, Files(("a.txt", Utf8("aaa")), ("b.txt", Utf8("bbb"))));
+        File.WriteAllText(CacheManager.GetLocalFilelistName(), list);
+        CacheManager.InitCache();
+        var remote = FileListUtils.ParseFilelist("http://127.0.0.1:1/", list, null);
+        CacheManager.BuildCacheList(remote);
+        CacheManager.InvalidCache(remote["a.txt"]);
+
+        CacheManager.InitCache();
+        CacheManager.BuildCacheList(FileListUtils.ParseFilelist("http://127.0.0.1:1/", list, null));
+        Assert.True(CacheManager.IsLosted("a.txt"));
+        Assert.True(CacheManager.IsCached("b.txt"));
+    }
+
+    [Fact]
+    public void ALocalFilelistWithABadLineIsDropped()
+    {
+        Setup();
+        File.WriteAllText(CacheManager.GetLocalFilelistName(), "a.txt,v,3\nempty.txt,v,0\n");
+        CacheManager.InitCache();
+        Assert.False(File.Exists(CacheManager.GetLocalFilelistName()));
+        CacheManager.BuildCacheList(FileListUtils.ParseFilelist("http://127.0.0.1:1/", "a.txt,v,3\n", null));
+        Assert.True(CacheManager.IsLosted("a.txt"));
+    }
+
+    [Theory]
+    [InlineData("noext,v,1", "noext", "noext", null, null)]
+    [InlineData("dir/noext,v,1", "dir/noext", "noext", null, null)]
+    [InlineData("data/v1.2/foo.ab,v,1", "data/v1.2/foo.ab", "foo", ".ab", null)]
+    [InlineData("my--dir/f.png,v,1", "my--dir/f.png", "f", ".png", null)]
+    [InlineData("atlas/f--q2.png,v,1", "atlas/f--q2.png", "f", ".png", "--q2")]
+    [InlineData("a.b.png,v,1,1.2", "a.b.png", "a", ".png", null)]
+    public void ParseInfoSplitsThePathIntoItsParts(string line, string rel, string basename, string ext, string fmts)
+    {
+        resource.FileInfo info = FileListUtils.ParseInfo(line);
+        Assert.Equal(rel, info.rel_pathname);
+        Assert.Equal(basename, info.basename);
+        Assert.Equal(ext, info.ext);
+        Assert.Equal(fmts, info.fmts);
+    }
+
+    [Fact]
+    public void FileListFindsNamesByPathBaseNameAndQuality()
+    {
+        FileList fl = FileList.Parse("http://h/", "icons/i.ab,v,1\nicons/i--q2.ab,v,1\nui_x.ab,v,1\n");
+        FileList more = FileList.Parse("http://other/", "ui_x.ab,w,2\n");
+        fl.Merge(more);
+        try
+        {
+            Assert.Equal("icons/i.ab", fl.GetFileInfo("i").rel_pathname);
+            Assert.Equal("http://other/", fl.GetFileInfo("ui_x").basepath);
+            Assert.Null(fl.GetFileInfo("http://h/icons/i.ab"));
+            Assert.Null(fl.GetFileInfo("none"));
+            FileList.SetQuality(2);
+            Assert.Equal("icons/i--q2.ab", fl.GetFileInfo("icons/i.ab").rel_pathname);
+            Assert.Equal("ui_x.ab", fl.GetFileInfo("ui_x").rel_pathname);
+        }
+        finally
+        {
+            FileList.SetQuality(1);
+        }
+    }
+}
