@@ -33,6 +33,7 @@ public class GameLoaderControl
 	IEnumerator DoStart()
 	{
 		yield return Task.Call(LoadConfig());
+		if (Config.cfgs == null) { yield break; }
 
 		yield return Task.Call(CheckDownloads());
 	}
@@ -333,6 +334,7 @@ public class GameLoaderControl
 
 		if (loader.HasError) {
 			Log.LogInfo("cant load config_str: " + loader.Error);
+			AppLoader.ShowLoadError(StartGame);
 			yield break;
 		}
 
@@ -353,7 +355,7 @@ public class GameLoaderControl
 		var lang_id = BuilderConfig.lang_id;
 		if (App.config._use_last_loc_lang)
 		{
-			var last_lang_id = App.LoadLangConfig();
+			var last_lang_id = App.LoadLangConfig(lang_id);
 			if (!string.IsNullOrEmpty(last_lang_id) && last_lang_id != lang_id) {
 				lang_id = last_lang_id;
 				Log.LogInfo("  load last config, last_lang_id:{0}", last_lang_id);

@@ -123,14 +123,15 @@ namespace loading
         /// </summary>
         public void Show(bool enabled)
         {
-            if (!Visible && enabled)
+            bool was_visible = visible;
+            visible = enabled;
+            if (!was_visible && enabled)
                 OnShow();
-            else if (Visible && !enabled)
+            else if (was_visible && !enabled)
                 OnHide();
 
             if (gameObject != null)
                 gameObject.SetActive(enabled);
-            visible = enabled;
         }
 
         void OnHide()
