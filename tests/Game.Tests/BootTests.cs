@@ -216,7 +216,7 @@ public class BootTests : IDisposable
             using (var cdn = new CdnServer())
             {
                 Scene(cdn.Port);
-                Assert.True(RunPaced(() => EasyTools.openDialog != null, 30));
+                Assert.True(RunPaced(() => Logged("GameLoaderControl call ShowDialog"), 30));
                 EngineLoop.RunFrames(10);
 
                 Assert.Contains("1.1.0", MM.game_loader.CheckVersionError);
