@@ -80,9 +80,9 @@ public class UnityAdManager : MonoBehaviour
         }
         else
         {
-            if (this.onFail != null)
+            if (failed != null)
             {
-                this.onFail();
+                failed();
                 Clean();
             }
         }
