@@ -125,4 +125,27 @@ title, label, same = parts.title, parts.label, self.view == view and self.gameOb
 		Assert.Equal("label", ((GameObject)Lua("label")).name);
 		Assert.Equal(true, Lua("same"));
 	}
+
+	[Fact]
+	public void DelegateAddedWithPlusAndRemovedWithMinus()
+	{
+		EngineLoop.Reset();
+		var go = new GameObject("table", typeof(RectTransform));
+		var view = go.AddComponent<Spark.UITableView>();
+		bool completed;
+		Run("script_delegates", @"
+seen = {}
+local function f(p) seen[#seen + 1] = p end
+local function g(p) seen[#seen + 1] = -p end
+view.onValueChanged = f
+view.onValueChanged = { '+=', g }
+view.normalizedPosition = 0.5
+view.onValueChanged = { '-=', g }
+view.normalizedPosition = 0.25
+result = table.concat(seen, ' ')
+", out completed, l => ((SLua.LuaTable)SparkLua.state.doString("return _G"))["view"] = view);
+
+		Assert.True(completed);
+		Assert.Equal("0.5 -0.5 0.25", Lua("result"));
+	}
 }
