@@ -181,8 +181,8 @@ namespace Core.Joystick
         }
 
         /// <summary>
-        /// Linear fade from the current alpha; with a time of zero or less the loop never runs and
-        /// alpha is left untouched.
+        /// Linear fade from the current alpha, ending exactly at the target; with a time of zero or
+        /// less the target is set at once.
         /// </summary>
         IEnumerator doTweenAlpha(float to, float time)
         {
@@ -200,6 +200,7 @@ namespace Core.Joystick
                 yield return null;
                 curTime = Time.time;
             }
+            _group.alpha = to;
         }
 
         public void OnBeginDrag(PointerEventData eventData)

@@ -104,8 +104,8 @@ namespace Core.Pool
             if (ret == null)
             {
                 // A destroyed entry compares equal to null; it is already removed, so the retry
-                // takes the next one.
-                ret = Borrow();
+                // takes the next one and is handed out as it is.
+                return Borrow();
             }
             // Detached to the scene root, so the zero local position is the world origin.
             ret.transform.SetParent(null);
