@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using resource;
 using UnityEngine;
 using Xunit;
 
@@ -104,6 +105,44 @@ public class GraphicsTests
             Directory.SetCurrentDirectory(cwd);
             Directory.Delete(dir, true);
         }
+    }
+
+    [Fact]
+    public void LightmapEntryTakesAndFreesSlots()
+    {
+        EngineLoop.Reset();
+        LightmapEntry a = new LightmapEntry("a", 2), b = new LightmapEntry("b", 3);
+        Assert.True(a.Create(true));
+        Assert.True(b.Create(true));
+        Assert.Equal(new[] { 0, 2 }, new[] { a.DataStart, b.DataStart });
+        LightmapData la = new LightmapData(), lb = new LightmapData();
+        a.SetData(1, la);
+        b.SetData(0, lb);
+        // Only visible entries fill their slots; the list ends at the last visible slot.
+        b.SetVisible(true);
+        LightmapData[] maps = LightmapSettings.lightmaps;
+        Assert.Equal(5, maps.Length);
+        Assert.Same(lb, maps[2]);
+        Assert.NotSame(la, maps[1]);
+        a.SetVisible(true);
+        Assert.Same(la, LightmapSettings.lightmaps[1]);
+        // A renderer's local index is shifted by the entry's start.
+        var chunk = new GameObject("chunk");
+        MeshRenderer mr = chunk.AddComponent<MeshRenderer>();
+        mr.lightmapIndex = 1;
+        b.SetLightmapProps(chunk);
+        Assert.Equal(3, mr.lightmapIndex);
+        // A freed run goes to the next entry that fits; a run larger than what is free is refused.
+        a.Destroy();
+        var c = new LightmapEntry("c", 0);
+        Assert.True(c.Create(true));
+        Assert.Equal(0, c.DataStart);
+        Assert.False(new LightmapEntry("big", 252).Create(false));
+        b.Destroy();
+        c.Destroy();
+        var big = new LightmapEntry("big", 252);
+        Assert.True(big.Create(false));
+        big.Destroy();
     }
 
     static void Touch(string root, params string[] files)
