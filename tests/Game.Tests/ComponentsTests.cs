@@ -19,6 +19,14 @@ public class ComponentsTests
 
     static PointerEventData At(float x, float y) { return new PointerEventData(null) { position = new Vector2(x, y) }; }
 
+    // Frames for that much game time, whatever the frame rate.
+    static void Wait(float seconds)
+    {
+        float end = Time.time + seconds;
+        while (Time.time < end)
+            EngineLoop.Step();
+    }
+
     static Vector2 Pos(Joystick pad, string child) { return ((RectTransform)pad.transform.Find(child)).anchoredPosition; }
 
     [Fact]
@@ -39,7 +47,7 @@ public class ComponentsTests
         pad.OnPointerDown(press);
         pad.OnInitializePotentialDrag(press);
         Assert.Equal(new Vector2(186, 196), Pos(pad, "thumb"));
-        EngineLoop.RunFrames(5);
+        Wait(0.2f);
         Assert.Equal(1f, group.alpha);
         pad.OnBeginDrag(press);
         // Held inside the dead zone of 4 units: no callback.
@@ -61,7 +69,7 @@ public class ComponentsTests
         Assert.Equal(new[] { 1, 0 }, new[] { ends, clicks });
         Assert.Equal(new Vector2(156, 156), Pos(pad, "thumb"));
         Assert.False(pad.IsDraging);
-        EngineLoop.RunFrames(5);
+        Wait(0.2f);
         Assert.Equal(0f, group.alpha);
     }
 
@@ -94,13 +102,13 @@ public class ComponentsTests
         PointerEventData e = At(100, 200);
         pad.OnPointerDown(e);
         pad.OnInitializePotentialDrag(e);
-        EngineLoop.RunFrames(3);
+        Wait(0.1f);
         pad.OnPointerUp(e);
         // Counted from the top of the screen.
         Assert.Equal(new Vector2(100, Screen.height - 200), Assert.Single(taps));
         // A press held past 0.3 s is no tap, but still ends.
         pad.OnPointerDown(e);
-        EngineLoop.RunFrames(10);
+        Wait(0.4f);
         pad.OnPointerUp(e);
         Assert.Single(taps);
         Assert.Equal(2, ends);
@@ -205,8 +213,8 @@ public class ComponentsTests
         cam.StartMove(target.transform, true);
         EngineLoop.Step();
         Assert.True(cam.IsMoving);
-        // 12 units a second at 30 frames a second.
-        Assert.Equal(0.4f, cam.transform.position.magnitude, 3);
+        // 12 units a second.
+        Assert.Equal(12 * Time.deltaTime, cam.transform.position.magnitude, 3);
         Assert.True(EngineLoop.RunUntil(() => !cam.IsMoving, 20));
         // Pitched down 40°, turned 45° and 10 back from a point 1.5 above the target.
         var look = new Vector3(2, 1.5f, 3);
