@@ -17,6 +17,8 @@ public class AppTests
     {
         EngineLoop.Reset();
         Application.persistentDataPath = ResTestUtil.Persist;
+        // The folder exists in Unity; here no earlier test may have made it (MyExpception writes there).
+        Directory.CreateDirectory(ResTestUtil.Persist);
         var go = new GameObject("main");
         go.AddComponent<Config>();
         s_main = go.AddComponent<TestMain>();
