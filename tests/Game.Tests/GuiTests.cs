@@ -31,6 +31,11 @@ public class GuiTests
         root.SetText("ok", "{buy}");
         Assert.Equal("{buy}", label.text);
         Assert.Equal("{buy}", ok.GetText());
+        title.text = "t";
+        title.SetDynText((t, d) => t.text + d, "+", 0);
+        EngineLoop.RunFrames(2);
+        Assert.Equal("t++", title.text);
+
         root.SetTextAndActive("title", "");
         Assert.False(title.gameObject.activeSelf);
 

@@ -26,6 +26,9 @@ static class ResTestUtil
     {
         EngineLoop.Reset();
         DownloadManager.CancelAll();
+        // Items of earlier tests go, and with them what UIResPool holds weakly.
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
         Application.persistentDataPath = Persist;
         string assets = CacheManager.GetAssetPath();
         if (Directory.Exists(assets))

@@ -50,12 +50,16 @@ public class ResourceTests
     {
         Setup();
         string dir = NewDir("local");
-        UseFilelist(FileUrl(dir), WriteFiles(dir, Files(("x.txt", Utf8("local")), ("y.txt", Utf8("sync")))));
+        var packed = new MemoryStream();
+        using (var z = new System.IO.Compression.DeflateStream(packed, System.IO.Compression.CompressionLevel.Fastest))
+            z.Write(Utf8("rows"), 0, 4);
+        UseFilelist(FileUrl(dir), WriteFiles(dir, Files(("x.txt", Utf8("local")), ("y.txt", Utf8("sync")), ("d.bytes", packed.ToArray()))));
         DownloadItem item = DownloadManager.GetDownload("x");
         Assert.False(item.IsDone);
         Assert.True(RunUntil(() => item.IsDone));
         Assert.Equal("local", item.Text);
         Assert.Equal("sync", DownloadManager.GetDownload("y.txt", true).Text);
+        Assert.Equal(Utf8("rows"), DownloadManager.GetDownload("d.bytes", true).DecodedBytes);
         // A local file is not copied into the cache.
         Assert.False(File.Exists(Path.Combine(CacheManager.GetAssetPath(), "x.txt")));
         // An unknown name ends at once with an error.
