@@ -440,7 +440,7 @@ namespace resource
             {
                 bytes = FileManager.ReadAllBytes(cfg.url, info.rel_pathname, true);
             }
-            else
+            if (bytes == null)
             {
                 // Waits one frame before the first request, so the WWW loader starts on a
                 // DownloadManager tick and not in the constructor.
@@ -461,9 +461,10 @@ namespace resource
                     {
                         loader.Dispose();
                         // If the cache reports the failure as a cache problem, the request is
-                        // repeated; the url in cfg is not re-read, so the retry uses the same url.
+                        // repeated from the file's download url.
                         if (CacheManager.ReportCacheError(info))
                         {
+                            cfg.url = info.GetDownloadUrl();
                             continue;
                         }
                         SetDone(loader.Error);

@@ -46,6 +46,33 @@ public class ResourceTests
     }
 
     [Fact]
+    public void ABrokenCacheEntryIsDownloadedAgain()
+    {
+        Setup();
+        string dir = NewDir("cdn");
+        string list = WriteFiles(dir, Files(("a.txt", Utf8("again")), ("b.txt", Utf8("bbb"))), versioned: true);
+        WriteFiles(CacheManager.GetAssetPath(), Files(("b.txt", Utf8("bbb"))));
+        File.WriteAllText(CacheManager.GetLocalFilelistName(), list);
+        CacheManager.InitCache();
+        using (var http = new LocalHttp(dir))
+        {
+            CacheManager.BuildCacheList(FileListUtils.ParseFilelist(http.Url, list, null));
+            UseFilelist(http.Url, list);
+            Assert.Equal(2, CacheManager.GetCachedNum());
+            // a.txt is in filelist.txt, but its file is gone.
+            DownloadItem sync = DownloadManager.GetDownload("a.txt", true);
+            Assert.True(RunUntil(() => sync.IsDone));
+            Assert.Equal("again", sync.Text);
+            File.Delete(Path.Combine(CacheManager.GetAssetPath(), "b.txt"));
+            DownloadItem async = DownloadManager.GetDownload("b.txt");
+            Assert.True(RunUntil(() => async.IsDone));
+            Assert.Equal("bbb", async.Text);
+            Assert.Equal(2, http.Requests);
+            Assert.True(File.Exists(Path.Combine(CacheManager.GetAssetPath(), "a.txt")));
+        }
+    }
+
+    [Fact]
     public void DownloadsFromALocalFolder()
     {
         Setup();
