@@ -13,14 +13,16 @@ public class AppTests
     static TestMain s_main;
 
     // A fresh boot object each test (App takes the newest); its first frame runs InitEngine.
-    static TestMain StartApp()
+    static TestMain StartApp(GUISkin skin = null)
     {
         EngineLoop.Reset();
         Application.persistentDataPath = ResTestUtil.Persist;
+        Directory.CreateDirectory(ResTestUtil.Persist);
         var go = new GameObject("main");
         go.AddComponent<Config>();
         s_main = go.AddComponent<TestMain>();
-        s_main.DrawGui = false;
+        s_main.skin = skin;
+        s_main.DrawGui = skin != null;
         EngineLoop.Step();
         return s_main;
     }
@@ -57,6 +59,29 @@ public class AppTests
         Assert.Equal(3, fixeds);
         Assert.Equal(4, frames.Count);
         Assert.Equal(frames[1] + 2, frames[3]);
+    }
+
+    [Fact]
+    public void AppScalesItsSkinAndDrawsTheLoadingScreenAndVersion()
+    {
+        var skin = new GUISkin();
+        skin.label.fontSize = 20;
+        var errors = new List<string>();
+        Application.LogCallback cb = (c, st, t) => { if (t != LogType.Log) errors.Add(c); };
+        Application.logMessageReceived += cb;
+        App.BigLoadingMessage = "loading {1/2}";
+        try
+        {
+            StartApp(skin);
+            EngineLoop.RunFrames(2);
+        }
+        finally
+        {
+            Application.logMessageReceived -= cb;
+            App.BigLoadingMessage = null;
+        }
+        Assert.Empty(errors);
+        Assert.Equal(GUIScale.Scale(20), skin.label.fontSize);
     }
 
     [Fact]
