@@ -47,6 +47,31 @@ public class BundleTests
     }
 
     [Fact]
+    public void BundlesAreUnloadedWhenTheLoaderIsIdleAndAssetsDestroyedLater()
+    {
+        Setup();
+        UseUiFiles();
+        DownloadItem item = DownloadManager.GetDownload("icons/star.ab");
+        Assert.True(RunUntil(() => item.IsDone));
+        Object tex = item.MainObj;
+        var sb = new System.Text.StringBuilder();
+        AssetBundleManager.Dump(sb, "");
+        Assert.Contains("name:icons/star.ab, has_ab:True", sb.ToString());
+        DownloadManager.CancelAll();
+        AssetBundleManager.Update();
+        Assert.True(tex != null);
+        Assert.True(RunUntil(() => DownloadManager.idleCount >= 5));
+        AssetBundleManager.Update();
+        Assert.True(tex == null);
+
+        var queued = new GameObject("queued");
+        AssetDestroyer.Destroy(queued);
+        Assert.True(queued != null);
+        AssetDestroyer.Update();
+        Assert.True(queued == null);
+    }
+
+    [Fact]
     public void UIBundle2BuildsAScreenAndRegistersItsAtlasAndIcon()
     {
         Setup();
