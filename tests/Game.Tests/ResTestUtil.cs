@@ -19,6 +19,24 @@ static class ResTestUtil
     static int s_ms = 1000000000;
     static bool s_init;
 
+    // The test host is ended without an exit event, so each run removes the folders of ended runs.
+    static ResTestUtil()
+    {
+        foreach (string d in Directory.GetDirectories(Path.GetTempPath(), "res_tests_*"))
+        {
+            int pid;
+            if (!int.TryParse(d.Substring(d.LastIndexOf('_') + 1), out pid) || Alive(pid))
+                continue;
+            try { Directory.Delete(d, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+        }
+    }
+
+    static bool Alive(int pid)
+    {
+        try { return !Process.GetProcessById(pid).HasExited; }
+        catch (ArgumentException) { return false; }
+    }
+
     public static string Persist { get { return Path.Combine(Root, "persist"); } }
 
     // A clean scene, an empty cache, the managers started once.
