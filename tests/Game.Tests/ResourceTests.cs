@@ -46,16 +46,47 @@ public class ResourceTests
     }
 
     [Fact]
+    public void ABrokenCacheEntryIsDownloadedAgain()
+    {
+        Setup();
+        string dir = NewDir("cdn");
+        string list = WriteFiles(dir, Files(("a.txt", Utf8("again")), ("b.txt", Utf8("bbb"))), versioned: true);
+        WriteFiles(CacheManager.GetAssetPath(), Files(("b.txt", Utf8("bbb"))));
+        File.WriteAllText(CacheManager.GetLocalFilelistName(), list);
+        CacheManager.InitCache();
+        using (var http = new LocalHttp(dir))
+        {
+            CacheManager.BuildCacheList(FileListUtils.ParseFilelist(http.Url, list, null));
+            UseFilelist(http.Url, list);
+            Assert.Equal(2, CacheManager.GetCachedNum());
+            // a.txt is in filelist.txt, but its file is gone.
+            DownloadItem sync = DownloadManager.GetDownload("a.txt", true);
+            Assert.True(RunUntil(() => sync.IsDone));
+            Assert.Equal("again", sync.Text);
+            File.Delete(Path.Combine(CacheManager.GetAssetPath(), "b.txt"));
+            DownloadItem async = DownloadManager.GetDownload("b.txt");
+            Assert.True(RunUntil(() => async.IsDone));
+            Assert.Equal("bbb", async.Text);
+            Assert.Equal(2, http.Requests);
+            Assert.True(File.Exists(Path.Combine(CacheManager.GetAssetPath(), "a.txt")));
+        }
+    }
+
+    [Fact]
     public void DownloadsFromALocalFolder()
     {
         Setup();
         string dir = NewDir("local");
-        UseFilelist(FileUrl(dir), WriteFiles(dir, Files(("x.txt", Utf8("local")), ("y.txt", Utf8("sync")))));
+        var packed = new MemoryStream();
+        using (var z = new System.IO.Compression.DeflateStream(packed, System.IO.Compression.CompressionLevel.Fastest))
+            z.Write(Utf8("rows"), 0, 4);
+        UseFilelist(FileUrl(dir), WriteFiles(dir, Files(("x.txt", Utf8("local")), ("y.txt", Utf8("sync")), ("d.bytes", packed.ToArray()))));
         DownloadItem item = DownloadManager.GetDownload("x");
         Assert.False(item.IsDone);
         Assert.True(RunUntil(() => item.IsDone));
         Assert.Equal("local", item.Text);
         Assert.Equal("sync", DownloadManager.GetDownload("y.txt", true).Text);
+        Assert.Equal(Utf8("rows"), DownloadManager.GetDownload("d.bytes", true).DecodedBytes);
         // A local file is not copied into the cache.
         Assert.False(File.Exists(Path.Combine(CacheManager.GetAssetPath(), "x.txt")));
         // An unknown name ends at once with an error.
