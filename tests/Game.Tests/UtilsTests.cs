@@ -132,14 +132,21 @@ public class UtilsTests
         var kept = new object();
         weak.Add("kept", kept);
         AddGarbage(weak);
-        GC.Collect();
-        GC.WaitForPendingFinalizers();
+        for (int i = 0; i < 10 && HasLost(weak); i++)
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
         Assert.Null(weak.Get("lost"));
         Assert.Same(kept, weak.Get("kept"));
         Assert.Single(weak.GetAllValues());
     }
 
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static void AddGarbage(WeakDictionary<string, object> weak) { weak.Add("lost", new object()); }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    static bool HasLost(WeakDictionary<string, object> weak) { return weak.Get("lost") != null; }
 
     [Fact]
     public void ManagedCacheDropsTheLeastRecentlyUsedButFindsLiveValues()
