@@ -267,8 +267,8 @@ public static class TimeUtils
         var last_recv_time = _ts_last_recv;
         // The client interval runs from the previous receive time to this send time, both on the
         // local clock; the server interval is between the two server stamps.
-        var client_pass = (float)time_send - last_recv_time;
-        var server_pass = (float)time_server - _ts_last_server;
+        var client_pass = (float)(time_send - last_recv_time);
+        var server_pass = (float)(time_server - _ts_last_server);
 
         //网络抖动比较严重的地方或协议本身是阻塞协议的容易触发
         if (last_send_time != 0 && client_pass > 10 && server_pass > 0)
@@ -317,8 +317,8 @@ public static class TimeUtils
     public static long ToStampByTimeStr(string time_str)
     {
         // Builds a string from today's server date and time_str, then parses it with the current
-        // culture. The result is seconds since the base time without any timezone correction.
-        return (long)(DateTime.Parse(Format_Date(GetServerTimeAsDateTime()) + " " + time_str) - _server_base_time).TotalSeconds;
+        // culture. The server's timezone hours are taken off, so the result is a UTC stamp.
+        return (long)(DateTime.Parse(Format_Date(GetServerTimeAsDateTime()) + " " + time_str) - _server_base_time).TotalSeconds - _server_timezone * 3600;
     }
 
     public static string ToDateTimeStr(this DateTime dt)
@@ -431,22 +431,22 @@ public static class TimeUtils
         DateTime current_time = TimeUtils.GetServerTimeAsDateTime();
         string date_str = string.Empty;
         //明天
-        if (datetime > current_time && (datetime - current_time).TotalDays < 2 && datetime.Day - current_time.Day == 1)
+        if (datetime > current_time && (datetime - current_time).TotalDays < 2 && (datetime.Date - current_time.Date).Days == 1)
         {
             date_str = Lang.GetString("datetime_006");
         }
         //后天
-        else if (datetime > current_time && (datetime - current_time).TotalDays < 3 && datetime.Day - current_time.Day == 2)
+        else if (datetime > current_time && (datetime - current_time).TotalDays < 3 && (datetime.Date - current_time.Date).Days == 2)
         {
             date_str = Lang.GetString("datetime_007");
         }
         //昨天
-        else if (datetime < current_time && (current_time - datetime).TotalDays < 2 && current_time.Day - datetime.Day == 1)
+        else if (datetime < current_time && (current_time - datetime).TotalDays < 2 && (current_time.Date - datetime.Date).Days == 1)
         {
             date_str = Lang.GetString("datetime_002");
         }
         //今天
-        else if (datetime.Day == current_time.Day && (datetime - current_time).TotalDays == 0)
+        else if (datetime.Date == current_time.Date)
         {
             date_str = Lang.GetString("datetime_001");
         }
