@@ -179,6 +179,9 @@ public class UtilsTests
         Assert.Equal("cdn.example.com", host);
         Assert.Equal("https://[fe80::1]/a", NetworkUtils.ReplaceHost2Ip("https://cdn.example.com/a", "fe80::1", out host));
         Assert.Equal("http://10.1.2.3/a", NetworkUtils.ReplaceHost2Ip("http://cdnhost/a", "10.1.2.3", out host));
+        // Without a scheme there is no host to replace.
+        Assert.Equal("cdn/a", NetworkUtils.ReplaceHost2Ip("cdn/a", "10.1.2.3", out host));
+        Assert.Null(host);
     }
 
     [Fact]
