@@ -235,12 +235,13 @@ public class ConvertUtils {
 	
 	/// <summary>
 	/// Copies public fields and properties of T1 into same-named members of T2, preferring a target
-	/// property over a field. Member lists come from the static types T1/T2, not the runtime types.
+	/// property over a field. Member lists come from the static types T1/T2, or from the runtime
+	/// types where a static type is object (the nested copies; a null nested target is left alone).
 	/// Null source values are skipped, so the target keeps its value.
 	/// </summary>
 	public static T2 CopyProbufFields<T1, T2>(T1 from, T2 to) {
-		Type ft = typeof(T1);
-		Type tt = typeof(T2);
+		Type ft = typeof(T1) == typeof(object) ? from.GetType() : typeof(T1);
+		Type tt = typeof(T2) == typeof(object) && to != null ? to.GetType() : typeof(T2);
 		
 		foreach (FieldInfo fi in ft.GetFields()) {
 			// 优先匹配属性

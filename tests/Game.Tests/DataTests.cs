@@ -90,6 +90,29 @@ public class DataTests
         Assert.Null(MiniJSON.JsonDecode("[1] x"));
     }
 
+    public class PbInner { public int X { get; set; } }
+    public class PbMsg { public int Id { get; set; } public string Name { get; set; } public PbInner Inner { get; set; } }
+    public class DtoInner { public int X; }
+    public class Dto { public long Id; public string Name = "keep"; public DtoInner Inner = new DtoInner(); }
+
+    [Fact]
+    public void CopyProbufFieldsConvertsSkipsNullsAndCopiesNestedMembers()
+    {
+        var msg = new PbMsg { Id = 7, Inner = new PbInner { X = 3 } };
+        var dto = ConvertUtils.CopyProbufFields(msg, new Dto());
+        Assert.Equal(7L, dto.Id);
+        Assert.Equal("keep", dto.Name);
+        Assert.Equal(3, dto.Inner.X);
+
+        var copy = ConvertUtils.CopyFields(dto, new Dto { Name = "old" });
+        Assert.Same(dto.Inner, copy.Inner);
+        Assert.Equal("keep", copy.Name);
+        var ht = ConvertUtils.Object2Hashtable(new Dto { Id = 0, Name = null }, false);
+        Assert.Equal(new[] { "Id", "Inner" }, new List<string>(Sorted(ht.Keys)));
+    }
+
+    static List<string> Sorted(ICollection keys) { var l = new List<string>(); foreach (string k in keys) l.Add(k); l.Sort(); return l; }
+
     [Fact]
     public void EnumUtilsFallsBackOnUnknownNames()
     {
