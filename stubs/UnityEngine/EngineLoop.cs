@@ -177,7 +177,7 @@ namespace UnityEngine
             }
         }
 
-        // A clean scene for the next run: every object destroyed, the clock and the quit flag reset.
+        // A clean scene for the next run: every object destroyed, the clock, frame rate and quit flag reset.
         public static void Reset()
         {
             foreach (GameObject go in AllGameObjects())
@@ -187,6 +187,7 @@ namespace UnityEngine
                 s_Objects.Clear();
             s_Destroys.Clear();
             s_Quit = false;
+            Application.targetFrameRate = -1;
             Time.Reset();
         }
     }
