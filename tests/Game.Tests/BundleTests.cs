@@ -7,7 +7,8 @@ using static ResTestUtil;
 
 public class BundleTests
 {
-    static byte[] AtlasInfoBytes()
+    // An atlas of one sprite "ok" of 8x4, in the stand-in bundle format.
+    internal static byte[] AtlasInfoBytes()
     {
         var ms = new MemoryStream();
         using (var w = new BinaryWriter(ms))

@@ -46,19 +46,6 @@ public class LuaLauncherTests
 		Assert.Null(configs.GetConfigList("missing"));
 	}
 
-	// An atlas of one sprite "ok" of 8x4, in the stand-in bundle format (see BundleTests).
-	static byte[] AtlasInfoBytes()
-	{
-		var ms = new MemoryStream();
-		using (var w = new BinaryWriter(ms))
-		{
-			w.Write(1); w.Write(1);
-			w.Write("ok"); w.Write(0);
-			foreach (float f in new float[] { 0, 0, 8, 4, 1, 1, 1, 1 }) w.Write(f);
-		}
-		return ms.ToArray();
-	}
-
 	[Fact]
 	public void LoaderLoadsAPrefabAndAnAtlasSprite()
 	{
@@ -67,7 +54,7 @@ public class LuaLauncherTests
 		UseFilelist(FileUrl(dir), WriteFiles(dir, new Dictionary<string, byte[]>
 		{
 			["prefab/tree.ab"] = Bundle(("main.prefab", new byte[0])),
-			["atlas/common.ab"] = Bundle(("info.bytes", AtlasInfoBytes()), ("tex_0.png", Png(16, 16))),
+			["atlas/common.ab"] = Bundle(("info.bytes", BundleTests.AtlasInfoBytes()), ("tex_0.png", Png(16, 16))),
 		}));
 		var loader = new Loader();
 
