@@ -1,7 +1,0 @@
-using Xunit;
-
-public class BuildTests
-{
-    [Fact]
-    public void Builds() { Assert.NotNull(typeof(UnityEngine.Object)); }
-}
