@@ -7,7 +7,8 @@ using static ResTestUtil;
 
 public class BundleTests
 {
-    static byte[] AtlasInfoBytes()
+    // An atlas of one sprite "ok" of 8x4, in the stand-in bundle format.
+    internal static byte[] AtlasInfoBytes()
     {
         var ms = new MemoryStream();
         using (var w = new BinaryWriter(ms))
@@ -44,6 +45,31 @@ public class BundleTests
         var tex = b.Build() as Texture2D;
         Assert.Equal(4, tex.width);
         Assert.Same(b, BundleManager.GetBundle<SingleBundle>("icons/star.ab"));
+    }
+
+    [Fact]
+    public void BundlesAreUnloadedWhenTheLoaderIsIdleAndAssetsDestroyedLater()
+    {
+        Setup();
+        UseUiFiles();
+        DownloadItem item = DownloadManager.GetDownload("icons/star.ab");
+        Assert.True(RunUntil(() => item.IsDone));
+        Object tex = item.MainObj;
+        var sb = new System.Text.StringBuilder();
+        AssetBundleManager.Dump(sb, "");
+        Assert.Contains("name:icons/star.ab, has_ab:True", sb.ToString());
+        DownloadManager.CancelAll();
+        AssetBundleManager.Update();
+        Assert.True(tex != null);
+        Assert.True(RunUntil(() => DownloadManager.idleCount >= 5));
+        AssetBundleManager.Update();
+        Assert.True(tex == null);
+
+        var queued = new GameObject("queued");
+        AssetDestroyer.Destroy(queued);
+        Assert.True(queued != null);
+        AssetDestroyer.Update();
+        Assert.True(queued == null);
     }
 
     [Fact]
