@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using EasySDK;
 using resource;
@@ -95,6 +96,9 @@ public class BootTests : IDisposable
     {
         Application.logMessageReceived -= OnLog;
         EngineLoop.Reset();
+        File.Delete(Path.Combine(ResTestUtil.Persist, LocalConfig.Filename));
+        // The boot's BaseApp ran a cleanup on this test's clock; the next test's clock starts at 0.
+        typeof(BaseApp).GetField("_time_next_gc", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
         if (Directory.Exists(_root))
             Directory.Delete(_root, true);
     }
@@ -120,7 +124,7 @@ public class BootTests : IDisposable
         EngineLoop.Reset();
         Config.cfgs = null;
         BaseMM.big_loading = new BigLoadingControl();
-        Application.persistentDataPath = Path.Combine(_root, "persistent");
+        Application.persistentDataPath = ResTestUtil.Persist;   // App keeps its asset path
         Directory.CreateDirectory(Application.persistentDataPath);
         File.WriteAllText(Path.Combine(Application.persistentDataPath, LocalConfig.Filename),
             "res_url=http://127.0.0.1:" + port + "/zigzag_ab/\n");
