@@ -111,10 +111,9 @@ namespace UnityEngine
         {
             float dt = FrameTime;
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
+            Time.NextFrame();
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += dt;
 
             foreach (Behaviour b in ActiveBehaviours())
                 if (!b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled)

@@ -170,6 +170,8 @@ public class BaseAppTests
     public void CleanupRunsOnceAndWaitsItsCooldown()
     {
         ResTestUtil.Setup();
+        // A boot's BaseApp, still hooked to App's events, may have run a cleanup on an earlier test's clock.
+        typeof(BaseApp).GetField("_time_next_gc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
         ResTestUtil.Frame();
         var logs = new List<string>();
         Application.LogCallback cb = (c, s, t) => { if (c.StartsWith("UnloadUnusedAndGC")) logs.Add(c); };

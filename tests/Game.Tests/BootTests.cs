@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
 using EasySDK;
 using resource;
 using UnityEngine;
@@ -16,54 +13,15 @@ using Xunit;
 
 public class BootTests : IDisposable
 {
-    // A resource server on 127.0.0.1 serving stubs/cdn; it keeps the paths asked for.
-    sealed class CdnServer : IDisposable
+    // The stand-in resource server's content (stubs/cdn) on 127.0.0.1.
+    static LocalHttp Cdn()
     {
-        readonly HttpListener _listener = new HttpListener();
-        readonly string _root;
-        public readonly List<string> Paths = new List<string>();
-        public readonly int Port;
+        return new LocalHttp(Path.Combine(FindRepo(), "stubs", "cdn"));
+    }
 
-        public CdnServer()
-        {
-            _root = Path.Combine(FindRepo(), "stubs", "cdn");
-            Port = FreePort();
-            _listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
-            _listener.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
-        }
-
-        void Serve()
-        {
-            while (_listener.IsListening)
-            {
-                HttpListenerContext ctx;
-                try { ctx = _listener.GetContext(); }
-                catch (Exception) { return; }
-                string path = Uri.UnescapeDataString(ctx.Request.Url.AbsolutePath);
-                lock (Paths) Paths.Add(path);
-                string file = Path.Combine(_root, path.TrimStart('/'));
-                if (File.Exists(file))
-                {
-                    byte[] bytes = File.ReadAllBytes(file);
-                    ctx.Response.ContentLength64 = bytes.Length;
-                    ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                }
-                else
-                    ctx.Response.StatusCode = 404;
-                ctx.Response.Close();
-            }
-        }
-
-        public string[] Downloads()
-        {
-            lock (Paths) return Paths.Where(p => p.EndsWith(".VERSION")).ToArray();
-        }
-
-        public void Dispose()
-        {
-            _listener.Close();
-        }
+    static string[] Downloads(LocalHttp cdn)
+    {
+        lock (cdn.Paths) return cdn.Paths.Where(p => p.EndsWith(".VERSION")).ToArray();
     }
 
     static string FindRepo()
@@ -97,8 +55,6 @@ public class BootTests : IDisposable
         Application.logMessageReceived -= OnLog;
         EngineLoop.Reset();
         File.Delete(Path.Combine(ResTestUtil.Persist, LocalConfig.Filename));
-        // The boot's BaseApp ran a cleanup on this test's clock; the next test's clock starts at 0.
-        typeof(BaseApp).GetField("_time_next_gc", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
         if (Directory.Exists(_root))
             Directory.Delete(_root, true);
     }
@@ -118,8 +74,8 @@ public class BootTests : IDisposable
         lock (_log) return _log.Count(l => l.StartsWith(start));
     }
 
-    // The boot scene as the example host builds it, the persistent folder pointing res_url at port.
-    Main Scene(int port)
+    // The boot scene as the example host builds it, the persistent folder pointing res_url at url.
+    Main Scene(string url)
     {
         EngineLoop.Reset();
         Config.cfgs = null;
@@ -127,7 +83,7 @@ public class BootTests : IDisposable
         Application.persistentDataPath = ResTestUtil.Persist;   // App keeps its asset path
         Directory.CreateDirectory(Application.persistentDataPath);
         File.WriteAllText(Path.Combine(Application.persistentDataPath, LocalConfig.Filename),
-            "res_url=http://127.0.0.1:" + port + "/zigzag_ab/\n");
+            "res_url=" + url + "zigzag_ab/\n");
 
         var canvas = new GameObject("Canvas", typeof(RectTransform));
         UnityEngine.Object.DontDestroyOnLoad(canvas);   // kept past the scene load to look at
@@ -156,21 +112,6 @@ public class BootTests : IDisposable
         return main;
     }
 
-    // Frames at the frame rate, so game time keeps up with real time as WWWLoaderEx's time-outs
-    // (Time.unscaledTime) expect; EngineLoop.RunUntil runs frames faster than that.
-    static bool RunPaced(Func<bool> done, float seconds)
-    {
-        var sw = Stopwatch.StartNew();
-        while (!done())
-        {
-            if (sw.Elapsed.TotalSeconds > seconds)
-                return false;
-            EngineLoop.Step();
-            Thread.Sleep(33);
-        }
-        return true;
-    }
-
     bool Booted()
     {
         return SceneManager.GetActiveScene().name == "Game" && !_panel.activeSelf;
@@ -179,11 +120,11 @@ public class BootTests : IDisposable
     [Fact]
     public void BootsFromMainToTheGameSceneAndASecondBootDownloadsNothing()
     {
-        using (var cdn = new CdnServer())
+        using (var cdn = Cdn())
         {
-            Scene(cdn.Port);
+            Scene(cdn.Url);
             CacheManager.ClearCache();
-            Assert.True(RunPaced(Booted, 30));
+            Assert.True(EngineLoop.RunUntil(Booted, 30));
 
             Assert.Equal("cn,tw,en", Config.cfgs["cn-langs"]);
             Assert.Null(MM.game_loader.CheckVersionError);
@@ -196,17 +137,17 @@ public class BootTests : IDisposable
             Assert.False(File.Exists(Path.Combine(assets, "icons/icon_gem.ab")));   // res_ver 1.03 > 1.02
             var listed = FileListUtils.ParseFilelist("", File.ReadAllText(Path.Combine(assets, "filelist.txt")), null);
             Assert.Equal(3, listed.Count);
-            Assert.True(3 == cdn.Downloads().Length, string.Join("\n", cdn.Paths));
+            Assert.True(3 == Downloads(cdn).Length, string.Join("\n", cdn.Paths));
 
             // The second start's base loader (BaseApp.Init runs once a process): the cache on disk
             // is read again and nothing is downloaded.
             int scenes = Count("SceneLoader.LoadScene, done");
             BaseMM.base_loader.StartBase();
             Assert.True(_panel.activeSelf);
-            Assert.True(RunPaced(() => !_panel.activeSelf, 30));
+            Assert.True(EngineLoop.RunUntil(() => !_panel.activeSelf, 30));
             Assert.True(BaseAppLoader.InitSharedAssetsOK);
             Assert.Equal(scenes + 1, Count("SceneLoader.LoadScene, done"));
-            Assert.True(3 == cdn.Downloads().Length, string.Join("\n", cdn.Paths));
+            Assert.True(3 == Downloads(cdn).Length, string.Join("\n", cdn.Paths));
         }
     }
 
@@ -217,10 +158,10 @@ public class BootTests : IDisposable
         BuilderConfig.local_version = "1.1.0";
         try
         {
-            using (var cdn = new CdnServer())
+            using (var cdn = Cdn())
             {
-                Scene(cdn.Port);
-                Assert.True(RunPaced(() => Logged("GameLoaderControl call ShowDialog"), 30));
+                Scene(cdn.Url);
+                Assert.True(EngineLoop.RunUntil(() => Logged("GameLoaderControl call ShowDialog"), 30));
                 EngineLoop.RunFrames(10);
 
                 Assert.Contains("1.1.0", MM.game_loader.CheckVersionError);
@@ -243,8 +184,8 @@ public class BootTests : IDisposable
     [Fact]
     public void ServerDownShowsTheReconnectOverlay()
     {
-        Scene(FreePort());
-        Assert.True(RunPaced(() => Logged("ShowLoadError"), 30));
+        Scene("http://127.0.0.1:" + FreePort() + "/");
+        Assert.True(EngineLoop.RunUntil(() => Logged("ShowLoadError"), 30));
         EngineLoop.RunFrames(10);
 
         Assert.Null(Config.cfgs);
@@ -255,7 +196,7 @@ public class BootTests : IDisposable
     [Fact]
     public void BigLoadingPanelShowsTextsSetBeforeShow()
     {
-        Scene(FreePort());
+        Scene("http://127.0.0.1:" + FreePort() + "/");
         var panel = new loading.BigLoadingPanel();
         panel.Title = "Title";
         panel.Error = "Error";

@@ -12,7 +12,7 @@ public class LuaTests
 		string dir = Path.Combine(Path.GetTempPath(), "lua-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		File.WriteAllText(Path.Combine(dir, module + ".lua"), script);
-		Application.persistentDataPath = Path.Combine(dir, "persistent");
+		Application.persistentDataPath = Directory.CreateDirectory(Path.Combine(dir, "persistent")).FullName;
 		SparkLua.AddPackagePath(dir);
 		var progress = new List<int>();
 		bool done = false;

@@ -171,6 +171,7 @@ sealed class LocalHttp : IDisposable
     readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
     readonly string _dir;
     public int Requests;
+    public readonly List<string> Paths = new List<string>();
     public string Url { get; }
 
     public LocalHttp(string dir)
@@ -204,6 +205,7 @@ sealed class LocalHttp : IDisposable
                 req.Append((char)buf[0]);
             Interlocked.Increment(ref Requests);
             string path = req.ToString().Split(' ')[1].Split('?')[0].TrimStart('/');
+            lock (Paths) Paths.Add(path);
             string file = Path.Combine(_dir, Uri.UnescapeDataString(path));
             byte[] body = File.Exists(file) ? File.ReadAllBytes(file) : Encoding.ASCII.GetBytes("not found");
             string status = File.Exists(file) ? "200 OK" : "404 Not Found";
