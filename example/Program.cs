@@ -26,8 +26,8 @@ static class Program
             case "Main":
                 BigLoading();
                 GameObject boot = new GameObject("Main");
-                boot.AddComponent<Config>();
-                boot.AddComponent<global::Main>();
+                boot.AddComponent<Config>().trace_game_state = true;
+                boot.AddComponent<global::Main>().skin = new GUISkin();
                 break;
             case "UIMain":
                 LoadingUI();
