@@ -181,13 +181,13 @@ public class UtilsTests
     public void NetworkUtilsRewritesTheHostToAConfiguredIp()
     {
         string host;
-        Assert.Equal("http://10.1.2.3:8080/res/a.ab",
-            NetworkUtils.ReplaceHost2Ip("http://cdn.example.com:8080/res/a.ab", "10.1.2.3", out host));
+        Assert.Equal("http://127.0.0.2:8080/res/a.ab",
+            NetworkUtils.ReplaceHost2Ip("http://cdn.example.com:8080/res/a.ab", "127.0.0.2", out host));
         Assert.Equal("cdn.example.com", host);
-        Assert.Equal("https://[fe80::1]/a", NetworkUtils.ReplaceHost2Ip("https://cdn.example.com/a", "fe80::1", out host));
-        Assert.Equal("http://10.1.2.3/a", NetworkUtils.ReplaceHost2Ip("http://cdnhost/a", "10.1.2.3", out host));
+        Assert.Equal("https://[::1]/a", NetworkUtils.ReplaceHost2Ip("https://cdn.example.com/a", "::1", out host));
+        Assert.Equal("http://127.0.0.2/a", NetworkUtils.ReplaceHost2Ip("http://cdnhost/a", "127.0.0.2", out host));
         // Without a scheme there is no host to replace.
-        Assert.Equal("cdn/a", NetworkUtils.ReplaceHost2Ip("cdn/a", "10.1.2.3", out host));
+        Assert.Equal("cdn/a", NetworkUtils.ReplaceHost2Ip("cdn/a", "127.0.0.2", out host));
         Assert.Null(host);
     }
 
