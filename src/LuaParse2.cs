@@ -226,9 +226,9 @@ public class LuaParse2
         for (; pos < _len; ++pos)
         {
             char ch = _buff[pos];
-            // '-' is accepted at any position and "." or "e" marks a double, so "1e-5" gives a
-            // double and "12" gives an int.
-            if(ch >= '0' && ch <= '9' || ch == '-')
+            // '-' and '+' are accepted at any position and "." or "e" marks a double, so "1e-5"
+            // gives a double and "12" gives an int.
+            if(ch >= '0' && ch <= '9' || ch == '-' || ch == '+')
             {
                 continue;
             }
