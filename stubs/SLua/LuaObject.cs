@@ -17,6 +17,8 @@ namespace SLua
 		public static void pushValue(IntPtr l, float f) { Lua.FromIntPtr(l).PushNumber(f); }
 		public static void pushValue(IntPtr l, string s) { pushVar(l, s); }
 		public static void pushValue(IntPtr l, object o) { pushVar(l, o); }
+		// Bytes cross as a Lua string, both ways (checkType below).
+		public static void pushValue(IntPtr l, byte[] b) { if (b == null) Lua.FromIntPtr(l).PushNil(); else Lua.FromIntPtr(l).PushBuffer(b); }
 		public static void pushEnum(IntPtr l, int e) { Lua.FromIntPtr(l).PushInteger(e); }
 
 		public static void pushVar(IntPtr l, object o)
@@ -153,6 +155,14 @@ namespace SLua
 			if (t != LuaType.String && t != LuaType.Number && t != LuaType.Nil && t != LuaType.None)
 				throw argError(l, p, "string");
 			v = t == LuaType.Nil || t == LuaType.None ? null : lua.ToString(p, false);
+			return true;
+		}
+
+		public static bool checkType(IntPtr l, int p, out byte[] v)
+		{
+			if (Lua.FromIntPtr(l).Type(p) != LuaType.String)
+				throw argError(l, p, "string");
+			v = Lua.FromIntPtr(l).ToBuffer(p, false);
 			return true;
 		}
 

@@ -37,6 +37,8 @@ local ctx = Spark.UIContext({ title = 'hi' })
 ctx:Set('n', 3)
 Spark.FileHelper.WriteString('out/a.txt', ctx:Get('title') .. ctx:Get('n'))
 text = Spark.FileHelper.ReadString('out/a.txt')
+Spark.FileHelper.WriteBytes('out/b.bin', 'a\0\255')
+bytes = Spark.FileHelper.ReadBytes('out/b.bin')
 found, value = ctx:TryGet('n')
 local p = Spark.Scheduler.Proxy()
 timeouts, ticks, updates, removed = 0, 0, 0, 0
@@ -54,6 +56,7 @@ p:Update(function() updates = updates + 1 end)
 		Assert.True(completed);
 		Assert.Equal(100, progress[progress.Count - 1]);
 		Assert.Equal("hi3", Lua("text"));
+		Assert.Equal(true, Lua("bytes == 'a\\0\\255'"));
 		Assert.Equal(true, Lua("found"));
 		Assert.Equal(3L, Lua("value"));
 		Assert.Equal(true, Lua("removedByCallback"));
