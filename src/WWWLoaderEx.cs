@@ -266,7 +266,7 @@ using UnityEngine;
 				_last_time = TimeNow;
 			} else {
 				float pass = TimeNow - _last_time;
-				if (pass >= TimeOut) {
+				if (pass >= time_out) {
 					if (StartLoad()) {
 						return;
 					}

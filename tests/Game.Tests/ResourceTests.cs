@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using resource;
 using UnityEngine;
@@ -142,6 +144,28 @@ public class ResourceTests
             Assert.True(CacheManager.IsCached("a.txt"));
             Assert.True(CacheManager.IsLosted("gone.txt"));
             Assert.Equal(loader.GetTotal(), loader.GetLoaded());
+        }
+    }
+
+    [Fact]
+    public void ALoaderGivesUpAfterItsOwnTimeOut()
+    {
+        Setup();
+        // Takes the connection into its backlog and never answers.
+        var silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        try
+        {
+            var loader = new WWWLoaderEx("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/a.txt", 0, null);
+            loader.time_out = 0.2f;
+            loader.max_retry = 1;
+            Assert.True(RunUntil(() => loader.IsDone, 5));
+            Assert.Equal(BuilderConfig.lang_id == "cn1" ? "超时" : "time out ", loader.Error);
+            loader.Dispose();
+        }
+        finally
+        {
+            silent.Stop();
         }
     }
 
