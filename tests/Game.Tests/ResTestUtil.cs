@@ -194,7 +194,16 @@ sealed class LocalHttp : IDisposable
         }
     }
 
+    // A client that goes away mid-answer (a disposed WWW) ends only its own connection.
     void Serve(TcpClient c)
+    {
+        try { Answer(c); }
+        catch (IOException) { }
+        catch (SocketException) { }
+        catch (ObjectDisposedException) { }
+    }
+
+    void Answer(TcpClient c)
     {
         using (c)
         using (var s = c.GetStream())
