@@ -1,11 +1,6 @@
-using UnityEngine;
-
 /// <summary>
-/// A texture that arrives later; listeners hear when it is there.
+/// A texture that arrives later.
 /// </summary>
 public interface IDynTexture
 {
-    Texture Texture { get; }
-    void AddListener(System.Action callback);
-    void RemoveListener(System.Action callback);
 }

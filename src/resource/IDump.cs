@@ -1,9 +1,6 @@
-using System.Text;
-
 namespace resource
 {
     public interface IDump
     {
-        void Dump(StringBuilder sb, string indent);
     }
 }

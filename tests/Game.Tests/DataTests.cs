@@ -52,13 +52,12 @@ public class DataTests
     public void CsvDataCacheParsesARowOnItsFirstLookup()
     {
         var cache = new CsvDataCache<int, Item>();
-        ICsvDataCache icache = cache;
-        icache.Parse(new List<string>(Table.Split('\n')));
+        cache.Parse(new List<string>(Table.Split('\n')));
         Assert.Equal(new[] { 1, 3 }, cache.GetAllKeys());
         var bow = cache[3];
         Assert.Equal("Bow", bow.name);
         Assert.Same(bow, cache[3]);
-        icache.ClearData();
+        cache.ClearData();
         Assert.NotSame(bow, cache[3]);
         Assert.Null(cache[2]);
         Assert.True(cache.HasKey(1));

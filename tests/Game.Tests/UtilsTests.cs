@@ -116,9 +116,8 @@ public class UtilsTests
         Assert.Equal(new[] { "a", "b" }, ad.Values);
 
         var safe = new SafeDictionary<int, string>();
-        ISafeDictionary isafe = safe;
-        isafe.Add("3", "x");
-        isafe.Add(3, "y");
+        safe.Add("3", "x");
+        safe.Add(3, "y");
         Assert.Equal("x", safe[3]);
         Assert.Null(safe[4]);
 
