@@ -1,18 +1,10 @@
-using UnityEngine;
-
 /// <summary>
-/// The frame's time, taken once at the start of the frame.
+/// The frame's time, taken once at the start of the frame (TimeUtils' frame snapshot).
 /// </summary>
 public static class AppTime
 {
-    public static float time;
-    public static float realtime;
-    public static int frame;
-
     public static void Update()
     {
-        time = Time.time;
-        realtime = Time.realtimeSinceStartup;
-        frame = Time.frameCount;
+        TimeUtils.UpdateFrame();
     }
 }

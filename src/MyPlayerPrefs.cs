@@ -16,17 +16,9 @@ public static class MyPlayerPrefs
         _path = path;
         _dict.Clear();
         _changed = false;
-        if (!File.Exists(path))
+        if (File.Exists(path))
         {
-            return;
-        }
-        foreach (string line in File.ReadAllLines(path))
-        {
-            int pos = line.IndexOf('=');
-            if (pos > 0)
-            {
-                _dict[line.Substring(0, pos)] = line.Substring(pos + 1);
-            }
+            TextParser.ParseIni(File.ReadAllText(path), _dict, '=', false);
         }
     }
 
