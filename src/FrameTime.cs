@@ -1,16 +1,9 @@
-using UnityEngine;
-
 /// <summary>
-/// The start and time budget of the current frame (1/target frame rate).
+/// The start of a frame. Nothing in the game reads a frame's start or time budget.
 /// </summary>
 public static class FrameTime
 {
-    public static float frame_start;
-    public static float frame_budget;
-
     public static void StartFrame(int targetFrameRate)
     {
-        frame_start = Time.realtimeSinceStartup;
-        frame_budget = targetFrameRate > 0 ? 1.0f / targetFrameRate : 0;
     }
 }
