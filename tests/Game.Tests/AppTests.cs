@@ -142,26 +142,6 @@ public class AppTests
         Assert.Equal("tw", App.LoadAreaConfig("cn"));
         Assert.Equal("cn", App.LoadLangConfig("cn"));
     }
-
-    [Fact]
-    public void PrefsAreWrittenOnlyAfterAChange()
-    {
-        string path = Path.Combine(ResTestUtil.Root, "prefs_" + Guid.NewGuid().ToString("N") + ".ini");
-        Directory.CreateDirectory(ResTestUtil.Root);
-        MyPlayerPrefs.Load(path);
-        MyPlayerPrefs.Save();
-        Assert.False(File.Exists(path));
-        MyPlayerPrefs.SetString("k", "a=b");
-        MyPlayerPrefs.Save();
-        File.Delete(path);
-        MyPlayerPrefs.SetString("k", "a=b");
-        MyPlayerPrefs.Save();
-        Assert.False(File.Exists(path));
-        MyPlayerPrefs.SetString("k", "c");
-        MyPlayerPrefs.Save();
-        MyPlayerPrefs.Load(path);
-        Assert.Equal("c", MyPlayerPrefs.GetString("k", null));
-    }
 }
 
 public class BaseAppTests

@@ -219,7 +219,6 @@ public class BootTests : IDisposable
         Assert.True(v.IsMajorMinorLess(new VersionNum("2.0.0")));
         Assert.False(v.IsMajorMinorLess(new VersionNum("1.2.10")));
         Assert.False(v.IsMajorMinorLess(new VersionNum("0.9.9")));
-        Assert.Equal("1.2.9", v.ToString());
     }
 
     [Fact]

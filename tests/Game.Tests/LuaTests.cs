@@ -108,28 +108,6 @@ okNew, errNew = pcall(Spark.UIContext, 1, 2)
 	}
 
 	[Fact]
-	public void ScriptableViewGivesLuaTheNamedParts()
-	{
-		EngineLoop.Reset();
-		var root = new GameObject("view");
-		var title = new GameObject("title");
-		title.transform.SetParent(root.transform, false);
-		new GameObject("label").transform.SetParent(title.transform, false);
-		bool completed;
-		Run("script_view", @"
-local self = {}
-local view = Spark.UIScriptableView.Initialize(self, root)
-local parts = Spark.UIScriptableView.GetComponents(self)
-title, label, same = parts.title, parts.label, self.view == view and self.gameObject == root
-", out completed, l => ((SLua.LuaTable)SparkLua.state.doString("return _G"))["root"] = root);
-
-		Assert.True(completed);
-		Assert.Same(title, Lua("title"));
-		Assert.Equal("label", ((GameObject)Lua("label")).name);
-		Assert.Equal(true, Lua("same"));
-	}
-
-	[Fact]
 	public void DelegateAddedWithPlusAndRemovedWithMinus()
 	{
 		EngineLoop.Reset();

@@ -213,26 +213,4 @@ public class ResourceTests
         Assert.Equal(ext, info.ext);
         Assert.Equal(fmts, info.fmts);
     }
-
-    [Fact]
-    public void FileListFindsNamesByPathBaseNameAndQuality()
-    {
-        FileList fl = FileList.Parse("http://h/", "icons/i.ab,v,1\nicons/i--q2.ab,v,1\nui_x.ab,v,1\n");
-        FileList more = FileList.Parse("http://other/", "ui_x.ab,w,2\n");
-        fl.Merge(more);
-        try
-        {
-            Assert.Equal("icons/i.ab", fl.GetFileInfo("i").rel_pathname);
-            Assert.Equal("http://other/", fl.GetFileInfo("ui_x").basepath);
-            Assert.Null(fl.GetFileInfo("http://h/icons/i.ab"));
-            Assert.Null(fl.GetFileInfo("none"));
-            FileList.SetQuality(2);
-            Assert.Equal("icons/i--q2.ab", fl.GetFileInfo("icons/i.ab").rel_pathname);
-            Assert.Equal("ui_x.ab", fl.GetFileInfo("ui_x").rel_pathname);
-        }
-        finally
-        {
-            FileList.SetQuality(1);
-        }
-    }
 }

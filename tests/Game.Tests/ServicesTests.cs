@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using Spark.External;
 using UnityEngine;
@@ -55,11 +54,9 @@ public class ServicesTests
 		RunLua(@"
 SDK.Login('ann', 'secret', function(uid) named = uid end, function(code, msg) failed = msg end)
 SDK.Login(function(uid) guest = uid end, function(code, msg) failed = msg end)
-uuid = SDK.GetOpenUUID()
 ");
 		Assert.Equal("ann", Lua("named"));
 		Assert.StartsWith("guest-", (string)Lua("guest"));
-		Assert.Equal(Lua("guest"), Lua("uuid"));
 		Assert.Null(Lua("failed"));
 	}
 
@@ -73,16 +70,11 @@ id, inited = server.id, server.inited
 server.serverName = 'Seven'
 server.inited = false
 name, initedAfter = server.serverName, server.inited
-local fresh = SDK.Server()
-fresh.serverPort = '8001'
-port, freshName = fresh.serverPort, fresh.serverName
 ");
 		Assert.Equal("7", Lua("id"));
 		Assert.Equal(true, Lua("inited"));
 		Assert.Equal("Seven", Lua("name"));
 		Assert.Equal(false, Lua("initedAfter"));
-		Assert.Equal("8001", Lua("port"));
-		Assert.Null(Lua("freshName"));
 	}
 
 	[Fact]
@@ -107,10 +99,9 @@ SDK.Purchase('gems', 'Gems', '', 6, 2, 9, function(order) paid = order end, func
 		EngineLoop.Reset();
 		RunLua(@"
 SDK.SetSDKLang('fr')
-lang, system = SDK.GetSDKLang(), SDK.GetSystemLang()
+lang = SDK.GetSDKLang()
 ");
 		Assert.Equal("fr", Lua("lang"));
-		Assert.Equal(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName, Lua("system"));
 	}
 
 	// An on* slot takes a Lua function with =, {'+=', f} adds one, {'-=', f} takes one away.

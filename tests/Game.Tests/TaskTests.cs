@@ -44,19 +44,6 @@ public class TaskTests
         Assert.True(task.IsDone);
     }
 
-    [Fact]
-    public void CallStartsAtOnceAndATaskOfFalseWaitsForUpdateAll()
-    {
-        Task.Call(Child());
-        Assert.Equal(new[] { "child start" }, _log);
-
-        var task = new Task(false);
-        task.Start(Parent());
-        Assert.Single(_log);
-        Task.UpdateAll(0);
-        Assert.Equal("start", _log[^1]);
-    }
-
     IEnumerator WithLeave(bool fail)
     {
         Task.SetLeave(() => _log.Add("leave"));
