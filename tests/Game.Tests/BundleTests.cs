@@ -131,7 +131,7 @@ public class BundleTests
     }
 
     [Fact]
-    public void DynTextureLoadsATextureAndTellsItsListeners()
+    public void DynTextureLoadsATextureOrAnImageUrlAndTellsItsListeners()
     {
         Setup();
         UseUiFiles();
@@ -143,20 +143,13 @@ public class BundleTests
         Assert.True(RunUntil(() => told == 1));
         Assert.Equal(2, dt.Texture.height);
         Assert.True(dt.IsDone);
-    }
-
-    [Fact]
-    public void DynTextureLoadsAnImageUrl()
-    {
-        Setup();
-        UseUiFiles();
         string dir = NewDir("img");
         File.WriteAllBytes(Path.Combine(dir, "face.png"), Png(3, 5));
         using (var http = new LocalHttp(dir))
         {
-            var dt = new DynTexture(http.Url + "face.png");
-            Assert.True(RunUntil(() => dt.Texture != null));
-            Assert.Equal(5, dt.Texture.height);
+            var url = new DynTexture(http.Url + "face.png");
+            Assert.True(RunUntil(() => url.Texture != null));
+            Assert.Equal(5, url.Texture.height);
         }
     }
 }

@@ -159,25 +159,17 @@ public class ComponentsTests
         Assert.Same(go, Assert.Single(pool.GameObjectList));
         Assert.Same(go, pool.Borrow());
         Assert.Equal(new[] { 2, 1, 1 }, new[] { borrowed, before, returned });
+        // A destroyed element is skipped, and the callback fires once.
+        pool.AddObjectImmediately(2);
+        GameObject second = pool.GameObjectList[1];
+        UnityEngine.Object.DestroyImmediate(pool.GameObjectList[0]);
+        Assert.Same(second, pool.Borrow());
+        Assert.Equal(3, borrowed);
+        Assert.Empty(pool.GameObjectList);
         // An object no pool made is left alone.
         var plain = new GameObject("plain");
         plain.Return();
         Assert.True(plain.activeSelf);
-    }
-
-    [Fact]
-    public void BorrowSkipsADestroyedElementOnce()
-    {
-        EngineLoop.Reset();
-        Pool pool = PoolMgr.Instance.NewPool("fx", new GameObject("seed"));
-        pool.AddObjectImmediately(2);
-        GameObject second = pool.GameObjectList[1];
-        UnityEngine.Object.DestroyImmediate(pool.GameObjectList[0]);
-        int borrowed = 0;
-        pool.onBorrowedElement = g => borrowed++;
-        Assert.Same(second, pool.Borrow());
-        Assert.Equal(1, borrowed);
-        Assert.Empty(pool.GameObjectList);
     }
 
     [Fact]

@@ -65,16 +65,9 @@ public class DataTests
     }
 
     [Fact]
-    public void LuaNumbersTakeAPlusSign()
-    {
-        var list = (ArrayList)ConvertUtils.ChangeType4Csv("{+5, 1e+5, 2e-1}", typeof(ArrayList));
-        Assert.Equal(new ArrayList { 5, 100000.0, 0.2 }, list);
-    }
-
-    [Fact]
     public void LuaLiteralsAndJsonBecomeObjects()
     {
-        var lua = (Hashtable)LuaParse2.ParseString("{gold=10, title=\"a\\nb\", items={4,5}, [7]='x', f=-1.5e2, ok=true}");
+        var lua = (Hashtable)LuaParse2.ParseString("{gold=10, title=\"a\\nb\", items={4,+5}, [7]='x', f=-1.5e+2, ok=true}");
         Assert.Equal(10, lua["gold"]);
         Assert.Equal("a\nb", lua["title"]);
         Assert.Equal(new ArrayList { 4, 5 }, lua["items"]);

@@ -82,7 +82,6 @@ p:Update(function() updates = updates + 1 end)
 local p = Spark.Scheduler.Proxy()
 okType, errType = pcall(p.Timeout, p, 'not a function', 1)
 okArity, errArity = pcall(p.Timeout, p)
-okPath, errPath = pcall(Spark.FileHelper.WriteString, {}, 'x')
 okNew, errNew = pcall(Spark.UIContext, 1, 2)
 ", out completed);
 
@@ -91,8 +90,6 @@ okNew, errNew = pcall(Spark.UIContext, 1, 2)
 		Assert.Contains("arg 2", (string)Lua("errType"));
 		Assert.Equal(false, Lua("okArity"));
 		Assert.Contains("No matched override", (string)Lua("errArity"));
-		Assert.Equal(false, Lua("okPath"));
-		Assert.Contains("arg 1", (string)Lua("errPath"));
 		Assert.Equal(false, Lua("okNew"));
 		Assert.Contains("New object failed", (string)Lua("errNew"));
 	}

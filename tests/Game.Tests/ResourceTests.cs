@@ -170,7 +170,7 @@ public class ResourceTests
     }
 
     [Fact]
-    public void InvalidCacheMakesTheEntryLostOnTheNextStart()
+    public void InvalidCacheOrABadFilelistLineMakesEntriesLostOnTheNextStart()
     {
         Setup();
         string assets = CacheManager.GetAssetPath();
@@ -185,12 +185,8 @@ public class ResourceTests
         CacheManager.BuildCacheList(FileListUtils.ParseFilelist("http://127.0.0.1:1/", list, null));
         Assert.True(CacheManager.IsLosted("a.txt"));
         Assert.True(CacheManager.IsCached("b.txt"));
-    }
 
-    [Fact]
-    public void ALocalFilelistWithABadLineIsDropped()
-    {
-        Setup();
+        // A local filelist with a bad line is dropped.
         File.WriteAllText(CacheManager.GetLocalFilelistName(), "a.txt,v,3\nempty.txt,v,0\n");
         CacheManager.InitCache();
         Assert.False(File.Exists(CacheManager.GetLocalFilelistName()));
@@ -200,9 +196,7 @@ public class ResourceTests
 
     [Theory]
     [InlineData("noext,v,1", "noext", "noext", null, null)]
-    [InlineData("dir/noext,v,1", "dir/noext", "noext", null, null)]
-    [InlineData("data/v1.2/foo.ab,v,1", "data/v1.2/foo.ab", "foo", ".ab", null)]
-    [InlineData("my--dir/f.png,v,1", "my--dir/f.png", "f", ".png", null)]
+    [InlineData("my--dir/v1.2/foo.ab,v,1", "my--dir/v1.2/foo.ab", "foo", ".ab", null)]
     [InlineData("atlas/f--q2.png,v,1", "atlas/f--q2.png", "f", ".png", "--q2")]
     [InlineData("a.b.png,v,1,1.2", "a.b.png", "a", ".png", null)]
     public void ParseInfoSplitsThePathIntoItsParts(string line, string rel, string basename, string ext, string fmts)

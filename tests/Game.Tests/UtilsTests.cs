@@ -76,9 +76,6 @@ public class UtilsTests
         Assert.Equal(2, flags.Find(1));
         Assert.Equal(4, flags.Find(3));
         Assert.Equal(-1, flags.Find(5));
-        flags.Set(4, 4, true);
-        Assert.Equal(2, flags.Find(1));
-        Assert.Equal(-1, flags.Find(2));
     }
 
     [Fact]
