@@ -3,17 +3,11 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GuiTests;
 using static ResTestUtil;
 
 public class LuaLauncherTests
 {
-	static GameObject Child(GameObject parent, string name)
-	{
-		var go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(parent.transform, false);
-		return go;
-	}
-
 	[Fact]
 	public void GameLauncherShowsProgressAndRemovesItsUI()
 	{

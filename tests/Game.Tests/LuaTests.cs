@@ -6,22 +6,39 @@ using Xunit;
 
 public class LuaTests
 {
-	// Writes the module into a new package folder and runs it through SparkLua.Run.
-	static List<int> Run(string module, string script, out bool completed, Action<IntPtr> onRegister = null)
+	// Writes the script as a new module into a new package folder and runs it through SparkLua.Run,
+	// with the objects as Lua globals; gives the progress it reported.
+	internal static List<int> Run(string script, out bool completed, params (string name, object value)[] globals)
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "lua-tests", Guid.NewGuid().ToString("N"));
+		string module = "m" + Guid.NewGuid().ToString("N");
+		string dir = Path.Combine(Path.GetTempPath(), "lua-tests", module);
 		Directory.CreateDirectory(dir);
 		File.WriteAllText(Path.Combine(dir, module + ".lua"), script);
 		Application.persistentDataPath = Directory.CreateDirectory(Path.Combine(dir, "persistent")).FullName;
 		SparkLua.AddPackagePath(dir);
 		var progress = new List<int>();
 		bool done = false;
-		SparkLua.Run(module, progress.Add, () => done = true, onRegister);
+		SparkLua.Run(module, progress.Add, () => done = true, l =>
+		{
+			foreach (var g in globals)
+			{
+				SLua.LuaObject.pushValue(l, g.value);
+				KeraLua.Lua.FromIntPtr(l).SetGlobal(g.name);
+			}
+		});
 		completed = done;
 		return progress;
 	}
 
-	static object Lua(string expr)
+	// The same for a script that must run to its end.
+	internal static void Run(string script, params (string name, object value)[] globals)
+	{
+		bool completed;
+		Run(script, out completed, globals);
+		Assert.True(completed);
+	}
+
+	internal static object Lua(string expr)
 	{
 		return SparkLua.state.doString("return " + expr);
 	}
@@ -32,7 +49,7 @@ public class LuaTests
 		EngineLoop.Reset();
 		Application.targetFrameRate = 20;
 		bool completed;
-		var progress = Run("script_main", @"
+		var progress = Run(@"
 local ctx = Spark.UIContext({ title = 'hi' })
 ctx:Set('n', 3)
 Spark.FileHelper.WriteString('out/a.txt', ctx:Get('title') .. ctx:Get('n'))
@@ -77,15 +94,13 @@ p:Update(function() updates = updates + 1 end)
 	public void WrongArgumentsReachLuaAsErrors()
 	{
 		EngineLoop.Reset();
-		bool completed;
-		Run("script_errors", @"
+		Run(@"
 local p = Spark.Scheduler.Proxy()
 okType, errType = pcall(p.Timeout, p, 'not a function', 1)
 okArity, errArity = pcall(p.Timeout, p)
 okNew, errNew = pcall(Spark.UIContext, 1, 2)
-", out completed);
+");
 
-		Assert.True(completed);
 		Assert.Equal(false, Lua("okType"));
 		Assert.Contains("arg 2", (string)Lua("errType"));
 		Assert.Equal(false, Lua("okArity"));
@@ -99,7 +114,7 @@ okNew, errNew = pcall(Spark.UIContext, 1, 2)
 	{
 		EngineLoop.Reset();
 		bool completed;
-		var progress = Run("script_broken", "error('broken')", out completed);
+		var progress = Run("error('broken')", out completed);
 		Assert.False(completed);
 		Assert.DoesNotContain(100, progress);
 	}
@@ -110,8 +125,7 @@ okNew, errNew = pcall(Spark.UIContext, 1, 2)
 		EngineLoop.Reset();
 		var go = new GameObject("table", typeof(RectTransform));
 		var view = go.AddComponent<Spark.UITableView>();
-		bool completed;
-		Run("script_delegates", @"
+		Run(@"
 seen = {}
 local function f(p) seen[#seen + 1] = p end
 local function g(p) seen[#seen + 1] = -p end
@@ -121,9 +135,8 @@ view.normalizedPosition = 0.5
 view.onValueChanged = { '-=', g }
 view.normalizedPosition = 0.25
 result = table.concat(seen, ' ')
-", out completed, l => ((SLua.LuaTable)SparkLua.state.doString("return _G"))["view"] = view);
+", ("view", view));
 
-		Assert.True(completed);
 		Assert.Equal("0.5 -0.5 0.25", Lua("result"));
 	}
 }

@@ -1,26 +1,19 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Spark.External;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
+using static LuaTests;
 
 public class ServicesTests
 {
 	// Runs the script as a new module through SparkLua.Run; SDK.x names Spark.External.SparkSDK.x.
 	static void RunLua(string script)
 	{
-		string module = "sdk_" + Guid.NewGuid().ToString("N");
-		string dir = Path.Combine(Path.GetTempPath(), "lua-tests", module);
-		Directory.CreateDirectory(dir);
-		File.WriteAllText(Path.Combine(dir, module + ".lua"), "local SDK = Spark.External.SparkSDK\n" + script);
-		SparkLua.AddPackagePath(dir);
-		bool done = false;
 		try
 		{
-			SparkLua.Run(module, null, () => done = true);
-			Assert.True(done);
+			Run("local SDK = Spark.External.SparkSDK\n" + script);
 		}
 		finally
 		{
@@ -29,11 +22,6 @@ public class ServicesTests
 			SparkSDK.onLogout = null;
 			SparkSDK.onPurchaseError = null;
 		}
-	}
-
-	static object Lua(string expr)
-	{
-		return SparkLua.state.doString("return " + expr);
 	}
 
 	// Runs the action and gives back the log lines it wrote.

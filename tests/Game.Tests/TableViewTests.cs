@@ -1,10 +1,8 @@
-using System;
-using System.IO;
 using Spark;
-using SLua;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static LuaTests;
 
 public class TableViewTests
 {
@@ -17,31 +15,6 @@ public class TableViewTests
 		((RectTransform)cell.transform).sizeDelta = new Vector2(100, 40);
 		cell.transform.SetParent(go.transform, false);
 		return go.AddComponent<UITableView>();
-	}
-
-	// Runs the script as a new module through SparkLua.Run, with the objects as Lua globals.
-	static void Run(string script, params (string name, object value)[] globals)
-	{
-		string module = "table_" + Guid.NewGuid().ToString("N");
-		string dir = Path.Combine(Path.GetTempPath(), "lua-tests", module);
-		Directory.CreateDirectory(dir);
-		File.WriteAllText(Path.Combine(dir, module + ".lua"), script);
-		SparkLua.AddPackagePath(dir);
-		bool done = false;
-		SparkLua.Run(module, null, () => done = true, l =>
-		{
-			foreach (var g in globals)
-			{
-				LuaObject.pushValue(l, g.value);
-				KeraLua.Lua.FromIntPtr(l).SetGlobal(g.name);
-			}
-		});
-		Assert.True(done);
-	}
-
-	static object Lua(string expr)
-	{
-		return SparkLua.state.doString("return " + expr);
 	}
 
 	[Fact]
