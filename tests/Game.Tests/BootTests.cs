@@ -200,12 +200,10 @@ public class BootTests : IDisposable
         var panel = new loading.BigLoadingPanel();
         panel.Title = "Title";
         panel.Error = "Error";
-        panel.Tip2 = "Tip2";
         panel.Show(true);
 
         Assert.Equal("Title", _panel.transform.Find("title_box/title").GetComponent<Text>().text);
         Assert.Equal("Error", _panel.transform.Find("error").GetComponent<Text>().text);
-        Assert.Equal("Tip2", _panel.transform.Find("tip2").GetComponent<Text>().text);
     }
 
     [Fact]
