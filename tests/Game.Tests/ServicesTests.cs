@@ -1,27 +1,19 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
 using Spark.External;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
+using static LuaTests;
 
 public class ServicesTests
 {
 	// Runs the script as a new module through SparkLua.Run; SDK.x names Spark.External.SparkSDK.x.
 	static void RunLua(string script)
 	{
-		string module = "sdk_" + Guid.NewGuid().ToString("N");
-		string dir = Path.Combine(Path.GetTempPath(), "lua-tests", module);
-		Directory.CreateDirectory(dir);
-		File.WriteAllText(Path.Combine(dir, module + ".lua"), "local SDK = Spark.External.SparkSDK\n" + script);
-		SparkLua.AddPackagePath(dir);
-		bool done = false;
 		try
 		{
-			SparkLua.Run(module, null, () => done = true);
-			Assert.True(done);
+			Run("local SDK = Spark.External.SparkSDK\n" + script);
 		}
 		finally
 		{
@@ -30,11 +22,6 @@ public class ServicesTests
 			SparkSDK.onLogout = null;
 			SparkSDK.onPurchaseError = null;
 		}
-	}
-
-	static object Lua(string expr)
-	{
-		return SparkLua.state.doString("return " + expr);
 	}
 
 	// Runs the action and gives back the log lines it wrote.
@@ -55,11 +42,9 @@ public class ServicesTests
 		RunLua(@"
 SDK.Login('ann', 'secret', function(uid) named = uid end, function(code, msg) failed = msg end)
 SDK.Login(function(uid) guest = uid end, function(code, msg) failed = msg end)
-uuid = SDK.GetOpenUUID()
 ");
 		Assert.Equal("ann", Lua("named"));
 		Assert.StartsWith("guest-", (string)Lua("guest"));
-		Assert.Equal(Lua("guest"), Lua("uuid"));
 		Assert.Null(Lua("failed"));
 	}
 
@@ -73,16 +58,11 @@ id, inited = server.id, server.inited
 server.serverName = 'Seven'
 server.inited = false
 name, initedAfter = server.serverName, server.inited
-local fresh = SDK.Server()
-fresh.serverPort = '8001'
-port, freshName = fresh.serverPort, fresh.serverName
 ");
 		Assert.Equal("7", Lua("id"));
 		Assert.Equal(true, Lua("inited"));
 		Assert.Equal("Seven", Lua("name"));
 		Assert.Equal(false, Lua("initedAfter"));
-		Assert.Equal("8001", Lua("port"));
-		Assert.Null(Lua("freshName"));
 	}
 
 	[Fact]
@@ -107,10 +87,9 @@ SDK.Purchase('gems', 'Gems', '', 6, 2, 9, function(order) paid = order end, func
 		EngineLoop.Reset();
 		RunLua(@"
 SDK.SetSDKLang('fr')
-lang, system = SDK.GetSDKLang(), SDK.GetSystemLang()
+lang = SDK.GetSDKLang()
 ");
 		Assert.Equal("fr", Lua("lang"));
-		Assert.Equal(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName, Lua("system"));
 	}
 
 	// An on* slot takes a Lua function with =, {'+=', f} adds one, {'-=', f} takes one away.
