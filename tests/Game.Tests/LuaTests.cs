@@ -120,6 +120,26 @@ okNew, errNew = pcall(Spark.UIContext, 1, 2)
 	}
 
 	[Fact]
+	public void ScriptableViewGivesLuaTheNamedParts()
+	{
+		EngineLoop.Reset();
+		var root = new GameObject("view");
+		var title = new GameObject("title");
+		title.transform.SetParent(root.transform, false);
+		new GameObject("label").transform.SetParent(title.transform, false);
+		Run(@"
+local self = {}
+local view = Spark.UIScriptableView.Initialize(self, root)
+local parts = Spark.UIScriptableView.GetComponents(self)
+title, label, same = parts.title, parts.label, self.view == view and self.gameObject == root
+", ("root", root));
+
+		Assert.Same(title, Lua("title"));
+		Assert.Equal("label", ((GameObject)Lua("label")).name);
+		Assert.Equal(true, Lua("same"));
+	}
+
+	[Fact]
 	public void DelegateAddedWithPlusAndRemovedWithMinus()
 	{
 		EngineLoop.Reset();

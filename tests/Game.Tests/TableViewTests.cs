@@ -6,15 +6,22 @@ using static LuaTests;
 
 public class TableViewTests
 {
-	// A 100x120 table view at the origin with a 40 high cell template (three rows in view).
+	// A 100x120 table view at the origin with a 40 high cell template (three rows in view) and an
+	// 80 high one named "big".
 	static UITableView NewTable()
 	{
 		GameObject go = new GameObject("list", typeof(RectTransform));
 		((RectTransform)go.transform).sizeDelta = new Vector2(100, 120);
-		GameObject cell = new GameObject("cell", typeof(RectTransform));
-		((RectTransform)cell.transform).sizeDelta = new Vector2(100, 40);
-		cell.transform.SetParent(go.transform, false);
+		Template(go, "cell", 40);
+		Template(go, "big", 80);
 		return go.AddComponent<UITableView>();
+	}
+
+	static void Template(GameObject table, string name, float height)
+	{
+		GameObject cell = new GameObject(name, typeof(RectTransform));
+		((RectTransform)cell.transform).sizeDelta = new Vector2(100, height);
+		cell.transform.SetParent(table.transform, false);
 	}
 
 	[Fact]
@@ -135,6 +142,81 @@ count, last = #values, values[#values]
 		Assert.Equal(true, Lua("midShown"));
 		Assert.Equal(2L, Lua("count"));
 		Assert.Equal(1.0, Lua("last"));
+	}
+
+	[Fact]
+	public void JumpToScrollsOverFramesThenSnapCompletes()
+	{
+		EngineLoop.Reset();
+		Run(@"
+for i = 1, 10 do tv:AddData('j' .. i) end
+tv.onSnapCompleted = function(t, i) snapped = i end
+tv:JumpTo(3, 0.5)
+", ("tv", NewTable()));
+
+		EngineLoop.RunFrames(5);
+		Assert.Null(Lua("snapped"));
+		EngineLoop.RunFrames(15);
+		Assert.Equal(3L, Lua("snapped"));
+		Assert.Equal(120f / 280f, (double)Lua("tv.normalizedPosition"), 4);
+	}
+
+	[Fact]
+	public void SetDataAndRefreshInitialiseCellsAgain()
+	{
+		EngineLoop.Reset();
+		UITableView tv = NewTable();
+		Run(@"
+tv:AddData('a')
+tv:AddData('b', 'big')
+inits = 0
+tv.onCellInit = function(t, cell) inits = inits + 1 end
+tv:SetData('a', 'a2')
+afterSet = inits
+tv:Refresh()
+afterRefresh = inits
+tv:SetDataAt(0, 'a3', 'big')
+index, secondShown = tv:GetDataIndex('a3'), tv:GetCellAt(1) ~= nil
+", ("tv", tv));
+
+		Assert.Equal(1L, Lua("afterSet"));
+		Assert.Equal(3L, Lua("afterRefresh"));
+		Assert.Equal(0L, Lua("index"));
+		Assert.Equal(true, Lua("secondShown"));
+		Assert.Equal("big", tv.GetCellAt(0).identifier);
+		Assert.Equal(4L, Lua("inits"));
+	}
+
+	[Fact]
+	public void PressHeldIsLongPressAndDragScrollsInstead()
+	{
+		EngineLoop.Reset();
+		UITableView tv = NewTable();
+		PointerEventData ev = new PointerEventData(null) { position = new Vector2(0, 40) };
+		Run(@"
+for i = 1, 10 do tv:AddData('p' .. i) end
+presses, longs, clicks = 0, 0, 0
+tv.onCellPress = function(t, cell) presses = presses + 1 end
+tv.onCellLongPress = function(t, cell) longs, longData = longs + 1, t:GetData(cell) end
+tv.onCellClick = function() clicks = clicks + 1 end
+tv:OnInitializePotentialDrag(ev)
+", ("tv", tv), ("ev", ev));
+
+		EngineLoop.RunFrames(20);
+		Lua("tv:OnPointerClick(ev)");
+		Assert.Equal(1L, Lua("longs"));
+		Assert.Equal("p1", Lua("longData"));
+		Assert.Equal(0L, Lua("clicks"));
+		Assert.Equal(-1L, Lua("tv.selectedIndex"));
+
+		Lua("tv:OnInitializePotentialDrag(ev)");
+		tv.OnBeginDrag(ev);
+		tv.OnDrag(new PointerEventData(null) { position = new Vector2(0, 110) });
+		Lua("tv:OnEndDrag(ev)");
+		EngineLoop.RunFrames(20);
+		Assert.Equal(2L, Lua("presses"));
+		Assert.Equal(1L, Lua("longs"));
+		Assert.Equal(0.25, (double)Lua("tv.normalizedPosition"), 4);
 	}
 
 	[Fact]
