@@ -13,17 +13,9 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
-        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 
         internal override void DestroyNow()
         {
@@ -90,43 +82,6 @@ namespace UnityEngine
             m_Coroutines.Add(co);
             co.Step();
             return co;
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine((IEnumerator)EngineLoop.CallMessage(this, methodName, null));
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            if (m_Coroutines != null)
-                m_Coroutines.RemoveAll(c => c.routine == routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (m_Coroutines != null && routine != null)
-            {
-                routine.done = true;
-                m_Coroutines.Remove(routine);
-            }
-        }
-
-        public void StopAllCoroutines()
-        {
-            if (m_Coroutines != null)
-                m_Coroutines.Clear();
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            StartCoroutine(InvokeLater(methodName, time));
-        }
-
-        IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            EngineLoop.CallMessage(this, methodName, null);
         }
 
         public static void print(object message) { Debug.Log(message); }

@@ -24,14 +24,6 @@ namespace UnityEngine
     {
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
     public partial class AsyncOperation : YieldInstruction
     {
         public virtual bool isDone { get; protected internal set; }

@@ -15,8 +15,6 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
         static bool s_Quit;
 
-        public static bool quitRequested { get { return s_Quit; } }
-
         internal static void Register(GameObject go) { lock (s_Objects) s_Objects.Add(go); }
         internal static void Unregister(GameObject go) { lock (s_Objects) s_Objects.Remove(go); }
 

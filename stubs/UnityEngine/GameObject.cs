@@ -14,8 +14,6 @@ namespace UnityEngine
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -30,7 +28,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return m_Transform; } }
-        public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return m_ActiveSelf; } }
 
@@ -92,33 +89,12 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-                if (c.GetType().Name == type && !c.m_Destroyed)
-                    return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
             foreach (Component c in m_Components)
                 if (c is T t && !c.m_Destroyed)
                     list.Add(t);
-            return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            List<T> list = new List<T>();
-            CollectInChildren(list, includeInactive);
             return list.ToArray();
         }
 
@@ -129,25 +105,6 @@ namespace UnityEngine
             list.AddRange(GetComponents<T>());
             foreach (Transform child in m_Transform.Children())
                 child.gameObject.CollectInChildren(list, includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_Transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null)
-                    return c;
-            }
-            return default(T);
-        }
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (Component c in m_Components.ToArray())
-                EngineLoop.CallMessage(c, methodName, value);
         }
 
         // GameObject.Find: an active object by name, or by a path "a/b/c" from a root object.
@@ -239,7 +196,5 @@ namespace UnityEngine
             foreach (Transform child in m_Transform.Children())
                 child.gameObject.ActivateClone();
         }
-
-        internal bool suspended { get { return m_Suspended; } }
     }
 }

@@ -20,8 +20,6 @@ namespace UnityEngine
         public virtual string name { get; set; } = "";
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return m_InstanceID; }
-
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         public override bool Equals(object other) { return this == other as Object; }
@@ -89,40 +87,6 @@ namespace UnityEngine
             Object o = (Object)original.MemberwiseClone();
             o.name = original.name + "(Clone)";
             return o;
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object copy = Instantiate(original);
-            GameObject go = copy as GameObject ?? (copy as Component)?.gameObject;
-            if (go != null)
-            {
-                go.transform.position = position;
-                go.transform.rotation = rotation;
-            }
-            return copy;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            T[] all = FindObjectsOfType<T>();
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (GameObject go in EngineLoop.AllGameObjects())
-            {
-                if (!go.activeInHierarchy)
-                    continue;
-                if (go is T g)
-                    list.Add(g);
-                foreach (Component c in go.m_Components)
-                    if (c is T t)
-                        list.Add(t);
-            }
-            return list.ToArray();
         }
 
         // Copies the public and serialized fields of a component onto its clone (Instantiate).

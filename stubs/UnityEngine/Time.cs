@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
 
         // The real time of this frame since the last Reset.
