@@ -22,7 +22,6 @@ namespace TMPro
 
     public struct VertexGradient
     {
-        public Color topLeft, topRight, bottomLeft, bottomRight;
     }
 
     public class TMP_TextInfo

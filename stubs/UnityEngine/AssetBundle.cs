@@ -178,15 +178,10 @@ namespace UnityEngine
 
     public class AssetBundleRequest : AsyncOperation
     {
-        readonly Object m_Asset;
-
         internal AssetBundleRequest(Object asset)
         {
-            m_Asset = asset;
             isDone = true;
             progress = 1f;
         }
-
-        public Object asset { get { return m_Asset; } }
     }
 }

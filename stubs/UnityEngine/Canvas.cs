@@ -11,8 +11,6 @@ namespace UnityEngine
         float m_Alpha = 1f;
 
         public void SetAlpha(float alpha) { m_Alpha = alpha; }
-
-        public float GetAlpha() { return m_Alpha; }
     }
 
     public sealed class Camera : Behaviour

@@ -14,9 +14,6 @@ namespace UnityEngine
 
         public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-        public static bool operator ==(Quaternion a, Quaternion b) { return a.Equals(b); }
-        public static bool operator !=(Quaternion a, Quaternion b) { return !a.Equals(b); }
-
         public bool Equals(Quaternion o) { return x == o.x && y == o.y && z == o.z && w == o.w; }
         public override bool Equals(object o) { return o is Quaternion && Equals((Quaternion)o); }
         public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }

@@ -14,9 +14,6 @@ namespace UnityEngine
 
         public static Vector4 zero { get { return new Vector4(0, 0, 0, 0); } }
 
-        public static bool operator ==(Vector4 a, Vector4 b) { return a.Equals(b); }
-        public static bool operator !=(Vector4 a, Vector4 b) { return !a.Equals(b); }
-
         public bool Equals(Vector4 o) { return x == o.x && y == o.y && z == o.z && w == o.w; }
         public override bool Equals(object o) { return o is Vector4 && Equals((Vector4)o); }
         public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }

@@ -8,7 +8,5 @@ namespace UnityEngine.EventSystems
         protected virtual void Start() { }
         protected virtual void OnDisable() { }
         protected virtual void OnDestroy() { }
-
-        public virtual bool IsActive() { return isActiveAndEnabled; }
     }
 }
