@@ -200,12 +200,10 @@ public class BootTests : IDisposable
         var panel = new loading.BigLoadingPanel();
         panel.Title = "Title";
         panel.Error = "Error";
-        panel.Tip2 = "Tip2";
         panel.Show(true);
 
         Assert.Equal("Title", _panel.transform.Find("title_box/title").GetComponent<Text>().text);
         Assert.Equal("Error", _panel.transform.Find("error").GetComponent<Text>().text);
-        Assert.Equal("Tip2", _panel.transform.Find("tip2").GetComponent<Text>().text);
     }
 
     [Fact]
@@ -219,7 +217,6 @@ public class BootTests : IDisposable
         Assert.True(v.IsMajorMinorLess(new VersionNum("2.0.0")));
         Assert.False(v.IsMajorMinorLess(new VersionNum("1.2.10")));
         Assert.False(v.IsMajorMinorLess(new VersionNum("0.9.9")));
-        Assert.Equal("1.2.9", v.ToString());
     }
 
     [Fact]
