@@ -38,6 +38,7 @@ public static class BaseAppLoader
 
         if (www.HasError) {
             Log.LogError("UpdateShareAssets, filelist failed:{0}", www.Error);
+            www.Dispose();
             yield break;
         }
 
