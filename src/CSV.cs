@@ -133,8 +133,7 @@ public static class CSV
         for (int i = 0; i < min_len; ++i)
         {
             FieldInfoEx info = info_list[i];
-            // A null entry means the header named no field, or this column failed to convert in an
-            // earlier row.
+            // A null entry means the header named no field.
             if (info == null) continue;
             
             string value = data[i];
@@ -151,9 +150,6 @@ public static class CSV
                 }
                 Log.LogError("CSV.ParseObj error! obj_type:{0}, field:{1}, fileType:{2}, value:{3}, msg:{4}",
                     type.Name, info.Name, info.FieldType, value, e.ToString());
-                // The column is nulled in the shared header list, so it is skipped for this row
-                // and for every later row parsed with the same list.
-                info_list[i] = null;
             }
         }
         return obj;

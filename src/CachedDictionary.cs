@@ -16,11 +16,6 @@ public class CachedDictionary<Key, Value>
         _max_count = max_count;
     }
 
-    public bool ContainsKey(Key key)
-    {
-        return _dict.ContainsKey(key);
-    }
-
     public void Add(Key key, Value value)
     {
         LinkedListNode<KeyValuePair<Key, Value>> node;

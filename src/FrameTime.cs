@@ -1,9 +1,16 @@
+using UnityEngine;
+
 /// <summary>
-/// The start of a frame. Nothing in the game reads a frame's start or time budget.
+/// The start and time budget of the current frame (1/target frame rate).
 /// </summary>
 public static class FrameTime
 {
+    public static float frame_start;
+    public static float frame_budget;
+
     public static void StartFrame(int targetFrameRate)
     {
+        frame_start = Time.realtimeSinceStartup;
+        frame_budget = targetFrameRate > 0 ? 1.0f / targetFrameRate : 0;
     }
 }

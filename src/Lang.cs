@@ -64,7 +64,7 @@ public static class Lang {
 				str = "零一二三四五六七八九";
 				break;
 			case "tw":
-				str = "靈壹贰叁肆伍陆柒捌玖";
+				str = "零壹贰叁肆伍陆柒捌玖";
 				break;
 			default:
 				str = "0123456789";

@@ -22,10 +22,7 @@ public class ManagedCache <Key, Value> where Value : class
     
     public void Add(Key key, Value value)
     {
-        if (!_cache.ContainsKey(key))
-        {
-            _cache.Add(key, value);
-        }
+        _cache.Add(key, value);
 
         _weak.Add(key, value);
     }

@@ -82,8 +82,8 @@ public static class NetworkUtils
 		if (GetIpType(ip) == AddressFamily.InterNetworkV6) {
 			ip = "[" + ip + "]";
 		}
-		// Replace swaps every occurrence of host in the url, not only the host part.
-		var new_url = url.Replace(host, ip);
+		int at = url.IndexOf("://") + 3;
+		var new_url = url.Remove(at, host.Length).Insert(at, ip);
 		return new_url;
 	}
 

@@ -450,11 +450,11 @@ public static class TimeUtils
         {
             date_str = Lang.GetString("datetime_001");
         }
-        else if (datetime.Year == DateTime.Now.Year)
+        else if (datetime.Year == current_time.Year)
         {
-            if (datetime.Month == DateTime.Now.Month)
+            if (datetime.Month == current_time.Month)
             {
-                if (datetime.Day == DateTime.Now.Day)
+                if (datetime.Day == current_time.Day)
                     date_str = Lang.GetString("datetime_001");
                 else
                     date_str = Lang.GetString("datetime_003", datetime.Day);

@@ -18,6 +18,7 @@ public class WeakDictionary <Key, Value> where Value : class
     {        
         // Adding an existing key replaces its reference.
         _dict[key] = new WeakReference(value);
+        _dirty_count++;
     }
 
     public void Remove(Key key)

@@ -351,6 +351,7 @@ public static class mygui_ext
 
     public static void SetRawImage(this RawImage img, string res_id, bool is_fastest)
     {
+        AssetTools.SetRawImageAsync(img, res_id);
     }
 
     public static void SetRawImage(this RawImage img, string res_id)

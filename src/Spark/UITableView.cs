@@ -85,6 +85,7 @@ namespace Spark
 
 		public void AddDataAt(int index, object data, string identifier = null)
 		{
+			CheckTemplate(identifier);
 			m_Rows.Insert(index, new Row { data = data, identifier = identifier });
 			Changed(false);
 		}
@@ -99,6 +100,7 @@ namespace Spark
 		// The row keeps its state, and its identifier unless a new one is given.
 		public void SetDataAt(int index, object data, string identifier = null)
 		{
+			CheckTemplate(identifier);
 			Row row = m_Rows[index];
 			row.data = data;
 			if (identifier != null)
@@ -443,6 +445,14 @@ namespace Spark
 		{
 			Rect r = m_Templates[row.identifier ?? m_DefaultTemplate].rect;
 			return horizontal ? r.width : r.height;
+		}
+
+		// An unknown template name fails before the row changes, so the table stays usable.
+		void CheckTemplate(string identifier)
+		{
+			Prepare();
+			if (identifier != null && !m_Templates.ContainsKey(identifier))
+				throw new KeyNotFoundException("The given key '" + identifier + "' was not present in the dictionary.");
 		}
 
 		// On first use: the children are the templates (kept hidden); content is made if none is set.

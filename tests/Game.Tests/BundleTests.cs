@@ -131,7 +131,7 @@ public class BundleTests
     }
 
     [Fact]
-    public void DynTextureLoadsATextureOrAnImageUrlAndTellsItsListeners()
+    public void DynTextureAndRawImageLoadAnIconAndDynTextureAnImageUrl()
     {
         Setup();
         UseUiFiles();
@@ -143,6 +143,10 @@ public class BundleTests
         Assert.True(RunUntil(() => told == 1));
         Assert.Equal(2, dt.Texture.height);
         Assert.True(dt.IsDone);
+        var raw = new GameObject("bg").AddComponent<UnityEngine.UI.RawImage>();
+        raw.gameObject.SetRawImage("star");
+        Assert.True(RunUntil(() => raw.texture != null));
+        Assert.Equal(2, raw.texture.height);
         string dir = NewDir("img");
         File.WriteAllBytes(Path.Combine(dir, "face.png"), Png(3, 5));
         using (var http = new LocalHttp(dir))

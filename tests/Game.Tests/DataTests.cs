@@ -46,6 +46,10 @@ public class DataTests
         Assert.Equal(3, items[2].id);
         Assert.Equal(2f, items[2].rate);
         Assert.Empty(items[2].costs);
+        // A cell that fails to convert is skipped; the next row's cell in that column is read.
+        var bad = CSV.Deserialize<Item>("c\nid,name\nx,A\n5,B\n");
+        Assert.Equal("A", bad[0].name);
+        Assert.Equal(5, bad[1].id);
     }
 
     [Fact]

@@ -182,6 +182,8 @@ public class UtilsTests
         Assert.Equal("cdn.example.com", host);
         Assert.Equal("https://[::1]/a", NetworkUtils.ReplaceHost2Ip("https://cdn.example.com/a", "::1", out host));
         Assert.Equal("http://127.0.0.2/a", NetworkUtils.ReplaceHost2Ip("http://cdnhost/a", "127.0.0.2", out host));
+        // Only the host part is rewritten, not the same name further on.
+        Assert.Equal("http://127.0.0.9/files/localhost.cfg", NetworkUtils.ReplaceHost2Ip("http://localhost/files/localhost.cfg", "127.0.0.9", out host));
         // Without a scheme there is no host to replace.
         Assert.Equal("cdn/a", NetworkUtils.ReplaceHost2Ip("cdn/a", "127.0.0.2", out host));
         Assert.Null(host);
