@@ -80,6 +80,7 @@ return wrap, typetable, build, setmetatable({}, { __mode = 'v' }), {}, {}
 		public LuaState()
 		{
 			lua = new Lua();
+			lua.Encoding = System.Text.Encoding.UTF8;   // SLua passes Lua strings as UTF-8
 			states[lua.Handle] = this;
 			pushFunction(log, false);
 			lua.SetGlobal("__slua_log");

@@ -50,7 +50,7 @@ public class LuaTests
 		Application.targetFrameRate = 20;
 		bool completed;
 		var progress = Run(@"
-local ctx = Spark.UIContext({ title = 'hi' })
+local ctx = Spark.UIContext({ title = '中文 grüße' })
 ctx:Set('n', 3)
 Spark.FileHelper.WriteString('out/a.txt', ctx:Get('title') .. ctx:Get('n'))
 text = Spark.FileHelper.ReadString('out/a.txt')
@@ -72,7 +72,7 @@ p:Update(function() updates = updates + 1 end)
 
 		Assert.True(completed);
 		Assert.Equal(100, progress[progress.Count - 1]);
-		Assert.Equal("hi3", Lua("text"));
+		Assert.Equal("中文 grüße3", Lua("text"));
 		Assert.Equal(true, Lua("bytes == 'a\\0\\255'"));
 		Assert.Equal(true, Lua("found"));
 		Assert.Equal(3L, Lua("value"));
