@@ -1,9 +1,10 @@
-// The host of a start, as the Unity player would be: it builds the boot scene's objects, points the
+// The host of a start, as the Unity player would be: it builds the scenes' objects, points the
 // engine's folders at this machine, runs frames for the given seconds, then quits.
 //   dotnet run --project example -- Main|UIMain|GameLauncher [seconds] [data folder]
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 static class Program
@@ -28,6 +29,7 @@ static class Program
                 GameObject boot = new GameObject("Main");
                 boot.AddComponent<Config>().trace_game_state = true;
                 boot.AddComponent<global::Main>().skin = new GUISkin();
+                SceneManager.sceneLoaded += GameScene;
                 break;
             case "UIMain":
                 LoadingUI();
@@ -66,6 +68,21 @@ static class Program
         Child(panel, "tip1").AddComponent<Text>();
         Child(panel, "tip2").AddComponent<Text>();
         Child(panel, "logo").AddComponent<RawImage>();
+    }
+
+    // The objects of the "Game" scene that the boot loads: the ad managers (gameId as the Inspector
+    // sets it, before Awake) and the game's Lua start.
+    static void GameScene(Scene scene, LoadSceneMode mode)
+    {
+        if (scene.name != "Game")
+            return;
+        GameObject ads = new GameObject("Ads");
+        ads.SetActive(false);
+        ads.AddComponent<AdmobAdManager>();
+        ads.AddComponent<UnityAdManager>().gameId = "1000000";
+        ads.SetActive(true);
+        LoadingUI();
+        new GameObject("GameLauncher").AddComponent<GameLauncher>();
     }
 
     // UICanvas/LoadingUI of the Lua launchers' scene.

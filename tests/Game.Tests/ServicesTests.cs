@@ -157,8 +157,20 @@ SDK.Register('bo', 'pw', nil, nil)
 			"HandleFailedToReceiveAd event received with message: no ad unit id" }, lines);
 	}
 
+	[Fact]
+	public void LuaShowsAUnityAdAndHearsItFinish()
+	{
+		EngineLoop.Reset();
+		new GameObject("ads").AddComponent<UnityAdManager>().PrepareAd();
+		EngineLoop.Step();
+		RunLua(@"
+local function heard(what) return function() result = what end end
+UnityAdManager.Instance:Show('rewardedVideo', heard('finished'), heard('failed'), heard('skipped'))
+");
+		Assert.Equal("finished", Lua("result"));
+	}
+
 	[Theory]
-	[InlineData(ShowResult.Finished, "finished")]
 	[InlineData(ShowResult.Skipped, "skipped")]
 	[InlineData(ShowResult.Failed, "failed")]
 	public void UnityAdShowAnswersTheResultsHandler(ShowResult result, string expected)

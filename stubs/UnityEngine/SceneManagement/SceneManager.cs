@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.SceneManagement.SceneManager and Scene (Unity engine): scenes have no content here; a load takes a few frames, then the old scene's objects go, as in Unity.
+// Stand-in for UnityEngine.SceneManagement.SceneManager and Scene (Unity engine): scenes have no content here (the host builds a scene's objects on sceneLoaded); a load takes a few frames, then the old scene's objects go, as in Unity.
+using System;
 using UnityEngine;
 
 namespace UnityEngine.SceneManagement
@@ -18,6 +19,8 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         static Scene s_Active = new Scene { name = "", isLoaded = true };
+
+        public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene() { return s_Active; }
 
@@ -66,6 +69,8 @@ namespace UnityEngine.SceneManagement
                             Object.Destroy(go);
                 s_Active = new Scene { name = m_Name, isLoaded = true };
                 Debug.Log("Scene loaded: " + m_Name);
+                if (sceneLoaded != null)
+                    sceneLoaded(s_Active, m_Mode);
             }
         }
     }
