@@ -203,6 +203,7 @@ public class AssetTools
 		// The bundle key comes from the Lua table's "name", lower-cased and prefixed; for example
 		// "Shop" becomes "ui_shop".
 		var config = "ui_" + openView["name"].ToString().ToLower();
+		openView["config"] = config;
 		var _bundle = BundleManager.GetBundle<UIBundle2>(config, true);
 		while (!_bundle.IsDone) yield return null;
 		// Opening waits for the bundle so viewRoot.Open can build the view from the already loaded

@@ -89,6 +89,26 @@ public class BundleTests
     }
 
     [Fact]
+    public void AViewOpensUnderItsRootThroughLoaderOpenAndAssetToolsOpenAsync()
+    {
+        Setup();
+        UseUiFiles();
+        Spark.Assets.SetLoader(new Loader());
+        var root = new GameObject("root").AddComponent<Spark.UIViewRoot>();
+        using (var state = new SLua.LuaState())
+        {
+            var later = (SLua.LuaTable)state.doString("return { name = 'Shop' }");
+            AssetTools.OpenAsync(root, later, 2);
+            Assert.True(RunUntil(() => later["gameObject"] != null));
+            Assert.Equal(2, System.Convert.ToInt32(later["style"]));
+            var now = new Loader().Open(root, (SLua.LuaTable)state.doString("return { name = 'Shop' }"), 1);
+            foreach (var view in new[] { later, now })
+                Assert.Same(root.transform, ((GameObject)view["gameObject"]).transform.parent);
+            Assert.Equal("ui_shop", ((GameObject)now["gameObject"]).name);
+        }
+    }
+
+    [Fact]
     public void ABundleEndsWhenAnItemFails()
     {
         Setup();
