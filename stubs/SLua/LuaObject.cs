@@ -38,8 +38,22 @@ namespace SLua
 				lua.PushNumber(Convert.ToDouble(o));
 			else if (o.GetType().IsPrimitive && o is IConvertible)
 				lua.PushInteger(Convert.ToInt64(o));
+			else if (o is Array)
+				pushArray(l, (Array)o);
 			else
 				pushObject(l, o);
+		}
+
+		// An array crosses as a Lua sequence (1-based), so a script reads it by index and #.
+		static void pushArray(IntPtr l, Array a)
+		{
+			var lua = Lua.FromIntPtr(l);
+			lua.CreateTable(a.Length, 0);
+			for (int i = 0; i < a.Length; i++)
+			{
+				pushVar(l, a.GetValue(i));
+				lua.RawSetInteger(-2, i + 1);
+			}
 		}
 
 		// Any other object is a userdata holding its id in the state's object cache; a reference

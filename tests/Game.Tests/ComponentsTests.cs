@@ -223,4 +223,43 @@ public class ComponentsTests
         cam.StopMove();
         Assert.False(cam.enabled);
     }
+
+    [Fact]
+    public void LuaUsesPoolsJoystickCameraAndConfigs()
+    {
+        EngineLoop.Reset();
+        Joystick pad = MakePad();
+        pad.useDegree = true;
+        var target = new GameObject("hero");
+        var cam = new GameObject("cam").AddComponent<LockViewCameraController>();
+        Config.cfgs = new Dictionary<string, string> { ["langs"] = "a,b,c" };
+        LuaTests.Run(@"
+local pool = Core.Pool.PoolMgr.Instance:NewPool('lua', seed)
+borrowed = 0
+pool.onBorrowedElement = function(go) borrowed = borrowed + 1 end
+first, second = pool:Borrow(), pool:Borrow()
+Core.Pool.Extensions.Return(first)
+pad.OnDraging = function(a) angle = a end
+camera:StartMove(target, true)
+moving = camera.IsMoving
+local langs = configs.GetConfigList('langs')
+lang, count = langs[2], #langs
+", ("seed", new GameObject("seed")), ("pad", pad), ("camera", cam), ("target", target.transform));
+        // The script gets an Element from C#, as the game's Lua does through GetComponent.
+        var second = (GameObject)LuaTests.Lua("second");
+        SLua.LuaObject.pushValue(SparkLua.state.L, second.GetComponent<Element>());
+        KeraLua.Lua.FromIntPtr(SparkLua.state.L).SetGlobal("element");
+        LuaTests.Lua("element:Return()");
+        Assert.Equal(2L, LuaTests.Lua("borrowed"));
+        Assert.Equal(2, PoolMgr.Instance.GetPool("lua").GameObjectList.Count);
+        Assert.False(second.activeSelf);
+        pad.OnInitializePotentialDrag(At(156, 156));
+        pad.OnBeginDrag(At(156, 156));
+        pad.OnDrag(At(156, 256));
+        EngineLoop.Step();
+        Assert.Equal(Mathf.PI / 2, Convert.ToSingle(LuaTests.Lua("angle")), 5);
+        Assert.Equal(true, LuaTests.Lua("moving"));
+        Assert.Equal("b", LuaTests.Lua("lang"));
+        Assert.Equal(3L, LuaTests.Lua("count"));
+    }
 }
