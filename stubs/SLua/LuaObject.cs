@@ -17,8 +17,6 @@ namespace SLua
 		public static void pushValue(IntPtr l, float f) { Lua.FromIntPtr(l).PushNumber(f); }
 		public static void pushValue(IntPtr l, string s) { pushVar(l, s); }
 		public static void pushValue(IntPtr l, object o) { pushVar(l, o); }
-		// Bytes cross as a Lua string, both ways (checkType below).
-		public static void pushValue(IntPtr l, byte[] b) { if (b == null) Lua.FromIntPtr(l).PushNil(); else Lua.FromIntPtr(l).PushBuffer(b); }
 		public static void pushEnum(IntPtr l, int e) { Lua.FromIntPtr(l).PushInteger(e); }
 
 		public static void pushVar(IntPtr l, object o)
@@ -38,6 +36,9 @@ namespace SLua
 				lua.PushNumber(Convert.ToDouble(o));
 			else if (o.GetType().IsPrimitive && o is IConvertible)
 				lua.PushInteger(Convert.ToInt64(o));
+			// Bytes cross as a Lua string, both ways (checkType below); any other array as a sequence.
+			else if (o is byte[])
+				lua.PushBuffer((byte[])o);
 			else if (o is Array)
 				pushArray(l, (Array)o);
 			else
