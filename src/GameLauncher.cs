@@ -69,6 +69,9 @@ public class Loading
 
     public Loading(GameObject go)
     {
+        // After the first launch hid it, a reload finds no loading UI and runs without one.
+        if(go == null)
+            return;
         trans = go.transform;
         var canvas = GameObject.Find("UICanvas").transform;
         trans.SetParent(canvas, false);
@@ -80,6 +83,8 @@ public class Loading
 
     public void UpdateProgress(int prog)
     {
+        if(trans == null)
+            return;
         progress = prog/100f;
         slider.value = progress;
         progressText.text = prog + "%";

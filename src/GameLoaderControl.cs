@@ -235,6 +235,7 @@ public class GameLoaderControl
 
 					if (www.HasError) {
 						SetLoadingStatus("load www failed:" + rel_pathname);
+						www.Dispose();
 						yield break;
 					}
 
@@ -246,8 +247,8 @@ public class GameLoaderControl
 					{
 						Log.LogInfo("save lcoal dat, fname:{0}", local_dat_fname);
 
-						ZipUtils.DecompressFast(bytes);
-						File.WriteAllBytes(local_dat_fname, bytes);
+						ZipUtils.DecompressFast(ori_bytes);
+						File.WriteAllBytes(local_dat_fname, ori_bytes);
 						local_vi.SetDllVer(remote_version_num);
 					};
 				}

@@ -140,9 +140,6 @@ using UnityEngine;
 					_used_url = NetworkUtils.ReplaceHost2Ip(_param_url, _param_ip , out host);
 					_has_use_ip = true;
 
-					//JDK WWW has some problem , ANDROID WWW download .zip file, will cause exception , using http header will fixed this problem.
-					_used_url = _used_url.Replace("https:" , "http:");
-
 					if (enable_info) {
 						Log.LogInfo("WWWLoaderEx.StartLoad, use ip. _param_url:{0}, _param_ip:{1}, _used_url:{2}, host:{3}", _param_url, _param_ip, _used_url, host);
 					}
@@ -174,6 +171,7 @@ using UnityEngine;
 
 			}
 
+			Dispose();
 			if (host != null || _param_form != null) {
 				if (host == null) {
 					_www = new WWW(_cur_url, _param_form);

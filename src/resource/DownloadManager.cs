@@ -104,8 +104,10 @@ namespace resource
                 if (name.StartsWith("http", false, null))
                 {
                     item = _cache.Get(name);
-                    if (item == null)
+                    // An item destroyed by ClearAll is made again, as below.
+                    if (item == null || item.HasDestroy)
                     {
+                        item = null;
                         file = new FileInfo()
                         {
                             basepath = string.Empty,

@@ -298,9 +298,7 @@ namespace resource
             }
             if (_cfg != null)
             {
-                // The format has three placeholders, so the fourth argument (preload) is never
-                // printed.
-                sb.AppendFormat(", is_ab:{0}, async:{1}{2}", _cfg.is_ab, _cfg.load_file_sync ? 0 : 1, _cfg.load_ab_async ? 1 : 0, _cfg.preload != null ? 1 : 0);
+                sb.AppendFormat(", is_ab:{0}, async:{1}{2}, preload:{3}", _cfg.is_ab, _cfg.load_file_sync ? 0 : 1, _cfg.load_ab_async ? 1 : 0, _cfg.preload != null ? 1 : 0);
             }
             sb.AppendFormat(", is_done:{0}", _is_done);
             if (_is_done)

@@ -81,6 +81,11 @@ namespace resource
                 _is_created = false;
                 _created_list.Remove(this);
                 _flag_list.Set(_data_start, _data_count, false);
+                if (_is_visible)
+                {
+                    _is_visible = false;
+                    Apply();
+                }
             }
         }
 
@@ -132,8 +137,10 @@ namespace resource
             foreach (MeshRenderer mr in _mr_list)
             {
                 // Shifts each renderer's local index by the entry's start; for example local 2
-                // with start 10 becomes 10 + 2 = 12. Calling this twice shifts it twice.
-                mr.lightmapIndex += _data_start;
+                // with start 10 becomes 10 + 2 = 12. A renderer without a lightmap (-1) keeps it.
+                // Calling this twice shifts it twice.
+                if (mr.lightmapIndex >= 0)
+                    mr.lightmapIndex += _data_start;
             }
             _mr_list.Clear();
         }

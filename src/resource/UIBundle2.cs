@@ -92,9 +92,9 @@ namespace resource
             // config is being built; it is reset to null afterwards.
             CurrentBundleConfig = _config;
             UnityEngine.GameObject go = BuildByName("main");
-            // BuildByName returns null when "main" cannot be loaded, so this line throws in that
-            // case.
-            go.name = _config;
+            // BuildByName returns null when "main" cannot be loaded.
+            if (go != null)
+                go.name = _config;
             CurrentBundleConfig = null;
             return go;
         }

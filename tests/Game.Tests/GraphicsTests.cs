@@ -126,14 +126,21 @@ public class GraphicsTests
         Assert.NotSame(la, maps[1]);
         a.SetVisible(true);
         Assert.Same(la, LightmapSettings.lightmaps[1]);
-        // A renderer's local index is shifted by the entry's start.
+        // A renderer's local index is shifted by the entry's start; one without a lightmap keeps -1.
         var chunk = new GameObject("chunk");
         MeshRenderer mr = chunk.AddComponent<MeshRenderer>();
         mr.lightmapIndex = 1;
+        var plain = new GameObject("plain");
+        plain.transform.SetParent(chunk.transform);
+        MeshRenderer unlit = plain.AddComponent<MeshRenderer>();
         b.SetLightmapProps(chunk);
         Assert.Equal(3, mr.lightmapIndex);
+        Assert.Equal(-1, unlit.lightmapIndex);
         // A freed run goes to the next entry that fits; a run larger than what is free is refused.
+        // A visible entry's maps leave the table when it is destroyed.
         a.Destroy();
+        Assert.False(a.IsVisible);
+        Assert.NotSame(la, LightmapSettings.lightmaps[1]);
         var c = new LightmapEntry("c", 0);
         Assert.True(c.Create(true));
         Assert.Equal(0, c.DataStart);

@@ -11,7 +11,7 @@ public class LuaLauncherTests
 	[Fact]
 	public void GameLauncherShowsProgressAndRemovesItsUI()
 	{
-		EngineLoop.Reset();
+		Setup();
 		string dir = NewDir("launcher");
 		Directory.CreateDirectory(Path.Combine(dir, "Game"));
 		File.WriteAllText(Path.Combine(dir, "Game", "Main.lua"), "launched = (launched or 0) + 1");
@@ -28,6 +28,9 @@ public class LuaLauncherTests
 		EngineLoop.Step();
 		Assert.True(ui == null);
 		Assert.Null(GameObject.Find("UICanvas/LoadingUI"));
+		// A reload runs the main module again, without the loading UI.
+		SparkHelper.Reload();
+		Assert.Equal(1L, SparkLua.state.doString("return launched"));
 	}
 
 	[Fact]

@@ -33,6 +33,14 @@ public class ResourceTests
             Assert.Equal("hello {cdn}", item.Text);
             Assert.True(CacheManager.IsCached("data/a.txt"));
             Assert.Equal("hello {cdn}", File.ReadAllText(Path.Combine(CacheManager.GetAssetPath(), "data/a.txt")));
+            // A picture by its url: after CancelAll, asking again makes a new item.
+            WriteFiles(dir, Files(("pic.png", Png(2, 2))));
+            DownloadItem pic = DownloadManager.GetDownload(http.Url + "pic.png");
+            Assert.True(RunUntil(() => pic.IsDone));
+            DownloadManager.CancelAll();
+            pic = DownloadManager.GetDownload(http.Url + "pic.png");
+            Assert.False(pic.HasDestroy);
+            Assert.True(RunUntil(() => pic.IsDone));
         }
         // The next request, server gone, reads the cached file at once.
         DownloadManager.RemoveCache(DownloadManager.GetDownload("data/a.txt"));
@@ -162,6 +170,11 @@ public class ResourceTests
             Assert.True(RunUntil(() => loader.IsDone, 5));
             Assert.Equal(BuilderConfig.lang_id == "cn1" ? "超时" : "time out ", loader.Error);
             loader.Dispose();
+            // A secure url that fails falls back to the backup ip, still over https.
+            var secure = new WWWLoaderEx("https://127.0.0.1:1/a.txt", 0, "127.0.0.1");
+            secure.max_retry = 1;
+            Assert.True(RunUntil(() => secure.IsDone, 5));
+            Assert.StartsWith("https://127.0.0.1:1/", secure.Url);
         }
         finally
         {
