@@ -193,6 +193,9 @@ public class ComponentsTests
         Assert.True(fromA.activeSelf);
         mgr.ClearPools();
         Assert.Null(mgr.GetPool("a"));
+        // Returned after its pool was cleared, the object is left as it is.
+        fromA.Return();
+        Assert.True(fromA.activeSelf);
     }
 
     [Fact]

@@ -14,8 +14,13 @@ namespace Core.Pool
 
         public void Return()
         {
-            // Key comes from the creating pool and selects the pool to return to.
-            PoolMgr.Instance.GetPool(key).Return(gameObject);
+            // Key comes from the creating pool and selects the pool to return to; with that pool
+            // cleared or never made, GetPool logs it and the object is left as it is.
+            Pool pool = PoolMgr.Instance.GetPool(key);
+            if (pool != null)
+            {
+                pool.Return(gameObject);
+            }
         }
     }
 }
