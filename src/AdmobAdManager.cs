@@ -45,8 +45,16 @@ public class AdmobAdManager : MonoBehaviour
         if (cfgs.TryGetValue("admob", out value))
         {
             Dictionary<string, string> param = TextParser.ParseUrl(value, null);
-            param.TryGetValue("appId", out this.appId);
-            param.TryGetValue("bannerId", out this.unit_Id);
+            // A missing key keeps the manager's own id.
+            string id;
+            if (param.TryGetValue("appId", out id))
+            {
+                this.appId = id;
+            }
+            if (param.TryGetValue("bannerId", out id))
+            {
+                this.unit_Id = id;
+            }
             string isTest = String.Empty;
             param.TryGetValue("isTest", out isTest);
             // Only the exact string "1" turns test mode on; a missing key leaves it off.

@@ -140,7 +140,7 @@ SDK.Register('bo', 'pw', nil, nil)
 	}
 
 	[Fact]
-	public void AdmobWithoutBannerIdOrEntryShowsNoBanner()
+	public void AdmobWithoutBannerIdKeepsItsOwnAndWithoutEntryShowsNoBanner()
 	{
 		EngineLoop.Reset();
 		var saved = Config.cfgs;
@@ -150,11 +150,12 @@ SDK.Register('bo', 'pw', nil, nil)
 		lines.AddRange(Logged(() => new GameObject("ads").AddComponent<AdmobAdManager>().ShowBanner()));
 		Config.cfgs = saved;
 
-		// Without a bannerId the banner fails to load; without an admob entry nothing starts.
+		// Without a bannerId the manager's own is kept; without an admob entry nothing starts.
 		Assert.Equal(new[] {
 			"MobileAds: initialised for app app-1",
-			"BannerView:  320x50 at Top",
-			"HandleFailedToReceiveAd event received with message: no ad unit id" }, lines);
+			"BannerView: ca-app-pub-0000000000000000/0000000000 320x50 at Top",
+			"BannerView: ca-app-pub-0000000000000000/0000000000 loaded an ad, shown",
+			"HandleAdLoaded event received" }, lines);
 	}
 
 	[Fact]
