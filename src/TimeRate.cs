@@ -51,7 +51,8 @@ public class TimeRate
         // Elapsed time is capped at the duration, so the ease ends at its final value.
         if (d > _duration)
             d = _duration;
-        float rate = _ease_fn(d, 0, 1, _duration);
+        // A zero or negative duration counts as finished, which avoids dividing by zero.
+        float rate = _duration > 0 ? _ease_fn(d, 0, 1, _duration) : 1;
         // A NaN result counts as 0.
         rate = Single.IsNaN(rate) ? 0 : Mathf.Clamp01(rate);
         return rate;

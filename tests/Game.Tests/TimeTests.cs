@@ -21,10 +21,10 @@ public class TimeTests
         Assert.Equal(1, EaseUtils.GetRate(1, 0, null));
     }
 
-    List<float> RunRate(bool forward)
+    List<float> RunRate(bool forward, float duration = 0.3f)
     {
         var rates = new List<float>();
-        var rate = new TimeRate(false, 0.3f, Quad.easeOut);
+        var rate = new TimeRate(false, duration, Quad.easeOut);
         rate.UpdateEvent += rates.Add;
         var task = Task.Run(rate.Run(forward));
         for (int i = 0; i < 100 && !task.IsDone; ++i)
@@ -50,5 +50,7 @@ public class TimeTests
         for (int i = 1; i < down.Count; ++i)
             Assert.True(down[i] < down[i - 1]);
         Assert.Equal(0f, down[^1]);
+        // A zero duration ends at once on its final value.
+        Assert.Equal(new[] { 1f }, RunRate(true, 0));
     }
 }
