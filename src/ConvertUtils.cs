@@ -286,7 +286,8 @@ public class ConvertUtils {
 	
 	/// <summary>
 	/// Order of checks: identical types are assigned directly, and types whose name contains "List"
-	/// or "Hashtable" are left untouched. Value types go through Convert.ChangeType.
+	/// or "Hashtable" are left untouched. Enums go through Enum.ToObject, other value types through
+	/// Convert.ChangeType.
 	/// </summary>
 	static void SetProtoValue<T1, T2>(FieldInfo f1, FieldInfo f2, Type t2, T1 to, T2 value) {
 		if (f2.FieldType == f1.FieldType) {
@@ -294,7 +295,7 @@ public class ConvertUtils {
 		} else if (f2.FieldType.ToString().IndexOf("List") >= 0 ||
 		           f2.FieldType.ToString().IndexOf("Hashtable") >= 0) {
 		} else if (f2.FieldType.IsValueType) {
-			f2.SetValue(to, Convert.ChangeType(value, f2.FieldType));
+			f2.SetValue(to, f2.FieldType.IsEnum ? Enum.ToObject(f2.FieldType, value) : Convert.ChangeType(value, f2.FieldType));
 		} else {
 			CopyProbufFields(value, f2.GetValue(to));
 		}
@@ -306,7 +307,7 @@ public class ConvertUtils {
 		} else if (f2.PropertyType.ToString().IndexOf("List") >= 0 ||
 		           f2.PropertyType.ToString().IndexOf("Hashtable") >= 0) {
 		} else if (f2.PropertyType.IsValueType) {
-			f2.SetValue(to, Convert.ChangeType(value, f2.PropertyType), null);
+			f2.SetValue(to, f2.PropertyType.IsEnum ? Enum.ToObject(f2.PropertyType, value) : Convert.ChangeType(value, f2.PropertyType), null);
 		} else {
 			CopyProbufFields(value, f2.GetValue(to, null));
 		}
@@ -318,7 +319,7 @@ public class ConvertUtils {
 		} else if (f2.FieldType.ToString().IndexOf("List") >= 0 ||
 		           f2.FieldType.ToString().IndexOf("Hashtable") >= 0) {
 		} else if (f2.FieldType.IsValueType) {
-			f2.SetValue(to, Convert.ChangeType(value, f2.FieldType));
+			f2.SetValue(to, f2.FieldType.IsEnum ? Enum.ToObject(f2.FieldType, value) : Convert.ChangeType(value, f2.FieldType));
 		} else {
 			CopyProbufFields(value, f2.GetValue(to));
 		}
@@ -330,7 +331,7 @@ public class ConvertUtils {
 		} else if (f2.PropertyType.ToString().IndexOf("List") >= 0 ||
 		           f2.PropertyType.ToString().IndexOf("Hashtable") >= 0) {
 		} else if (f2.PropertyType.IsValueType) {
-			f2.SetValue(to, Convert.ChangeType(value, f2.PropertyType), null);
+			f2.SetValue(to, f2.PropertyType.IsEnum ? Enum.ToObject(f2.PropertyType, value) : Convert.ChangeType(value, f2.PropertyType), null);
 		} else {
 			CopyProbufFields(value, f2.GetValue(to, null));
 		}

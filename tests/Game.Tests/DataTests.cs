@@ -94,16 +94,17 @@ public class DataTests
     }
 
     public class PbInner { public int X { get; set; } }
-    public class PbMsg { public int Id { get; set; } public string Name { get; set; } public PbInner Inner { get; set; } }
+    public class PbMsg { public int Id { get; set; } public int Day { get; set; } public string Name { get; set; } public PbInner Inner { get; set; } }
     public class DtoInner { public int X; }
-    public class Dto { public long Id; public string Name = "keep"; public DtoInner Inner = new DtoInner(); }
+    public class Dto { public long Id; public DayOfWeek Day { get; set; } public string Name = "keep"; public DtoInner Inner = new DtoInner(); }
 
     [Fact]
     public void CopyProbufFieldsConvertsSkipsNullsAndCopiesNestedMembers()
     {
-        var msg = new PbMsg { Id = 7, Inner = new PbInner { X = 3 } };
+        var msg = new PbMsg { Id = 7, Day = 5, Inner = new PbInner { X = 3 } };
         var dto = ConvertUtils.CopyProbufFields(msg, new Dto());
         Assert.Equal(7L, dto.Id);
+        Assert.Equal(DayOfWeek.Friday, dto.Day);
         Assert.Equal("keep", dto.Name);
         Assert.Equal(3, dto.Inner.X);
 
