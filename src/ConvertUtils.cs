@@ -544,8 +544,9 @@ public class ConvertUtils {
 		foreach (FieldInfo fi in ft.GetFields()) {
 			var v = fi.GetValue(from);
 			if (v == null) {continue;}
-			if (is_0_no_add) {
-				if (Convert.ToDouble(v) == 0) {
+			// Only a value type is tested, against its zero value; strings and classes are kept.
+			if (is_0_no_add && v.GetType().IsValueType) {
+				if (v.Equals(CreateInstance(v.GetType()))) {
 					continue;
 				}
 			}

@@ -113,6 +113,8 @@ public class DataTests
         Assert.Equal("keep", copy.Name);
         var ht = ConvertUtils.Object2Hashtable(new Dto { Id = 0, Name = null }, false);
         Assert.Equal(new[] { "Id", "Inner" }, new List<string>(Sorted(ht.Keys)));
+        // With zeros skipped, only a zero number is left out; a string or class member is kept.
+        Assert.Equal(new[] { "Inner", "Name" }, Sorted(ConvertUtils.Object2Hashtable(new Dto(), true).Keys));
     }
 
     static List<string> Sorted(ICollection keys) { var l = new List<string>(); foreach (string k in keys) l.Add(k); l.Sort(); return l; }
