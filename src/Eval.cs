@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 /// <summary>
@@ -216,7 +217,7 @@ public class Eval {
 				tk.type = TokenType.Identifier;
 			} else if (m.Groups[3].Success) {
 				tk.type = TokenType.Constant;
-				tk.value = double.Parse(m.Value);
+				tk.value = double.Parse(m.Value, CultureInfo.InvariantCulture);
 			} else {
 				tk.type = TokenType.Operator;
 			}
