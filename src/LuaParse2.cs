@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// 解析Lua的字符串
@@ -245,7 +246,7 @@ public class LuaParse2
         _idx = pos;
         if (as_float)
         {
-            return double.Parse(str);
+            return double.Parse(str, CultureInfo.InvariantCulture);
         }
         return int.Parse(str);
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using Xunit;
 
 public class DataTests
@@ -52,6 +53,14 @@ public class DataTests
         Assert.Equal(5, bad[1].id);
     }
 
+    static T InCulture<T>(string name, Func<T> f)
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo(name);
+        try { return f(); }
+        finally { CultureInfo.CurrentCulture = culture; }
+    }
+
     [Fact]
     public void CsvDataCacheParsesARowOnItsFirstLookup()
     {
@@ -76,6 +85,7 @@ public class DataTests
         Assert.Equal(new ArrayList { 4, 5 }, lua["items"]);
         Assert.Equal("x", lua["7"]);
         Assert.Equal(-150.0, lua["f"]);
+        Assert.Equal(1.5, InCulture("de-DE", () => ((Hashtable)LuaParse2.ParseString("{f=1.5}"))["f"]));
         Assert.Equal("true", lua["ok"]);
         Assert.Throws<Exception>(() => LuaParse2.ParseString("{1, a=2}"));
 
