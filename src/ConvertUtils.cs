@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 
 /// <summary>
@@ -32,7 +33,7 @@ public class ConvertUtils {
 		}
 		if (type.IsPrimitive) {
 			if (value == null) {return CreateInstance(type);}
-			return Convert.ChangeType(value, type);
+			return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 		}
 		if (type == typeof(System.Collections.ArrayList)) {
 			return ChangeType4Csv_ArrayList(value, true);
@@ -64,7 +65,7 @@ public class ConvertUtils {
 			Type element_type = type.GetElementType();
 			var ret = (Array)Array.CreateInstance(element_type, count);
 			for (int i = 0; i < count; i++) {
-				ret.SetValue(Convert.ChangeType(value_arr[i], element_type), i);
+				ret.SetValue(Convert.ChangeType(value_arr[i], element_type, CultureInfo.InvariantCulture), i);
 			}
 			return ret;
 		}

@@ -51,6 +51,8 @@ public class DataTests
         var bad = CSV.Deserialize<Item>("c\nid,name\nx,A\n5,B\n");
         Assert.Equal("A", bad[0].name);
         Assert.Equal(5, bad[1].id);
+        // A decimal cell reads the same where the culture's decimal mark is a comma.
+        Assert.Equal(1.5f, InCulture("de-DE", () => CSV.Deserialize<Item>(Table))[0].rate);
     }
 
     static T InCulture<T>(string name, Func<T> f)
