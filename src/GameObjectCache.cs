@@ -142,6 +142,7 @@ public class GameObjectCache
 			}
 		}
 		++_miss_count;
+		AddCacheMiss(name);
 		return null;
 	}
 
