@@ -55,7 +55,7 @@ public class DataTests
         Assert.Equal(1.5f, InCulture("de-DE", () => CSV.Deserialize<Item>(Table))[0].rate);
     }
 
-    static T InCulture<T>(string name, Func<T> f)
+    internal static T InCulture<T>(string name, Func<T> f)
     {
         var culture = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = new CultureInfo(name);

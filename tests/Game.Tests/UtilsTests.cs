@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Xml;
@@ -201,10 +200,7 @@ public class UtilsTests
         Assert.Equal(20, eval.DoEval("arr[2]", vars, funcs));
         Assert.Equal(0, eval.DoEval("", vars, funcs));
         // A decimal literal reads the same where the culture's decimal mark is a comma.
-        var culture = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        try { Assert.Equal(3, eval.DoEval("1.5*2", vars, funcs)); }
-        finally { CultureInfo.CurrentCulture = culture; }
+        Assert.Equal(3, DataTests.InCulture("de-DE", () => eval.DoEval("1.5*2", vars, funcs)));
     }
 
     [Fact]
