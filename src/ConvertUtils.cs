@@ -285,6 +285,10 @@ public class ConvertUtils {
 		return to;
 	}
 	
+	static object ChangeValueType(object value, Type type) {
+		return type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type);
+	}
+
 	/// <summary>
 	/// Order of checks: identical types are assigned directly, and types whose name contains "List"
 	/// or "Hashtable" are left untouched. Enums go through Enum.ToObject, other value types through
@@ -296,7 +300,7 @@ public class ConvertUtils {
 		} else if (f2.FieldType.ToString().IndexOf("List") >= 0 ||
 		           f2.FieldType.ToString().IndexOf("Hashtable") >= 0) {
 		} else if (f2.FieldType.IsValueType) {
-			f2.SetValue(to, f2.FieldType.IsEnum ? Enum.ToObject(f2.FieldType, value) : Convert.ChangeType(value, f2.FieldType));
+			f2.SetValue(to, ChangeValueType(value, f2.FieldType));
 		} else {
 			CopyProbufFields(value, f2.GetValue(to));
 		}
@@ -308,7 +312,7 @@ public class ConvertUtils {
 		} else if (f2.PropertyType.ToString().IndexOf("List") >= 0 ||
 		           f2.PropertyType.ToString().IndexOf("Hashtable") >= 0) {
 		} else if (f2.PropertyType.IsValueType) {
-			f2.SetValue(to, f2.PropertyType.IsEnum ? Enum.ToObject(f2.PropertyType, value) : Convert.ChangeType(value, f2.PropertyType), null);
+			f2.SetValue(to, ChangeValueType(value, f2.PropertyType), null);
 		} else {
 			CopyProbufFields(value, f2.GetValue(to, null));
 		}
@@ -320,7 +324,7 @@ public class ConvertUtils {
 		} else if (f2.FieldType.ToString().IndexOf("List") >= 0 ||
 		           f2.FieldType.ToString().IndexOf("Hashtable") >= 0) {
 		} else if (f2.FieldType.IsValueType) {
-			f2.SetValue(to, f2.FieldType.IsEnum ? Enum.ToObject(f2.FieldType, value) : Convert.ChangeType(value, f2.FieldType));
+			f2.SetValue(to, ChangeValueType(value, f2.FieldType));
 		} else {
 			CopyProbufFields(value, f2.GetValue(to));
 		}
@@ -332,7 +336,7 @@ public class ConvertUtils {
 		} else if (f2.PropertyType.ToString().IndexOf("List") >= 0 ||
 		           f2.PropertyType.ToString().IndexOf("Hashtable") >= 0) {
 		} else if (f2.PropertyType.IsValueType) {
-			f2.SetValue(to, f2.PropertyType.IsEnum ? Enum.ToObject(f2.PropertyType, value) : Convert.ChangeType(value, f2.PropertyType), null);
+			f2.SetValue(to, ChangeValueType(value, f2.PropertyType), null);
 		} else {
 			CopyProbufFields(value, f2.GetValue(to, null));
 		}

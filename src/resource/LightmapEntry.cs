@@ -78,14 +78,10 @@ namespace resource
         {
             if (_is_created)
             {
+                SetVisible(false);
                 _is_created = false;
                 _created_list.Remove(this);
                 _flag_list.Set(_data_start, _data_count, false);
-                if (_is_visible)
-                {
-                    _is_visible = false;
-                    Apply();
-                }
             }
         }
 
