@@ -26,15 +26,13 @@ namespace resource
 
         protected override UnityEngine.Object OnBuild()
         {
-            UnityEngine.Object obj = item.MainObj;
-            return obj;
+            return item.MainObj;
         }
         public AudioClip Clip
         {
             get
             {
-                var clip = this.OnBuild() as AudioClip;
-                return clip;
+                return this.OnBuild() as AudioClip;
             }
         }
         public static string GetResName(int id)

@@ -24,8 +24,7 @@ namespace resource
 
         protected override UnityEngine.Object OnBuild()
         {
-            UnityEngine.Object ret = item.MainObj;
-            return ret;
+            return item.MainObj;
         }
     }
 }

@@ -155,8 +155,7 @@ namespace resource
                 return null;
             }
             var key = GetCacheKey(config, name);
-            var go = _cache.Get(key);
-            return go;
+            return _cache.Get(key);
         }
 
         /// <summary>
