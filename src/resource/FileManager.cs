@@ -141,8 +141,7 @@ namespace resource
 
         public static bool IsSupportLoadFileSync(string url)
         {
-            bool b = url.StartsWith("file:///") || (UseJarSync && url.StartsWith("jar:file:///"));
-            return b;
+            return url.StartsWith("file:///") || (UseJarSync && url.StartsWith("jar:file:///"));
         }
 
         public static bool IsLoadAllAnimSync;
@@ -708,8 +707,7 @@ namespace resource
 
         public UnityEngine.Object LoadObj(string name)
         {
-            UnityEngine.Object r = _ab.LoadObj(name);
-            return r;
+            return _ab.LoadObj(name);
         }
 
         public string Text
