@@ -397,15 +397,15 @@ namespace resource
             DownloadManager.Speedup(this);
         }
 
-        void SetPriority(WWWLoaderEx loader, AssetBundleCreateRequest abrq, AssetBundleRequest abr)
+        void SetPriority(WWWLoaderEx loader, AssetBundleCreateRequest abcr, AssetBundleRequest abr)
         {
             if (loader != null)
             {
                 loader.Priority = _is_speedup ? ThreadPriority.High : ThreadPriority.Normal;
             }
-            if (abrq != null)
+            if (abcr != null)
             {
-                abrq.priority = _is_speedup ? 1 : 0;
+                abcr.priority = _is_speedup ? 1 : 0;
             }
             if (abr != null)
             {
