@@ -473,8 +473,7 @@ namespace resource
                         }
                         else
                         {
-                            var ret = CacheManager.UpdateToCache(file_info.rel_pathname, loader.Bytes);
-                            if (!ret)
+                            if (!CacheManager.UpdateToCache(file_info.rel_pathname, loader.Bytes))
                             {
                                 _last_error = "UpdateToCache failed:" + CacheManager.UpdateToCache_Error;
                                 if (num_report_err-- > 0)
