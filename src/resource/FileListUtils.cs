@@ -221,8 +221,7 @@ namespace resource
                 {
                     // end;
                     int nxt = idx - 1;
-                    string str = new string(buff, version, nxt - version);
-                    info.version_str = str;
+                    info.version_str = new string(buff, version, nxt - version);
                     break;
                 }
                 else if (idx >= end)
@@ -256,8 +255,7 @@ namespace resource
 
             // res_ver
             int start = idx;
-            int ecnt = end;
-            string res_ver_str = new string(buff, start, ecnt - start);
+            string res_ver_str = new string(buff, start, end - start);
             info.res_ver = ParseVer(res_ver_str);
 
             return info;
