@@ -35,13 +35,13 @@ public class Loader : ILoader{
 		
 	public Texture LoadImage(string res_id)
 	{
-		SingleBundle bundle = (SingleBundle)resource.BundleManager.GetBundle<SingleBundle>("icons/" + res_id + ".ab", true);
+		SingleBundle bundle = resource.BundleManager.GetBundle<SingleBundle>("icons/" + res_id + ".ab", true);
 		UIResPool.AddTexture (bundle.item);
 		return bundle.item.MainObj as Texture;
 	}
 	public Sprite LoadSprite(string atlasName , string sprite_name)
 	{
-		SingleBundle bundle = (SingleBundle)resource.BundleManager.GetBundle<SingleBundle>("atlas/" + atlasName + ".ab", true);
+		SingleBundle bundle = resource.BundleManager.GetBundle<SingleBundle>("atlas/" + atlasName + ".ab", true);
 		UIResPool.AddAtlas (bundle.item);
 		return UIResPool.GetAtlasInfo(atlasName).GetSprite(sprite_name);
 	}
@@ -58,7 +58,7 @@ public class Loader : ILoader{
 
 	void DoSetSprite(Image image , string atlasName , string sprite_name)
 	{
-		SingleBundle bundle = (SingleBundle)resource.BundleManager.GetBundle<SingleBundle>("atlas/" + atlasName + ".ab", true);
+		SingleBundle bundle = resource.BundleManager.GetBundle<SingleBundle>("atlas/" + atlasName + ".ab", true);
 		UIResPool.AddAtlas (bundle.item);
 		image.sprite = UIResPool.GetAtlasInfo (atlasName).GetSprite (sprite_name);
 
