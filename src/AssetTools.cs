@@ -204,8 +204,8 @@ public class AssetTools
 		// "Shop" becomes "ui_shop".
 		var config = "ui_" + openView["name"].ToString().ToLower();
 		openView["config"] = config;
-		var _bundle = BundleManager.GetBundle<UIBundle2>(config, true);
-		while (!_bundle.IsDone) yield return null;
+		var bundle = BundleManager.GetBundle<UIBundle2>(config, true);
+		while (!bundle.IsDone) yield return null;
 		// Opening waits for the bundle so viewRoot.Open can build the view from the already loaded
 		// bundle.
 		viewRoot.Open(openView, style);
