@@ -106,13 +106,13 @@ namespace resource
             GameObject go = GetFromCache(_config, name);
             if(go == null)
             {
-                UnityEngine.Object ret = _item.LoadObj(name);
-                if (ret == null)
+                UnityEngine.Object prefab = _item.LoadObj(name);
+                if (prefab == null)
                 {
                     Log.LogError("BuildByName, cant load! config:{0}, name:{1}", _config, name);
                     return null; 
                 }
-                go = UnityEngine.Object.Instantiate(ret) as UnityEngine.GameObject;
+                go = UnityEngine.Object.Instantiate(prefab) as UnityEngine.GameObject;
             }
 
             go.name = name;
