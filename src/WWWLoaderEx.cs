@@ -30,7 +30,7 @@ using UnityEngine;
 		private int _param_total_size;
 
 		private bool _has_use_ip;
-		private bool _has_user_url;
+		private bool _has_use_url;
 		private string _used_url;
 
 		private int _retry = 0;
@@ -114,7 +114,7 @@ using UnityEngine;
 			_param_form = form;
 
 			_has_use_ip = false;
-			_has_user_url = false;
+			_has_use_url = false;
 
 
 			_used_url = null;
@@ -130,7 +130,7 @@ using UnityEngine;
 
 				if (is_first && prefer_url) {
 					_used_url = _param_url;
-					_has_user_url = true;
+					_has_use_url = true;
 
 					if (enable_info) {
 						Log.LogInfo("WWWLoaderEx.StartLoad, use url. _param_url:{0}", _param_url);
@@ -143,9 +143,9 @@ using UnityEngine;
 					if (enable_info) {
 						Log.LogInfo("WWWLoaderEx.StartLoad, use ip. _param_url:{0}, _param_ip:{1}, _used_url:{2}, host:{3}", _param_url, _param_ip, _used_url, host);
 					}
-				} else if (!_has_user_url) {
+				} else if (!_has_use_url) {
 					_used_url = _param_url;
-					_has_user_url = true;
+					_has_use_url = true;
 
 					if (enable_info) {
 						Log.LogInfo("WWWLoaderEx.StartLoad, use url. _param_url:{0}", _param_url);
