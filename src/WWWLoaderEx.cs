@@ -329,8 +329,7 @@ using UnityEngine;
 
         public static int GetRandowVersion()
         {
-            var version = (int)(DateTime.Now.Ticks / 10000 / 1000 / 10 % 2147483648L);
-            return version;
+            return (int)(DateTime.Now.Ticks / 10000 / 1000 / 10 % 2147483648L);
         }
 
         public static string GetVersionedUrl(string basepath,string rel_pathname,string version)
