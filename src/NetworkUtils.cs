@@ -83,8 +83,7 @@ public static class NetworkUtils
 			ip = "[" + ip + "]";
 		}
 		int at = url.IndexOf("://") + 3;
-		var new_url = url.Remove(at, host.Length).Insert(at, ip);
-		return new_url;
+		return url.Remove(at, host.Length).Insert(at, ip);
 	}
 
 	public static string GetHostNameByUrl(string url)
