@@ -9,7 +9,7 @@ public static class DnsUtils {
     public static string GetDomainFromUrl(string url)
     {
         var match = Regex.Match(url, @"(?<=://)[-_a-zA-Z\.0-9]+");
-        return match.Success ? match.Value.ToString() : null;
+        return match.Success ? match.Value : null;
     }
 
     public static string GetIpsFromUrl(string url)
