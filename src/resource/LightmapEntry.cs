@@ -101,8 +101,7 @@ namespace resource
         public void SetData(int idx, LightmapDataBehaviour bhv)
         {
             // The behaviour argument is unused here; an empty LightmapData is stored.
-            LightmapData data = new LightmapData();
-            SetData(idx, data);
+            SetData(idx, new LightmapData());
         }
 
         public void SetVisible(bool visible)
