@@ -202,8 +202,7 @@ public static class App
 
     public static string LoadAreaConfig(string area_id)
     {
-        var area = MyPlayerPrefs.GetString("area_id", area_id);
-        return area;
+        return MyPlayerPrefs.GetString("area_id", area_id);
     }
 
     public static void SaveAreaConfig(string area_id)
@@ -213,8 +212,7 @@ public static class App
 
     public static string LoadLangConfig(string lang_id)
     {
-        var lang = MyPlayerPrefs.GetString("lang_id", lang_id);
-        return lang;
+        return MyPlayerPrefs.GetString("lang_id", lang_id);
     }
 
     public static void SaveLangCofnig(string lang_id)
@@ -261,8 +259,7 @@ public static class App
     public static string GetAssetPath()
     {
         if (_asset_path == null) {
-            string rel = "assets/";
-            _asset_path = GetLocalSavePath(rel);
+            _asset_path = GetLocalSavePath("assets/");
 
             Log.LogGameState("GetAssetPath, init:{0}", _asset_path);
         }
