@@ -139,11 +139,11 @@ public static class App
         }
     }
 
-    internal static void FireOnApplicationPause(bool flag)
+    internal static void FireOnApplicationPause(bool pause)
     {
         try {
             if (OnApplicationPauseEvent != null) {
-                OnApplicationPauseEvent(flag);
+                OnApplicationPauseEvent(pause);
             }
 
         }
