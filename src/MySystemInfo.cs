@@ -47,8 +47,7 @@ public static class MySystemInfo
 		const int MB = 1024 * 1024;
 		// Each value is integer-divided by MB, so 3,500,000 bytes shows as 3. Format is
 		// managed,allocated/reserved.
-		var total = string.Format("mem:{0},{1}/{2}", System.GC.GetTotalMemory(false)/MB, Profiler.GetTotalAllocatedMemory()/MB, Profiler.GetTotalReservedMemory()/MB);
-		return total;
+		return string.Format("mem:{0},{1}/{2}", System.GC.GetTotalMemory(false)/MB, Profiler.GetTotalAllocatedMemory()/MB, Profiler.GetTotalReservedMemory()/MB);
 	}
 
 	public static void DumpLeakMemory()
