@@ -42,7 +42,6 @@ public class Trace
         {
             return;
         }
-        string str = _sb.ToString();
-        Log.LogInfo(str);
+        Log.LogInfo(_sb.ToString());
     }
 }
