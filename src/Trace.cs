@@ -7,9 +7,9 @@ public class Trace
     private StringBuilder _sb;
     private int _start_count;
 
-    public void Reset(bool bEnable)
+    public void Reset(bool enable)
     {
-        this._enable = bEnable;
+        this._enable = enable;
         if (this._enable)
         {
             this._sb = new StringBuilder();
@@ -27,8 +27,8 @@ public class Trace
         }
         // Measured from inside AddLog, as Reset measured from inside itself, so a call made from
         // the same method that called Reset gets no indent and each level deeper one more.
-        int deep = new StackTrace().FrameCount - _start_count;
-        for (int i = 0; i < deep; i++)
+        int depth = new StackTrace().FrameCount - _start_count;
+        for (int i = 0; i < depth; i++)
         {
             _sb.Append("|  ");
         }
