@@ -191,13 +191,12 @@ namespace loading
         {
             // With no progress source the bar is hidden rather than left at its last value.
             if (_prog_info == null)
-                (_cs_prog_bar).SetActive(false);
+                _cs_prog_bar.SetActive(false);
             else
             {
-                (_cs_prog_bar).SetActive(true);
+                _cs_prog_bar.SetActive(true);
 
-                float value = IProgressHelper.GetRate(_prog_info);
-                _cs_prog_bar.value = value;
+                _cs_prog_bar.value = IProgressHelper.GetRate(_prog_info);
 
                 // Rewritten every frame so the loaded/total label keeps up with progress, not only
                 // when Tip1 changes.
