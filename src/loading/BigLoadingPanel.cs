@@ -7,9 +7,9 @@ namespace loading
     internal class BigLoadingPanel
     {
         RawImage _bg_img;
-        Slider _cs_prog_bar;
+        Slider _prog_bar;
         Text _txt_error;
-        GameObject _txt_title_box;
+        GameObject _title_box;
         Text _txt_tip1;
         Text _txt_tip2;
         IProgress _prog_info;
@@ -101,9 +101,9 @@ namespace loading
         private void Init()
         {
             _bg_img = gameObject.GetComponent<RawImage>();
-            _cs_prog_bar = gameObject.FindChild<Slider>("prog_bar", false, true);
+            _prog_bar = gameObject.FindChild<Slider>("prog_bar", false, true);
             _txt_error = gameObject.FindChild<Text>("error", false, true);
-            _txt_title_box = gameObject.FindChild("title_box", false, true);
+            _title_box = gameObject.FindChild("title_box", false, true);
             _txt_tip1 = gameObject.FindChild<Text>("tip1", false, true);
             _txt_tip2 = gameObject.FindChild<Text>("tip2", false, true);
 
@@ -176,11 +176,11 @@ namespace loading
 
             // A null or empty title hides the whole title box.
             if (string.IsNullOrEmpty(_title))
-                _txt_title_box.SetActive(false);
+                _title_box.SetActive(false);
             else
             {
-                _txt_title_box.SetActive(true);
-                _txt_title_box.SetText("title", _title);
+                _title_box.SetActive(true);
+                _title_box.SetText("title", _title);
             }
 
             _txt_tip1.text = GetTip1();
@@ -191,12 +191,12 @@ namespace loading
         {
             // With no progress source the bar is hidden rather than left at its last value.
             if (_prog_info == null)
-                _cs_prog_bar.SetActive(false);
+                _prog_bar.SetActive(false);
             else
             {
-                _cs_prog_bar.SetActive(true);
+                _prog_bar.SetActive(true);
 
-                _cs_prog_bar.value = IProgressHelper.GetRate(_prog_info);
+                _prog_bar.value = IProgressHelper.GetRate(_prog_info);
 
                 // Rewritten every frame so the loaded/total label keeps up with progress, not only
                 // when Tip1 changes.
