@@ -103,10 +103,9 @@ public class configs
     public static string GetConfig(string key)
     {
         var cfgs = Config.cfgs;
-        string config = string.Empty;
+        string config;
 
-        if (cfgs.TryGetValue(key, out config))
-            return config;
+        cfgs.TryGetValue(key, out config);
         return config;
     }
 
