@@ -69,14 +69,14 @@ public class UnityAdManager : MonoBehaviour
             this.onFail = failed;
             this.onSkiped = skiped;
 
-            ShowOptions so = new ShowOptions();
-            so.resultCallback = HandleShowResult;
+            ShowOptions options = new ShowOptions();
+            options.resultCallback = HandleShowResult;
 
             if (String.IsNullOrEmpty(placement))
             {
                 placement = null;
             }
-            Advertisement.Show(placement, so);
+            Advertisement.Show(placement, options);
         }
         else
         {
