@@ -8,17 +8,17 @@ namespace easing
     {
         //[EaseType][InOutType]
         private static EaseFunc[,] func_arr = new EaseFunc[,]{
-			{(EaseFunc)Linear.easeIn,(EaseFunc)Linear.easeOut,(EaseFunc)Linear.easeInOut},
-			{(EaseFunc)Back.easeIn,(EaseFunc)Back.easeOut,(EaseFunc)Back.easeInOut},
-			{(EaseFunc)Bounce.easeIn,(EaseFunc)Bounce.easeOut,(EaseFunc)Bounce.easeInOut},
-			{(EaseFunc)Circ.easeIn,(EaseFunc)Circ.easeOut,(EaseFunc)Circ.easeInOut},
-			{(EaseFunc)Cubic.easeIn,(EaseFunc)Cubic.easeOut,(EaseFunc)Cubic.easeInOut},
-			{(EaseFunc)Expo.easeIn,(EaseFunc)Expo.easeOut,(EaseFunc)Expo.easeInOut},
-			{(EaseFunc)Quad.easeIn,(EaseFunc)Quad.easeOut,(EaseFunc)Quad.easeInOut},
-			{(EaseFunc)Quart.easeIn,(EaseFunc)Quart.easeOut,(EaseFunc)Quart.easeInOut},
-			{(EaseFunc)Quint.easeIn,(EaseFunc)Quint.easeOut,(EaseFunc)Quint.easeInOut},
-			{(EaseFunc)Sine.easeIn,(EaseFunc)Sine.easeOut,(EaseFunc)Sine.easeInOut},
-			{(EaseFunc)Strong.easeIn,(EaseFunc)Strong.easeOut,(EaseFunc)Strong.easeInOut},
+			{Linear.easeIn,Linear.easeOut,Linear.easeInOut},
+			{Back.easeIn,Back.easeOut,Back.easeInOut},
+			{Bounce.easeIn,Bounce.easeOut,Bounce.easeInOut},
+			{Circ.easeIn,Circ.easeOut,Circ.easeInOut},
+			{Cubic.easeIn,Cubic.easeOut,Cubic.easeInOut},
+			{Expo.easeIn,Expo.easeOut,Expo.easeInOut},
+			{Quad.easeIn,Quad.easeOut,Quad.easeInOut},
+			{Quart.easeIn,Quart.easeOut,Quart.easeInOut},
+			{Quint.easeIn,Quint.easeOut,Quint.easeInOut},
+			{Sine.easeIn,Sine.easeOut,Sine.easeInOut},
+			{Strong.easeIn,Strong.easeOut,Strong.easeInOut},
 		};
 
         public static EaseFunc GetEaseFunc(EaseType type1, InOutType type2)
