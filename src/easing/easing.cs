@@ -61,41 +61,30 @@ namespace easing
 
         public static float easeIn(float t, float b, float c, float d)
         {
-            var cc = c;
-            var tt = t / d;
-            t = tt;
+            t = t / d;
             // Dips below b before rising; with s at 1.70158 the minimum is about 10% of c.
-            return cc * tt * t * (2.70158f * t - s) + b;
+            return c * t * t * (2.70158f * t - s) + b;
         }
 
         public static float easeOut(float t, float b, float c, float d)
         {
-            float cc = c;
-            var tt = t / d - 1;
-            t = tt;
-            return cc * (tt * t * (2.70158f * t + s) + 1) + b;
+            t = t / d - 1;
+            return c * (t * t * (2.70158f * t + s) + 1) + b;
         }
 
         public static float easeInOut(float t, float b, float c, float d)
         {
-            float cc = s;
+            float overshoot = s;
             if ((t = t / (d * 0.5f)) < 1)
             {
-                var _c = c * 0.5f;
-                var _t = t * t;
                 // 1.525 scales the overshoot for the split curve so each half keeps a similar
                 // overshoot.
-                var _s = cc * 1.525f;
-                cc = _s;
-                return _c * (_t * ((_s + 1) * t - cc)) + b;
+                overshoot = overshoot * 1.525f;
+                return c * 0.5f * (t * t * ((overshoot + 1) * t - overshoot)) + b;
             }
-            var c_ = c / 2;
-            var t_ = t - 2;
-            t = t_;
-            var t__ = t_ * t;
-            var cc_ = cc * 1.525f;
-            cc = cc_;
-            return c_ * (t__ * ((cc_ + 1) * t + cc) + 2) + b;
+            t = t - 2;
+            overshoot = overshoot * 1.525f;
+            return c / 2 * (t * t * ((overshoot + 1) * t + overshoot) + 2) + b;
         }
     }
 
@@ -115,27 +104,18 @@ namespace easing
             }
             else if (t < (2f / 2.75f))
             {
-                float _c = c;
-                float _s = 7.5625f;
-                var _t = t - (1.5f / 2.75f);
-                t = _t;
-                return _c * (_s * _t * t + .75f) + b;
+                t = t - (1.5f / 2.75f);
+                return c * (7.5625f * t * t + .75f) + b;
             }
             else if (t < (2.5f / 2.75f))
             {
-                float _c = c;
-                float _s = 7.5625f;
-                var _t = t - (2.25f / 2.75f);
-                t = _t;
-                return _c * (_s * _t * t + .9375f) + b;
+                t = t - (2.25f / 2.75f);
+                return c * (7.5625f * t * t + .9375f) + b;
             }
             else
             {
-                float _c = c;
-                float _s = 7.5625f;
-                var _t = t - (2.625f / 2.75f);
-                t = _t;
-                return _c * (_s * _t * t + .984375f) + b;
+                t = t - (2.625f / 2.75f);
+                return c * (7.5625f * t * t + .984375f) + b;
             }
         }
 
@@ -169,20 +149,14 @@ namespace easing
 
         public static float easeIn(float t, float b, float c, float d)
         {
-            float _c = -c;
-            float _s = 1.0f;
-            var _t = t / d;
-            t = _t;
-            return _c * (Mathf.Sqrt(_s - _t * t) - _s) + b;
+            t = t / d;
+            return -c * (Mathf.Sqrt(1 - t * t) - 1) + b;
         }
 
         public static float easeOut(float t, float b, float c, float d)
         {
-            float _c = c;
-            float _s = 1.0f;
-            var _t = t / d - 1;
-            t = _t;
-            return _c * Mathf.Sqrt(_s - _t * t) + b;
+            t = t / d - 1;
+            return c * Mathf.Sqrt(1 - t * t) + b;
         }
 
         public static float easeInOut(float t, float b, float c, float d)
@@ -193,11 +167,8 @@ namespace easing
                 // mirrors it from t - 2.
                 return -c * 0.5f * (Mathf.Sqrt(1 - t * t) - 1) + b;
             }
-            float _c = c * 0.5f;
-            float _s = 1.0f;
-            var _t = t - 2;
-            t = _t;
-            return _c * (Mathf.Sqrt(_s - _t * t) + 1) + b;
+            t = t - 2;
+            return c * 0.5f * (Mathf.Sqrt(1 - t * t) + 1) + b;
 
         }
     }
@@ -215,18 +186,14 @@ namespace easing
 
         public static float easeIn(float t, float b, float c, float d)
         {
-            float _c = c;
-            var _t = t / d;
-            t = _t;
-            return _c * _t * t * t + b;
+            t = t / d;
+            return c * t * t * t + b;
         }
 
         public static float easeOut(float t, float b, float c, float d)
         {
-            float _c = c;
-            var _t = t / d - 1;
-            t = _t;
-            return _c * (_t * t * t + 1) + b;
+            t = t / d - 1;
+            return c * (t * t * t + 1) + b;
         }
 
         public static float easeInOut(float t, float b, float c, float d)
@@ -235,10 +202,8 @@ namespace easing
             {
                 return c * 0.5f * t * t * t + b;
             }
-            float _c = c * .5f;
-            var _t = t - 2;
-            t = _t;
-            return _c * (_t * t * t + 2) + b;
+            t = t - 2;
+            return c * .5f * (t * t * t + 2) + b;
 
         }
     }
@@ -321,19 +286,15 @@ namespace easing
 
         public static float easeIn(float t, float b, float c, float d)
         {
-            float _c = c;
-            var _t = t / d;
-            t = _t;
-            return _c * _t * t + b;
+            t = t / d;
+            return c * t * t + b;
         }
 
         public static float easeOut(float t, float b, float c, float d)
         {
-            float _c = -c;
-            var _t = t / d;
-            t = _t;
+            t = t / d;
             // Equivalent to c * (2u - u^2) with u = t/d, reaching c at u = 1.
-            return _c * _t * (_t - 2) + b;
+            return -c * t * (t - 2) + b;
         }
 
         public static float easeInOut(float t, float b, float c, float d)
@@ -342,12 +303,10 @@ namespace easing
             {
                 return c * 0.5f * t * t + b;
             }
-            float _c = -c * .5f;
-            var _t = t - 1;
-            t = _t;
+            t = t - 1;
             // With t reduced by 1, the second half covers c/2 to c: at t = 1 it gives c/2 + b, at
             // t = 2 it gives c + b.
-            return _c * (_t * (_t - 2) - 1) + b;
+            return -c * .5f * (t * (t - 2) - 1) + b;
 
         }
     }
@@ -362,18 +321,14 @@ namespace easing
 
         public static float easeIn(float t, float b, float c, float d)
         {
-            float _c = c;
-            var _t = t / d;
-            t = _t;
-            return _c * _t * t * t * t + b;
+            t = t / d;
+            return c * t * t * t * t + b;
         }
 
         public static float easeOut(float t, float b, float c, float d)
         {
-            float _c = -c;
-            var _t = t / d - 1;
-            t = _t;
-            return _c * (_t * t * t * t - 1) + b;
+            t = t / d - 1;
+            return -c * (t * t * t * t - 1) + b;
         }
 
         public static float easeInOut(float t, float b, float c, float d)
@@ -382,10 +337,8 @@ namespace easing
             {
                 return c * 0.5f * t * t * t * t + b;
             }
-            float _c = -c * .5f;
-            var _t = t - 2;
-            t = _t;
-            return _c * (_t * t * t * t - 2) + b;
+            t = t - 2;
+            return -c * .5f * (t * t * t * t - 2) + b;
 
         }
     }
@@ -400,18 +353,14 @@ namespace easing
 
         public static float easeIn(float t, float b, float c, float d)
         {
-            float _c = c;
-            var _t = t / d;
-            t = _t;
-            return _c * _t * t * t * t * t + b;
+            t = t / d;
+            return c * t * t * t * t * t + b;
         }
 
         public static float easeOut(float t, float b, float c, float d)
         {
-            float _c = c;
-            var _t = t / d - 1;
-            t = _t;
-            return _c * (_t * t * t * t * t + 1) + b;
+            t = t / d - 1;
+            return c * (t * t * t * t * t + 1) + b;
         }
 
         public static float easeInOut(float t, float b, float c, float d)
@@ -420,10 +369,8 @@ namespace easing
             {
                 return c * 0.5f * t * t * t * t * t + b;
             }
-            float _c = c * .5f;
-            var _t = t - 2;
-            t = _t;
-            return _c * (_t * t * t * t * t + 2) + b;
+            t = t - 2;
+            return c * .5f * (t * t * t * t * t + 2) + b;
 
         }
     }
@@ -468,18 +415,14 @@ namespace easing
 
         public static float easeIn(float t, float b, float c, float d)
         {
-            float _c = c;
-            var _t = t / d;
-            t = _t;
-            return _c * _t * t * t * t * t + b;
+            t = t / d;
+            return c * t * t * t * t * t + b;
         }
 
         public static float easeOut(float t, float b, float c, float d)
         {
-            float _c = c;
-            var _t = t / d - 1;
-            t = _t;
-            return _c * (_t * t * t * t * t + 1) + b;
+            t = t / d - 1;
+            return c * (t * t * t * t * t + 1) + b;
         }
 
         public static float easeInOut(float t, float b, float c, float d)
@@ -488,10 +431,8 @@ namespace easing
             {
                 return c * 0.5f * t * t * t * t * t + b;
             }
-            float _c = c * .5f;
-            var _t = t - 2;
-            t = _t;
-            return _c * (_t * t * t * t * t + 2) + b;
+            t = t - 2;
+            return c * .5f * (t * t * t * t * t + 2) + b;
 
         }
     }
