@@ -21,10 +21,10 @@ namespace easing
 			{Strong.easeIn,Strong.easeOut,Strong.easeInOut},
 		};
 
-        public static EaseFunc GetEaseFunc(EaseType type1, InOutType type2)
+        public static EaseFunc GetEaseFunc(EaseType ease_type, InOutType in_out_type)
         {
             // Enum values outside the table throw IndexOutOfRangeException.
-            return func_arr[(int)type1, (int)type2];
+            return func_arr[(int)ease_type, (int)in_out_type];
         }
 
         /// <summary>
