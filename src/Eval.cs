@@ -129,8 +129,7 @@ public class Eval {
 	double eval_factor() {
 		Token tk = get_next();
 		if (tk.type == TokenType.Constant) {
-			double ret = tk.value;
-			return ret;
+			return tk.value;
 		} else if (tk.type == TokenType.Operator) {
 			if (tk.name == "-") {
 				// Unary minus applies to one factor only: -2^2 = (-2)^2 = 4.
@@ -168,12 +167,10 @@ public class Eval {
 			}
 
 			// f() passes an empty list. The handlers are called without null checks.
-			var ret = _call_func_handler(name, t, args);
-			return ret;
+			return _call_func_handler(name, t, args);
 		} else if (tk.type == TokenType.Identifier) {
 			// .. 获取变量值
-			var ret = _get_value_handler(tk.name);
-			return ret;
+			return _get_value_handler(tk.name);
 		} else {
 			error("未知的单词类型:" + tk.type);
 		}
