@@ -146,28 +146,28 @@ public class Eval {
 			}
 		} else if (tk.type == TokenType.Func) {
 			string name = tk.name;
-			string func_type = get_next().name;
+			string bracket = get_next().name;
 			List<double> args = null;
-			FuncType t = FuncType.Invalid;
-			if (func_type == "(") {
+			FuncType func_type = FuncType.Invalid;
+			if (bracket == "(") {
 				// .. 调用函数格式
 				args = eval_args();
 				var arg_tk = get_next().name;
 				if (arg_tk != ")") {error("函数后面缺少 ')' ");}
-				t = FuncType.Function;
-			} else if (func_type == "[") {
+				func_type = FuncType.Function;
+			} else if (bracket == "[") {
 				// .. 数组格式
 				args = eval_args();
 				var arg_tk = get_next().name;
 				if (arg_tk != "]") {error("数组后面缺少 ']' ");}
-				t = FuncType.Array;
+				func_type = FuncType.Array;
 			} else {
-				error("非法的函数符号:" + func_type);
+				error("非法的函数符号:" + bracket);
 				return 0;
 			}
 
 			// f() passes an empty list. The handlers are called without null checks.
-			return _call_func_handler(name, t, args);
+			return _call_func_handler(name, func_type, args);
 		} else if (tk.type == TokenType.Identifier) {
 			// .. 获取变量值
 			return _get_value_handler(tk.name);
@@ -198,12 +198,12 @@ public class Eval {
 
 	static List<Token> ParseToken(string str) {
 		// .. 解析标识符/数值/操作符/函数
-		var r1 = @"(\s+) | ([a-zA-Z_]\w*) | ([\d\.]+ ([eE][\+\-]?\d+)? ) | ([ \+ \- \* \/ \% \^ \( \) \, \[ \] ])";
-		var r2 = new Regex(r1, RegexOptions.IgnorePatternWhitespace);
-		var ps = new List<Token>();
+		var pattern = @"(\s+) | ([a-zA-Z_]\w*) | ([\d\.]+ ([eE][\+\-]?\d+)? ) | ([ \+ \- \* \/ \% \^ \( \) \, \[ \] ])";
+		var regex = new Regex(pattern, RegexOptions.IgnorePatternWhitespace);
+		var tokens = new List<Token>();
 
-		MatchCollection ms = r2.Matches(str);
-		foreach (Match m in ms) {
+		MatchCollection matches = regex.Matches(str);
+		foreach (Match m in matches) {
 			var tk = new Token();
 			tk.name = m.Value;
 			tk.index = m.Index;
@@ -218,14 +218,14 @@ public class Eval {
 			} else {
 				tk.type = TokenType.Operator;
 			}
-			ps.Add(tk);
+			tokens.Add(tk);
 		}
 
 		// .. 如果标识符后面为'('则将标示符设置为Func
-		for (int i = 0; i < ps.Count - 1; i++) {
-			var tk_1 = ps[i];
+		for (int i = 0; i < tokens.Count - 1; i++) {
+			var tk_1 = tokens[i];
 			if (tk_1.type == TokenType.Identifier) {
-				var tk_2 = ps[i + 1];
+				var tk_2 = tokens[i + 1];
 				if (tk_2.type == TokenType.Operator) {
 					if (tk_2.name == "(" || tk_2.name == "[") {
 						tk_1.type = TokenType.Func;
@@ -234,6 +234,6 @@ public class Eval {
 			}
 		}
 		
-		return ps;
+		return tokens;
 	}
 }
