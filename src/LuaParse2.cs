@@ -166,7 +166,6 @@ public class LuaParse2
     string GetString(char end_ch)
     {
         int pos = _idx + 1;
-        int start = pos;
         StringBuilder sb = s_sb;
         sb.Length = 0;
         for (; pos < _len; ++pos)
@@ -196,8 +195,7 @@ public class LuaParse2
         }
         // Moves past the closing quote. A string without one runs to the end of the text.
         _idx = pos + 1;
-        string str = sb.ToString();
-        return str;
+        return sb.ToString();
     }
 
     // 变量名只允许下列字符 _,0-9,a-z,A-Z
