@@ -251,7 +251,7 @@ public class LuaParse2
 
     static public object ParseString(string text)
     {
-        var hp2 = new LuaParse2();
-        return hp2.Parse(text);
+        var parser = new LuaParse2();
+        return parser.Parse(text);
     }
 }
