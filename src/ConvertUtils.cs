@@ -43,8 +43,7 @@ public class ConvertUtils {
 				return new System.Collections.Hashtable();
 			}
 			// If the text parses to anything other than a table, the result is null.
-			var ret = LuaParse2.ParseString(value) as System.Collections.Hashtable;
-			return ret;
+			return LuaParse2.ParseString(value) as System.Collections.Hashtable;
 		}
 		if (type.IsArray) {
 			string[] value_arr = null;
@@ -80,8 +79,7 @@ public class ConvertUtils {
 		if (string.IsNullOrEmpty(value)) {
 			return use_default ? new System.Collections.ArrayList() : null;
 		}
-		var ret = LuaParse2.ParseString(value) as System.Collections.ArrayList;
-		return ret;
+		return LuaParse2.ParseString(value) as System.Collections.ArrayList;
 	}
 
 	public static string GetLastConvertInfo() {
