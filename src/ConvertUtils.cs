@@ -62,7 +62,7 @@ public class ConvertUtils {
 				}
 			}
 			Type element_type = type.GetElementType();
-			var ret = (Array)Array.CreateInstance(element_type, count);
+			var ret = Array.CreateInstance(element_type, count);
 			for (int i = 0; i < count; i++) {
 				ret.SetValue(Convert.ChangeType(value_arr[i], element_type, CultureInfo.InvariantCulture), i);
 			}
