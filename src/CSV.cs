@@ -37,8 +37,7 @@ public static class CSV
     public static List<T> Deserialize<T>(string text) where T : class, new()
     {
         Type element_type = typeof(T);
-        var rl = (CSV.Deserialize(text, element_type)) as List<T>;
-        return rl;
+        return CSV.Deserialize(text, element_type) as List<T>;
     }
 
     /// <summary>
