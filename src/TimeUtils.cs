@@ -301,8 +301,8 @@ public static class TimeUtils
         DateTime today_time = GetServerTimeAsDateTime();
         // Midnight at the start of today in server local time; target times before it count as
         // earlier days.
-        DateTime dtm = new DateTime(today_time.Year, today_time.Month, today_time.Day, 0, 0, 0, 0);
-        return target_time < dtm;
+        DateTime today_start_time = new DateTime(today_time.Year, today_time.Month, today_time.Day, 0, 0, 0, 0);
+        return target_time < today_start_time;
     }
 
     public static bool isSameToday(long dtime)
