@@ -137,8 +137,7 @@ public static class TimeUtils
         // Example: timezone 8 adds 8 * 3,600,000 = 28,800,000 ms before the conversion to ticks.
         long add_hour_ms = server_ms + (long)timezone * 3600 * 1000;
         long add_hour_tick = add_hour_ms * TicksPerMs;
-        long server_tick = _server_base_time.Ticks + add_hour_tick;
-        return server_tick;
+        return _server_base_time.Ticks + add_hour_tick;
     }
 
     // ===============================================================
@@ -237,8 +236,7 @@ public static class TimeUtils
         var time_span = new TimeSpan(_server_timezone, 0, 0);
         // The stamp is taken as UTC seconds and shifted into the server's local time, matching the
         // DateTimes produced by GetServerTick.
-        DateTime time = _server_base_time.AddSeconds(stamp) + time_span;
-        return time;
+        return _server_base_time.AddSeconds(stamp) + time_span;
     }
 
     ///异常检测：客户端，服务端速度一致
