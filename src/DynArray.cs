@@ -18,14 +18,14 @@ public class DynArray<T>
         if (_array.Length < min_size)
         {
             int len = MathUtils.MakePowerOfTow(min_size);
-            T[] cur_array = new T[len];
+            T[] new_array = new T[len];
 
             for (int i = 0; i < _array.Length; ++i)
             {
-                cur_array[i] = _array[i];
+                new_array[i] = _array[i];
             }
 
-            _array = cur_array;
+            _array = new_array;
         }
     }
 
