@@ -12,12 +12,12 @@ namespace bin_xml
     /// </summary>
     public class XmlWriter
     {
-        BinaryWriter _br;
+        BinaryWriter _bw;
         Dictionary<string, int> _str_table = new Dictionary<string, int>();
 
-        public XmlWriter(BinaryWriter br)
+        public XmlWriter(BinaryWriter bw)
         {
-            _br = br;
+            _bw = bw;
         }
 
         public void WriteStartElement(string name)
@@ -40,7 +40,7 @@ namespace bin_xml
 
         void WriteType(XmlNodeType type)
         {
-            _br.Write((byte)type);
+            _bw.Write((byte)type);
         }
 
         void WriteString(string str)
@@ -48,7 +48,7 @@ namespace bin_xml
             // null and "" are written as 0 (read back as null) and are not added to the table.
             if (string.IsNullOrEmpty(str))
             {
-                _br.Write((short)0);
+                _bw.Write((short)0);
                 return;
             }
 
@@ -56,7 +56,7 @@ namespace bin_xml
             if (_str_table.TryGetValue(str, out n))
             {
                 // Index n is stored as -(n+1), which keeps 0 free for null, so entry 0 becomes -1.
-                _br.Write((short)(-(n + 1)));
+                _bw.Write((short)(-(n + 1)));
             }
             else
             {
@@ -64,8 +64,8 @@ namespace bin_xml
                 // short, at most 32767 bytes.
                 _str_table.Add(str, _str_table.Count);
                 byte[] bytes = Encoding.UTF8.GetBytes(str);
-                _br.Write((short)bytes.Length);
-                _br.Write(bytes);
+                _bw.Write((short)bytes.Length);
+                _bw.Write(bytes);
             }
         }
     }
