@@ -47,12 +47,12 @@ public class TimeRate
     public float GetRate()
     {
         float now = _use_real_time ? Time.realtimeSinceStartup : Time.time;
-        float d = now - _time_start;
+        float elapsed = now - _time_start;
         // Elapsed time is capped at the duration, so the ease ends at its final value.
-        if (d > _duration)
-            d = _duration;
+        if (elapsed > _duration)
+            elapsed = _duration;
         // A zero or negative duration counts as finished, which avoids dividing by zero.
-        float rate = _duration > 0 ? _ease_fn(d, 0, 1, _duration) : 1;
+        float rate = _duration > 0 ? _ease_fn(elapsed, 0, 1, _duration) : 1;
         // A NaN result counts as 0.
         rate = Single.IsNaN(rate) ? 0 : Mathf.Clamp01(rate);
         return rate;
