@@ -20,7 +20,6 @@ public static class TextureTools
         var buff = new Color32[width * height];
         // 填充新的图片
         int offsetx = 0;
-        int ni = width;
         foreach (var texture in list)
         {
             var drawBuff = texture.GetPixels32();
@@ -28,14 +27,14 @@ public static class TextureTools
             int k = 0;    // 图片数据索引
             // Skips the rest of the destination row. Shorter textures fill only the lowest rows,
             // since Unity pixel arrays start at the bottom row.
-            int ni2 = ni - texture.width;
-            for (int k2 = 0; k2 < texture.height; ++k2)
+            int rowSkip = width - texture.width;
+            for (int row = 0; row < texture.height; ++row)
             {
                 for (int i = 0; i < texture.width; ++i)
                 {
                     buff[p++] = drawBuff[k++];
                 }
-                p += ni2;
+                p += rowSkip;
             }
             offsetx += texture.width;
         }
