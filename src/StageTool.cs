@@ -32,15 +32,15 @@ public class StageTool
 		};
 
         int i = 0;
-        int shII = 0;
+        int dirIndex = 0;
         int[] pos;
         Rect targetRect = new Rect(0, 0, wid, hgt);
 		
 		char[] chars = order.ToCharArray();
         for (i = 0; i < 8; i++)
         {
-            shII = chars[i] - '0';
-            pos = showDirTables[shII];
+            dirIndex = chars[i] - '0';
+            pos = showDirTables[dirIndex];
             targetRect.x = pos[0];
             targetRect.y = pos[1];
             if (isContainsRect(bounds, targetRect))
@@ -52,14 +52,14 @@ public class StageTool
         // bounds, then pin it to the top or bottom of bounds by its third value.
         for (i = 0; i < 8; i++)
         {
-            shII = chars[i] - '0';
-            pos = showDirTables[shII];
+            dirIndex = chars[i] - '0';
+            pos = showDirTables[dirIndex];
             targetRect.x = pos[0];
             targetRect.y = pos[1];
             if (targetRect.x >= bounds.x && targetRect.xMax <= bounds.xMax && targetRect.height <= bounds.height)
             {
-                int pd = pos[2];
-                if (pd > 0)
+                int pinSide = pos[2];
+                if (pinSide > 0)
                 {
                     targetRect.y = bounds.y;
                 }
@@ -77,9 +77,9 @@ public class StageTool
     /// <summary>
     /// Edges are inclusive, so a rect touching the border still counts as inside.
     /// </summary>
-    public static bool isContainsRect(Rect sour, Rect des)
+    public static bool isContainsRect(Rect outer, Rect inner)
     {
-        if (sour.x <= des.x && sour.xMax >= des.xMax && sour.y <= des.y && sour.yMax >= des.yMax)
+        if (outer.x <= inner.x && outer.xMax >= inner.xMax && outer.y <= inner.y && outer.yMax >= inner.yMax)
         {
             return true;
         }
