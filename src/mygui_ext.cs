@@ -16,7 +16,7 @@ public static class mygui_ext
     /// first-in-first-out, so the search is breadth-first. Only one search can use it at a time,
     /// and it must be empty when a search starts.
     /// </summary>
-    private static Queue<Transform> s_findchild_stack = new Queue<Transform>();
+    private static Queue<Transform> s_findchild_queue = new Queue<Transform>();
 
     /// <summary>
     /// Searches below go using FindChild's rules. When id is missing nothing changes, and with
@@ -122,12 +122,12 @@ public static class mygui_ext
     /// </summary>
     public static Dictionary<string, string> GetStrDataDict(this DataBehaviour bhv)
     {
-        var s_dict = new Dictionary<string, string>();
+        var dict = new Dictionary<string, string>();
         if (bhv.str_data != null)
         {
-            TextParser.ParseIni(bhv.str_data, s_dict, '=', false);
+            TextParser.ParseIni(bhv.str_data, dict, '=', false);
         }
-        return s_dict;
+        return dict;
     }
 
     /// <summary>
@@ -554,7 +554,7 @@ public static class mygui_ext
     /// </summary>
     static Transform FindChildDirect(Transform t, string id, bool check_visible)
     {
-        var queue = s_findchild_stack;
+        var queue = s_findchild_queue;
         queue.Enqueue(t);
         while (queue.Count > 0)
         {
