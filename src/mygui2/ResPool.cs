@@ -511,8 +511,8 @@ namespace mygui2
                 }
                 else
                 {
-                    float width = sprite.rect.width / sprite.rect.height;
-                    num = Mathf.RoundToInt(width);
+                    float aspect = sprite.rect.width / sprite.rect.height;
+                    num = Mathf.RoundToInt(aspect);
                 }
 
                 _anim_nums_info.Add(face_id, num);
