@@ -156,8 +156,7 @@ namespace mygui2
                 try
                 {
                     float ppu = !is_q2 ? s_ppu : s_ppu * 0.5f;
-                    Sprite sprite = Sprite.Create(tex, si.rect, s_pivot, ppu, 0, SpriteMeshType.FullRect, si.border);
-                    return sprite;
+                    return Sprite.Create(tex, si.rect, s_pivot, ppu, 0, SpriteMeshType.FullRect, si.border);
                 }
                 catch (Exception e)
                 {
@@ -536,8 +535,7 @@ namespace mygui2
             }
 
             string sid = GetSpriteId(face_id, fid);
-            Sprite sprite = SpriteFromId(null, sid);
-            return sprite;
+            return SpriteFromId(null, sid);
         }
 
         string GetSpriteId(int face_id, int fid)
