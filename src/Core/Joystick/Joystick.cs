@@ -267,10 +267,10 @@ namespace Core.Joystick
             // so _is_draging must be cleared after this check.
             if (!IsDraging && (Time.time - _down_start_time) <= TIME_AS_CLICK)
             {
-                var world_tap_pos = GameTools.GetPositionYDown(eventData);
+                var tap_pos = GameTools.GetPositionYDown(eventData);
                 if (OnClick != null)
                 {
-                    OnClick(world_tap_pos);
+                    OnClick(tap_pos);
                 }
             }
             _is_draging = false;
