@@ -69,7 +69,7 @@ namespace Core.Pool
         /// </summary>
         private GameObject NewElement()
         {
-            GameObject newElement = (GameObject)MonoBehaviour.Instantiate(Seed);
+            GameObject newElement = MonoBehaviour.Instantiate(Seed);
             Reset(newElement);
             // The Element carries the pool key so Return can check ownership.
             Element element = newElement.AddComponent<Element>();
