@@ -29,8 +29,7 @@ public class GameObjectCache
 		int max_item_hi, int max_same_hi,
 		bool inactive = false, bool has_rt = false)
 	{
-		bool bLow = false;
-		bLow = true;
+		bool bLow = true;
 		var max_item = bLow ? max_item_low : max_item_hi;
 		var max_same = bLow ? max_same_low : max_same_hi;
 
