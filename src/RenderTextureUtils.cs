@@ -68,7 +68,6 @@ public static class RenderTextureUtils
         var format = GetSupportedFormat(truecolor);
 
         // The caller owns the texture and must release it.
-        var rt = new RenderTexture(width, height, depth, format) { name = name };
-        return rt;
+        return new RenderTexture(width, height, depth, format) { name = name };
     }
 }
