@@ -691,8 +691,8 @@ public static class mygui_ext
         var t = typeof(ToggleGroup);
         // GetField returns null when ToggleGroup has no such static field, so this needs that
         // field on the ToggleGroup type in use.
-        var fa = t.GetField("s_sel_map", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-        var dict = fa.GetValue(null) as System.Collections.IDictionary;
+        var field = t.GetField("s_sel_map", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+        var dict = field.GetValue(null) as System.Collections.IDictionary;
         dict.Clear();
     }
 
