@@ -4,7 +4,7 @@ using UnityEngine;
 public static class AppLoader
 {
     public static LocalIniFile local_version_info;
-    public static RemoteIniFile remote_version_info1;
+    public static RemoteIniFile remote_version_info;
 	
     public static void ShowLoadError(System.Action callback)
     {

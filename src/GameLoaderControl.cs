@@ -151,7 +151,7 @@ public class GameLoaderControl
 			yield break;
 		}
 
-		RemoteIniFile remote_vi = AppLoader.remote_version_info1 = new RemoteIniFile();
+		RemoteIniFile remote_vi = AppLoader.remote_version_info = new RemoteIniFile();
 		remote_vi.Load(Config.ShareAssetPath, Config.cfgs);
 		foreach (var pair in remote_vi._dict) {
 			Log.LogInfo(pair.Key + " remote version " + pair.Value);
@@ -168,7 +168,7 @@ public class GameLoaderControl
 
 		// local client has gamebase defined
 		LocalIniFile local_vi = AppLoader.local_version_info;
-		RemoteIniFile remote_vi = AppLoader.remote_version_info1;
+		RemoteIniFile remote_vi = AppLoader.remote_version_info;
 
 		var base_path = App.GetLocalSavePath();
 
